@@ -1,0 +1,454 @@
+/*
+ * Runs a mailbox export or conversion for a chosen ExportType and then reports the outcome to the
+ * user. Each method first calls ReadFolderStructure with the target folder text from
+ * c8bb38e82e4758936870a1f185aa23ac8. It then writes the folder and an outcome line through
+ * CreateFileForMessage, calls popuplogs, and shows a topmost message box, with an optional second
+ * box about the log file. Finally it starts DXString.NotePadFileName for the log file and for the
+ * target folder when each exists. The flag c9324e08134b3a25eee66361d2e13d15f picks the wording at
+ * every step. Five export types share ConvertWithStandardSummary, while four methods repeat the
+ * sequence inline with small differences.
+ */
+using System;
+using System.IO;
+using System.Diagnostics;
+using System.Windows.Forms;
+
+namespace QuadeRio
+{
+    public partial class Wizard : Form
+    {
+        #region Mail OneByOne Conversion
+        /// <summary>
+        /// Runs the ExportType.Single export into the folder typed in
+        /// c8bb38e82e4758936870a1f185aa23ac8, then walks through the shared report sequence:
+        /// summary lines, popuplogs, message boxes, and opening the log file and folder.
+        /// </summary>
+        void ConvertMailFilesToMsg()
+        {
+            try
+            {
+                // The conversion runs here, before any reporting. Every later step happens only
+                // after this call returns. If it throws, no summary line is written and control
+                // jumps to the outer catch.
+                ReadFolderStructure(ExportType.Single, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+
+                string popupText = "";
+                // When c9324e08134b3a25eee66361d2e13d15f is true, the completion text starts with
+                // DXString.ConversionLog; otherwise it starts with DXString.BackupCreated. The
+                // same flag later picks the summary outcome line.
+                if (c9324e08134b3a25eee66361d2e13d15f)
+                {
+                    popupText = DXString.ConversionLog;
+                }
+                else
+                {
+                    popupText = DXString.BackupCreated;
+                }
+                // The folder text is trimmed before it is appended after a single space. For
+                // example, a text of "  Out " produces the chosen prefix followed by " Out".
+                popupText = popupText + " " + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+
+                string categoryPopupText = "";
+
+                // Any exception from building or writing the summary lines is swallowed here. That
+                // way a failed summary write never stops the message boxes or the opening of the
+                // log and folder.
+                try
+                {
+                    categoryPopupText = DXString.FolderPath + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                    // The folder line is written before the outcome line, so the summary always
+                    // lists the target path first.
+                    CreateFileForMessage(categoryPopupText);
+                    if (c9324e08134b3a25eee66361d2e13d15f)
+                    {
+                        CreateFileForMessage(DXString.Convertedtoexchangeformat);
+                    }
+                    else
+                    {
+                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                    }
+                }
+                catch
+                {
+                }
+
+                // The untrimmed text is kept here and is used only by the Directory.Exists check
+                // below. The messages above use the trimmed form instead.
+                string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                // popuplogs runs before the completion box is shown.
+                popuplogs();
+
+                TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+
+
+                // The second box appears only when cf00e66d0aab363399505bb1a0b4664f9 is true.
+                // Inside it, ce72c6ebc6d26bfc97c9b34c36be03481 decides whether the text is
+                // ca839a69f7cf3da3559747d7a977faf89 followed by DXString.ConversionLogFileNote, or
+                // plain DXString.ConversionLogFile.
+                if (cf00e66d0aab363399505bb1a0b4664f9)
+                {
+                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
+                        popupText = ca839a69f7cf3da3559747d7a977faf89 + DXString.ConversionLogFileNote;
+                    else
+                        popupText = DXString.ConversionLogFile;
+                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                }
+
+                // The path is built by plain string concatenation, so any directory separator must
+                // already be part of one of the two pieces.
+                string LogFilePath = this.cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile;
+                
+                // The log file is opened only if it exists, so a run that wrote no log simply
+                // skips this step.
+                if (File.Exists(LogFilePath))
+                {
+                    Process.Start(DXString.NotePadFileName, LogFilePath);
+                }
+
+                // This is skipped when the target text does not name an existing directory. Blank
+                // text or a path that was never created counts as not existing.
+                if (Directory.Exists(exportmsg))
+                {
+                    Process.Start(DXString.NotePadFileName, exportmsg);
+                }
+
+
+            }
+            catch (Exception ex)
+            {
+               DialogResult result = MessageBox.Show(ex.Message);
+                // popuplogs is also called on failure, so the same log step runs whether the
+                // export succeeded or threw.
+                popuplogs();
+            }
+        }
+        #endregion
+
+        #region OneFolderPerMailBoxConversion
+        /// <summary>
+        /// Runs the ExportType.Multiple export with the same report sequence as the Single version.
+        /// </summary>
+        void ConverttoMSG_OneFolderPerMailBox()
+        {
+            try
+            {
+                // c2dba500905b518c5b0be3c0862706b68 is emptied before the run. Only this method
+                // and ConverttoPST clear it; the other paths leave its contents as they were.
+                c2dba500905b518c5b0be3c0862706b68.Clear();
+                ReadFolderStructure(ExportType.Multiple, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+
+                string popupText = "";
+                if (c9324e08134b3a25eee66361d2e13d15f)
+                {
+                    popupText = DXString.ConversionLog;
+                }
+                else
+                {
+                    popupText = DXString.BackupCreated;
+                }
+                popupText = popupText + " " + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+
+                string categoryPopupText = "";
+                try
+                {
+                    categoryPopupText = DXString.FolderPath + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                    CreateFileForMessage(categoryPopupText);
+                    if (c9324e08134b3a25eee66361d2e13d15f)
+                        CreateFileForMessage(DXString.Convertedtoexchangeformat);
+                    else
+                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                }
+                catch
+                {
+                }
+
+                // The raw, untrimmed text is kept for the existence check before opening the
+                // folder.
+                string exporMsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                popuplogs();
+
+                DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+
+                // The same two flags control the optional log-file box as in the other paths.
+                if (cf00e66d0aab363399505bb1a0b4664f9)
+                {
+                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
+                        popupText = ca839a69f7cf3da3559747d7a977faf89 + DXString.ConversionLogFileNote;
+                    else
+                        popupText = DXString.ConversionLogFile;
+                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                }
+
+                string LogFilePath = this.cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile;
+                
+                if (File.Exists(LogFilePath))
+                    Process.Start(DXString.NotePadFileName, LogFilePath);
+
+                if (Directory.Exists(exporMsg))
+                    Process.Start(DXString.NotePadFileName, exporMsg);
+
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                popuplogs();
+            }
+        }
+
+        #endregion
+
+        #region MailToPDF
+	 /// <summary>
+	 /// The PDF path differs from the others in several ways. The completion text has no folder
+	 /// appended. No DXString.FolderPath line is written to the summary. Success records
+	 /// DXString.ToPdf. The optional second box always shows DXString.ConversionLogFilePdf,
+	 /// whatever ce72c6ebc6d26bfc97c9b34c36be03481 holds.
+	 /// </summary>
+	 void ConvertMailToPDF()
+        {
+            try
+            {
+                ReadFolderStructure(ExportType.Pdf, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+
+                string popupText = "";
+                if (c9324e08134b3a25eee66361d2e13d15f)
+                {
+                    popupText = DXString.ConversionLog;
+                } else
+                {
+                    popupText = DXString.BackupCreated;
+                }
+
+                try
+                {
+                    // Only the outcome line is written here, chosen by
+                    // c9324e08134b3a25eee66361d2e13d15f.
+                    if (c9324e08134b3a25eee66361d2e13d15f)
+                        CreateFileForMessage(DXString.ToPdf);
+                    else
+                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                }
+                catch
+                {
+                }
+
+                string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                popuplogs();
+
+                DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+
+
+                // This is gated by cf00e66d0aab363399505bb1a0b4664f9 alone; there is no nested
+                // flag check as in the other paths.
+                if (cf00e66d0aab363399505bb1a0b4664f9)
+                {
+                    popupText = DXString.ConversionLogFilePdf;
+                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                }
+
+                string LogFilePath = this.cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile;
+
+                if (File.Exists(LogFilePath))
+                    Process.Start(DXString.NotePadFileName, LogFilePath);
+
+                if (Directory.Exists(exportmsg))
+                    Process.Start(DXString.NotePadFileName, exportmsg);
+
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                popuplogs();
+            }
+        }
+        #endregion       
+
+        #region MSGToPST
+
+        /// <summary>
+        /// Runs ExportType.MsgToPst after clearing c2dba500905b518c5b0be3c0862706b68. On success it
+        /// records DXString.Convertedtopst instead of the exchange-format line.
+        /// </summary>
+        void ConverttoPST()
+        {
+            try
+            {
+                c2dba500905b518c5b0be3c0862706b68.Clear();
+                ReadFolderStructure(ExportType.MsgToPst, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+
+                string popupText = "";
+
+                if (c9324e08134b3a25eee66361d2e13d15f)
+                {
+                    popupText = DXString.ConversionLog;
+                }
+                else
+                {
+                    popupText = DXString.BackupCreated;
+                }
+
+                popupText = popupText + " " + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+
+                string categoryPopupText = "";
+                try
+                {
+                    categoryPopupText = DXString.FolderPath + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                    CreateFileForMessage(categoryPopupText);
+                    // The wording follows the same flag as the popup text, so the summary and the
+                    // first box always agree on success or failure wording.
+                    if (c9324e08134b3a25eee66361d2e13d15f)
+                        CreateFileForMessage(DXString.Convertedtopst);
+                    else
+                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                }
+                catch
+                {
+                }
+
+                string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                popuplogs();
+
+                DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+
+                if (cf00e66d0aab363399505bb1a0b4664f9)
+                {
+                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
+                        popupText = ca839a69f7cf3da3559747d7a977faf89 + DXString.ConversionLogFileNote;
+                    else
+                        popupText = DXString.ConversionLogFile;
+                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                }
+
+                // The log path is rebuilt inline both for the existence test and for the launch,
+                // using the same concatenation as the other methods.
+                if (File.Exists(cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile))
+                    Process.Start(DXString.NotePadFileName, cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile);
+                
+                if (Directory.Exists(exportmsg))
+                    Process.Start(DXString.NotePadFileName, exportmsg);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                popuplogs();
+            }
+        }
+        #endregion
+
+        #region PSTtoMSG
+        /// <summary>
+        /// ExportType.PstToMsg and the four wrappers below all delegate to
+        /// ConvertWithStandardSummary. Their reporting is therefore identical apart from the
+        /// ExportType passed in.
+        /// </summary>
+        void ConverttoMSGPST()
+        {
+            ConvertWithStandardSummary(ExportType.PstToMsg);
+        }
+        #endregion
+
+        #region Convert to NSF
+
+        void ConverttoNSF()
+        {
+            ConvertWithStandardSummary(ExportType.Nsf);
+        }
+        #endregion
+
+        #region Convert to EML
+
+        void ConverttoEML()
+        {
+            ConvertWithStandardSummary(ExportType.Eml);
+        }
+        #endregion
+
+        #region Convert to MBOX
+
+        void ConverttoMBOX()
+        {
+            ConvertWithStandardSummary(ExportType.Mbox);
+        }
+        #endregion
+
+        #region Convert to HTML
+
+        void ConverttoHTML()
+        {
+            ConvertWithStandardSummary(ExportType.Html);
+        }
+        #endregion
+
+        #region Standard conversion summary
+
+        /// <summary>
+        /// The shared version of the report sequence. Unlike the Multiple and MsgToPst paths, it
+        /// does not clear c2dba500905b518c5b0be3c0862706b68 before running.
+        /// </summary>
+        void ConvertWithStandardSummary(ExportType exportType)
+        {
+            try
+            {
+                ReadFolderStructure(exportType, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+
+                string popupText = "";
+                if (c9324e08134b3a25eee66361d2e13d15f)
+                {
+                    popupText = DXString.ConversionLog;
+                }
+                else
+                {
+                    popupText = DXString.BackupCreated;
+                }
+                popupText = popupText + " " + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+
+                string categoryPopupText = "";
+                try
+                {
+                    categoryPopupText = DXString.FolderPath + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                    CreateFileForMessage(categoryPopupText);
+                    // Every caller of this method records DXString.Convertedtoexchangeformat on
+                    // success, whichever ExportType was used.
+                    if (c9324e08134b3a25eee66361d2e13d15f)
+                        CreateFileForMessage(DXString.Convertedtoexchangeformat);
+                    else
+                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                }
+                catch
+                {
+                }
+
+                string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                popuplogs();
+
+                DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+
+                if (cf00e66d0aab363399505bb1a0b4664f9)
+                {
+                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
+                        popupText = ca839a69f7cf3da3559747d7a977faf89 + DXString.ConversionLogFileNote;
+                    else
+                        popupText = DXString.ConversionLogFile;
+                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                }
+
+                string LogFilePath = cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile;
+
+                if (File.Exists(LogFilePath))
+                    Process.Start(DXString.NotePadFileName, LogFilePath);
+
+                // Uses the untrimmed text captured above, matching the other methods.
+                if (Directory.Exists(exportmsg))
+                    Process.Start(DXString.NotePadFileName, exportmsg);
+            }
+            catch (Exception ex)
+            {
+                // The message box shows only the exception message, with no stack trace. popuplogs
+                // follows so the log step still runs after a failure.
+                MessageBox.Show(ex.Message);
+                popuplogs();
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,396 @@
+/*
+ * Checks the wizard's credential fields, picks an IMAP host and port for the selected account
+ * mode, then logs in with MailBee's Imap client and makes sure the transfer folder exists. It
+ * returns true only when the last attempt leaves popError clear. Host, port, user name and
+ * password are kept in c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65,
+ * cd390ff1dfc18d69b4cead2f2a96a2cce and c045b9010106071e3052506d73c4f15e0, so later attempts reuse
+ * what the first one stored. A failed first pass triggers a second connection, and for Yahoo a
+ * third one on another host. When the folder is created under a "[Gmail]/" prefix,
+ * writeTrasferDirectory receives the path and c0fe9c554ee70f4c113a72164e3fb96af is set to true.
+ */
+using System;
+using System.Drawing.Printing;
+using System.Net.Mail;
+using System.Windows.Forms;
+
+using MailBee.ImapMail;
+
+namespace QuadeRio
+{
+	public partial class Wizard : System.Windows.Forms.Form
+	{
+        /// <summary>
+        /// Returns false in two cases: after prompting and stepping back a page when input is
+        /// missing, or when every connection pass fails. Exceptions thrown inside the try blocks
+        /// are caught and count as a failed pass.
+        /// </summary>
+        private bool ConnectRetryPOP()
+        {
+            // Declared outside the try so the catch block can still work with the connection
+            // opened in the first pass.
+            MailBee.ImapMail.Imap test = null;
+            // The single failure flag for all passes; each retry clears it before trying, and the
+            // final return depends only on its last value.
+            bool popError = false;
+            // Both credential boxes must hold non-blank text, and trimming means a value of only
+            // spaces counts as missing.
+            if (c116ae4bf3baa65cae3346ba457ebe904.Text.Trim() == "" || c7da46b0cbc478b851fb7abfe4c038e5f.Text.Trim() == "")
+            {
+                // Each account mode has its own localized prompt, looked up by key through
+                // Language.language.
+                string strMessage = "";
+                if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.GMAIL_API)
+                    strMessage = Language.language("$String:40227");
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.HOTMAIL)
+                    strMessage = Language.language("$String:40322");
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.ICLOUD)
+                    strMessage = Language.language("$String:40421");
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                    strMessage = Language.language("$String:40516");
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.AOL)
+                    strMessage = Language.language("$String:40621");
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+                    strMessage = Language.language("$String:40724");
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.GENERIC_IMAP)
+                    strMessage = Language.language("$String:40839");
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM_API)
+                    strMessage = Language.language("$String:40938");
+
+                MessageBoxButtons buttons = MessageBoxButtons.OK;
+                DialogResult result;
+                // The dialog is modal, so PreviousPage runs only after the user closes it, and the
+                // method returns false without any network call.
+                result = MessageBox.Show(strMessage, cdb4201e4b5f8066b5152548c4841d363, buttons, MessageBoxIcon.Exclamation);
+                PreviousPage();
+                return false;
+            }
+
+            // The transfer folder name is taken from c8bb38e82e4758936870a1f185aa23ac8 as typed.
+            string strIMAPFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
+
+            // Only Outlook.com mode rewrites the name; for example "Mail Archive" becomes
+            // "Mail_Archive".
+            if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+            {
+                strIMAPFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                strIMAPFolder = strIMAPFolder.Replace(" ", "_");
+                strIMAPFolder = strIMAPFolder.Replace("0123456789", "_");
+            }
+
+            try
+            {
+                // CommWorker(-1) runs before the first pass, while both retry passes call
+                // CommWorkerReset(0) instead.
+                CommWorker(-1);
+                string strDomainNeeded = "";
+                // Each known provider gets a fixed host, port 993 and domain suffix stored in the
+                // shared fields that the retries read.
+                if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.GMAIL_API ||
+                    c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.HOTMAIL)
+                {
+                    strDomainNeeded = "@gmail.com";//Considera completo per sicurezza
+                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.gmail.com";
+                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                }
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.ICLOUD)
+                {
+                    strDomainNeeded = "@icloud.com";//Considera completo per sicurezza
+                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.mail.me.com";
+                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                }
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                {
+                    strDomainNeeded = "@outlook.com";//Considera completo per sicurezza
+                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap-mail.outlook.com";
+                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                }
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.AOL)
+                {
+                    strDomainNeeded = "@aol.com";
+                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.aol.com";
+                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                }
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+                {
+                    strDomainNeeded = "@yahoo.com";
+                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.mail.yahoo.com";
+                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                }
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.GENERIC_IMAP)
+                {
+                    strDomainNeeded = "";
+                    int c = c116ae4bf3baa65cae3346ba457ebe904.Text.IndexOf('@');
+                    if (c != -1)
+                        c3f3130de8bee91a0147df6e04e7cfa45 = c116ae4bf3baa65cae3346ba457ebe904.Text.Substring(c + 1);
+                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                }
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM_API)
+                {
+                    // This mode takes host and port from two extra fields. If either is blank, a
+                    // field-specific prompt is shown, the wizard steps back and the method returns
+                    // false before connecting.
+                    if (c4f05f0e76aaf75238ee232c601ac49f1.Text.Trim() == "" || c8e5dafd46994aa7a58038c4e97db0bc0.Text.Trim() == "")
+                    {
+                        string strMessage = "";
+                        if (c4f05f0e76aaf75238ee232c601ac49f1.Text.Trim() == "")
+                            strMessage = Language.language("$String:41266");
+                        else
+                            strMessage = Language.language("$String:41323");
+
+                        MessageBoxButtons buttons = MessageBoxButtons.OK;
+                        DialogResult result;
+                        result = MessageBox.Show(strMessage, cdb4201e4b5f8066b5152548c4841d363, buttons, MessageBoxIcon.Exclamation);
+                        PreviousPage();
+                        return false;
+                    }
+                    strDomainNeeded = "";
+                    c3f3130de8bee91a0147df6e04e7cfa45 = c4f05f0e76aaf75238ee232c601ac49f1.Text;
+                    // TryParse writes the port field directly, and on text such as "99x" it stores
+                    // 0 there.
+                    Boolean portFunzionante = Int32.TryParse(c8e5dafd46994aa7a58038c4e97db0bc0.Text, out c65e7556ab1dc57714b79eea07cc05f65);
+                }
+
+                // User name and password are copied into fields so that the retry passes read them
+                // from there and not from the text boxes.
+                cd390ff1dfc18d69b4cead2f2a96a2cce = c116ae4bf3baa65cae3346ba457ebe904.Text;
+                c045b9010106071e3052506d73c4f15e0 = c7da46b0cbc478b851fb7abfe4c038e5f.Text;
+
+                // Holds the name actually sent to the server, which may gain the domain suffix
+                // below.
+                string tmpUser = cd390ff1dfc18d69b4cead2f2a96a2cce;
+
+                test = new MailBee.ImapMail.Imap();
+
+                if (test.Connect(c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65))
+                {
+                    bool loginOk = false;
+                    if (cd390ff1dfc18d69b4cead2f2a96a2cce.ToLower().Trim().Contains(strDomainNeeded))
+                        loginOk = test.Login(tmpUser, c045b9010106071e3052506d73c4f15e0);
+                    else
+                    {
+                        loginOk = test.Login(tmpUser + strDomainNeeded, c045b9010106071e3052506d73c4f15e0);
+                        tmpUser += strDomainNeeded;
+                    }
+
+                    if (loginOk)
+                    {
+                        bool selFolder = test.SelectFolder("INBOX");
+                        // Outlook.com mode skips folder lookup and creation, so a successful login
+                        // alone counts as success for it.
+                        if (c32fb081b6cac7ab0629129dabbe511df != (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                        {
+                            // Lists folders matching the transfer folder name, and an empty result
+                            // is treated as the folder not existing yet.
+                            FolderCollection fc = test.DownloadFolders(false, null, strIMAPFolder);
+                            if (fc.Count == 0)
+                            {
+                                // If plain creation fails, the name is retried under "[Gmail]/",
+                                // so "Archive" becomes "[Gmail]/Archive".
+                                if (!test.CreateFolder(strIMAPFolder))
+                                    popError = true;
+
+                                if (popError)
+                                {
+                                    strIMAPFolder = "[Gmail]/" + strIMAPFolder;
+                                    if (test.CreateFolder(strIMAPFolder))
+                                    {
+                                        popError = false;
+                                        writeTrasferDirectory(strIMAPFolder);
+                                        c0fe9c554ee70f4c113a72164e3fb96af = true;
+                                    }
+                                }
+
+                                // Looks the folder up again under the name reached so far, plain
+                                // or prefixed.
+                                fc = test.DownloadFolders(false, null, strIMAPFolder);
+                                if (fc.Count == 0)
+                                {
+                                    // A last attempt prepends "[Google Mail]/", and popError is
+                                    // cleared only if the created folder then shows up in a fresh
+                                    // lookup.
+                                    strIMAPFolder = "[Google Mail]/" + strIMAPFolder;
+                                    if (test.CreateFolder(strIMAPFolder))
+                                    {
+                                        fc = test.DownloadFolders(false, null, strIMAPFolder);
+                                        if (fc.Count > 0)
+                                        {
+                                            popError = false;
+                                            writeTrasferDirectory(strIMAPFolder);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+
+                        // On success, the stored user name becomes the name that actually logged
+                        // in, domain suffix included.
+                        if (!popError)
+                            cd390ff1dfc18d69b4cead2f2a96a2cce = tmpUser;
+                    }
+                    else
+                        popError = true;
+
+                    // The session is closed after both a successful and a rejected login.
+                    bool disc = test.Disconnect();
+                }
+            }
+            catch (Exception ex)
+            {
+                // Any exception marks the first pass as failed, but an "already exists" message
+                // leads to one more creation under "[Gmail]/" on the same connection.
+                popError = true;
+                if (ex.Message.IndexOf("This folder already exists!", 0) != -1)
+                {
+                    strIMAPFolder = "[Gmail]/" + strIMAPFolder;
+                    if (test.CreateFolder(strIMAPFolder))
+                    {
+                        popError = false;
+                        writeTrasferDirectory(strIMAPFolder);
+                        c0fe9c554ee70f4c113a72164e3fb96af = true;
+                    }
+                }
+            }
+
+            // Second pass: AOL and Yahoo switch host before reconnecting, while other modes retry
+            // the same host and port.
+            if (popError)
+            {
+                if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.AOL)
+                {
+                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap-mail.outlook.com";
+                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                }
+                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+                {
+                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.mail.yahoo.com";
+                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                }
+                popError = false;
+
+                try
+                {
+                    CommWorkerReset(0);
+                    // The folder name is reloaded from the text box, dropping any prefix or
+                    // Outlook.com rewrite from the first pass.
+                    strIMAPFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
+
+                    string tmpUser = cd390ff1dfc18d69b4cead2f2a96a2cce;
+
+                    test = new MailBee.ImapMail.Imap();
+
+                    if (test.Connect(c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65))
+                    {
+                        bool loginOk = false;
+                        // Retry passes log in with the stored name exactly as entered and never
+                        // append a domain suffix.
+                        loginOk = test.Login(tmpUser, c045b9010106071e3052506d73c4f15e0);
+
+                        if (loginOk)
+                        {
+                            bool selFolder = test.SelectFolder("INBOX");
+                            if (c32fb081b6cac7ab0629129dabbe511df != (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                            {
+                                FolderCollection fc = test.DownloadFolders(false, null, strIMAPFolder);
+                                if (fc.Count == 0)
+                                {
+                                    // Retry passes try only the plain name and the "[Gmail]/"
+                                    // fallback, without a verifying lookup.
+                                    if (!test.CreateFolder(strIMAPFolder))
+                                        popError = true;
+
+                                    if (popError)
+                                    {
+                                        strIMAPFolder = "[Gmail]/" + strIMAPFolder;
+                                        if (test.CreateFolder(strIMAPFolder))
+                                        {
+                                            popError = false;
+                                            writeTrasferDirectory(strIMAPFolder);
+                                            c0fe9c554ee70f4c113a72164e3fb96af = true;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        else
+                            popError = true;
+
+                        // Closes the retry session whatever the login result.
+                        bool disc = test.Disconnect();
+                    }
+                }
+                catch
+                {
+                    // Any exception in the second pass leaves it failed, which lets the Yahoo pass
+                    // below run.
+                    popError = true;
+                }
+            }
+            //ALTRO PROVIDER
+            if (popError && c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+            {
+                if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+                {
+                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.coremail.cn";
+                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                }
+                popError = false;
+
+                try
+                {
+                    CommWorkerReset(0);
+
+                    // Logs in with the stored name as entered, like the second pass.
+                    string tmpUser = cd390ff1dfc18d69b4cead2f2a96a2cce;
+
+                    test = new MailBee.ImapMail.Imap();
+
+                    if (test.Connect(c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65))
+                    {
+                        bool loginOk = false;
+                        loginOk = test.Login(tmpUser, c045b9010106071e3052506d73c4f15e0);
+
+                        if (loginOk)
+                        {
+                            bool selFolder = test.SelectFolder("INBOX");
+                            if (c32fb081b6cac7ab0629129dabbe511df != (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                            {
+                                FolderCollection fc = test.DownloadFolders(false, null, strIMAPFolder);
+                                if (fc.Count == 0)
+                                {
+                                    if (!test.CreateFolder(strIMAPFolder))
+                                        popError = true;
+
+                                    if (popError)
+                                    {
+                                        strIMAPFolder = "[Gmail]/" + strIMAPFolder;
+                                        if (test.CreateFolder(strIMAPFolder))
+                                        {
+                                            popError = false;
+                                            writeTrasferDirectory(strIMAPFolder);
+                                            c0fe9c554ee70f4c113a72164e3fb96af = true;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        else
+                            popError = true;
+
+                        bool disc = test.Disconnect();
+                    }
+                }
+                catch
+                {
+                    // An exception here makes the method return false.
+                    popError = true;
+                }
+            }
+
+            // The result reflects the last pass that ran, because each later pass runs only while
+            // popError is still set.
+            if (popError)
+                return false;
+            return true;
+        }
+	}
+}
