@@ -1002,7 +1002,7 @@ namespace QuadeRio
                                                                 iTextSharp.text.pdf.PdfGState pdfGState = new iTextSharp.text.pdf.PdfGState();
                                                                 pdfGState.FillOpacity = 0.4f;
                                                                 pdfContent.SetGState(pdfGState);
-                                                                pdfContent.SetColorFill(iTextSharp.text.BaseColor.BLUE);
+                                                                pdfContent.SetColorFill(iTextSharp.text.BaseColor.Blue);
                                                                 pdfContent.BeginText();
                                                                 pdfContent.ShowTextAligned(iTextSharp.text.pdf.PdfContentByte.ALIGN_CENTER, Constants.cnDemoWatermark, pageSize.Width / 2f, pageSize.Height / 2f, 45f);
                                                                 pdfContent.EndText();

@@ -98,11 +98,6 @@ namespace QuadeRio
         private List<string> attachmentNames;
         string HasSelectedPSTFilePath;
         string mailboxHQInformationDescription;
-        /// <summary>
-        /// Set by the login methods and reused by the worker; UpdateWizardStatus clears it for
-        /// source codes 18 to 21 and 24 to 31.
-        /// </summary>
-        public IEWSClient Client { get; set; }
 
         /// <summary>
         /// Resets the form to idle for the current SelectedSource. Every exception is swallowed, so

@@ -19,7 +19,6 @@ using NReco.PdfGenerator;
 using Microsoft.Win32;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using iTextSharp.text.pdf.parser;
 using System.Net.NetworkInformation;
 
 namespace QuadeRio

@@ -29,10 +29,10 @@ namespace QuadeRio
     public partial class Wizard : Form
     {
         /// <summary>
-        /// Field initializers run before the constructor body, so Client and strProductName already
+        /// Field initializers run before the constructor body, so clientName and strProductName already
         /// hold their StringTable values when the constructor compares them.
         /// </summary>
-        string Client = StringTable.Get(57721);
+        string clientName = StringTable.Get(57721);
         string strProductName = StringTable.Get(57744);
 
         /// <summary>
@@ -137,12 +137,12 @@ namespace QuadeRio
 
         public Wizard()
         {
-            // In client mode the key name is built from the Client string, otherwise from a fixed
+            // In client mode the key name is built from the clientName string, otherwise from a fixed
             // table entry. The text goes to UTF-8 bytes, through GetBytes with 10, and back to a
             // string.
             string registryKeySource = string.Empty;
             if (ClientMode)
-                registryKeySource = Client;
+                registryKeySource = clientName;
             else
                 registryKeySource = StringTable.Get(19192);
 
@@ -190,15 +190,15 @@ namespace QuadeRio
                 // Three client names each get a three-icon list, and every other case gets the
                 // full list. Some ids repeat, so the same file can be loaded more than once, each
                 // copy taking its own image-list entry.
-                if (ClientMode && Client == StringTable.Get(2011))
+                if (ClientMode && clientName == StringTable.Get(2011))
                 {
                     productImageIds = new int[] { 57939, 57966, 57985 };
                 }
-                else if (ClientMode && Client == StringTable.Get(1900))
+                else if (ClientMode && clientName == StringTable.Get(1900))
                 {
                     productImageIds = new int[] { 58018, 58041, 58070 };
                 }
-                else if (ClientMode && Client == StringTable.Get(1974))
+                else if (ClientMode && clientName == StringTable.Get(1974))
                 {
                     productImageIds = new int[] { 58107, 58041, 58070 };
                 }
@@ -342,15 +342,15 @@ namespace QuadeRio
             // The three client lists have three names each, matching the three icons chosen for
             // the same clients above.
             int[] productIds;
-            if (ClientMode && Client == StringTable.Get(2011))
+            if (ClientMode && clientName == StringTable.Get(2011))
             {
                 productIds = new int[] { 61205, 61269, 61296 };
             }
-            else if (ClientMode && Client == StringTable.Get(1900))
+            else if (ClientMode && clientName == StringTable.Get(1900))
             {
                 productIds = new int[] { 61337, 61364, 61401 };
             }
-            else if (ClientMode && Client == StringTable.Get(1974))
+            else if (ClientMode && clientName == StringTable.Get(1974))
             {
                 productIds = new int[] { 61448, 61479, 61520 };
             }
@@ -391,7 +391,7 @@ namespace QuadeRio
             // Sorting and grouping by column 1 happen only for the full list. The three short
             // client lists keep their array order.
             if (!ClientMode ||
-                (Client != StringTable.Get(1974) && Client != StringTable.Get(1900) && Client != StringTable.Get(2011)))
+                (clientName != StringTable.Get(1974) && clientName != StringTable.Get(1900) && clientName != StringTable.Get(2011)))
             {
                 olvProducts.Sort();
                 olvProducts.BuildGroups(olvProducts.GetColumn(1), SortOrder.Ascending);
@@ -401,13 +401,13 @@ namespace QuadeRio
             // other client gets the single-product panel, with row selectedProductIndex chosen
             // automatically.
             if (ClientMode
-                && Client != StringTable.Get(1974)
-                && Client != StringTable.Get(1900)
-                && Client != StringTable.Get(2011)
-                && Client != StringTable.Get(2044)
-                && Client != StringTable.Get(2069)
-                && Client != StringTable.Get(2096)
-                && Client != StringTable.Get(2131))
+                && clientName != StringTable.Get(1974)
+                && clientName != StringTable.Get(1900)
+                && clientName != StringTable.Get(2011)
+                && clientName != StringTable.Get(2044)
+                && clientName != StringTable.Get(2069)
+                && clientName != StringTable.Get(2096)
+                && clientName != StringTable.Get(2131))
             {
                 olvProducts.Visible = false;
                 panelProductList.Visible = false;

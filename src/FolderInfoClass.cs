@@ -1,0 +1,7 @@
+namespace QuadeRio
+{
+    /// <summary>Element type of the constructor's sub-folder list; the code stores no members in it.</summary>
+    public class FolderInfoClass
+    {
+    }
+}
