@@ -27,7 +27,7 @@ namespace Aspose.Email.Clients.Imap
 
         public bool ExistFolder(string name)
         {
-            try { Client.GetFolder(name); return true; }
+            try { return Client.GetFolder(name).Exists; }
             catch (FolderNotFoundException) { return false; }
         }
 
@@ -42,7 +42,12 @@ namespace Aspose.Email.Clients.Imap
             return parent.Create(name.Substring(cut + 1), true);
         }
 
-        public void DeleteFolder(string name) => Client.GetFolder(name).Delete();
+        public void DeleteFolder(string name)
+        {
+            var folder = Client.GetFolder(name);
+            if (selected != null && folder.FullName == selected.FullName) { selected.Close(); selected = null; }
+            folder.Delete();
+        }
 
         // Lists the direct subfolders of the top level or of parent (none for an unknown parent, as
         // LIST answers); all = true lists every folder, false only subscribed ones.

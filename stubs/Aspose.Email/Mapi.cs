@@ -86,8 +86,7 @@ namespace Aspose.Email.Mapi
         internal MapiAttachment(MimeEntity entity)
         {
             Entity = entity;
-            LongFileName = DisplayName = FileName = entity.ContentDisposition?.FileName ?? entity.ContentType.Name
-                ?? (entity as MessagePart)?.Message?.Subject;
+            LongFileName = DisplayName = FileName = AttachmentBase.NameOf(entity);
             int dot = LongFileName?.LastIndexOf('.') ?? -1;
             if (dot >= 0) Extension = LongFileName.Substring(dot);
             if (entity.ContentId != null) Properties[MapiPropertyTag.PR_ATTACH_CONTENT_ID_W] = new MapiProperty(entity.ContentId);

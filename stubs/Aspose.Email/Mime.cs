@@ -48,7 +48,7 @@ namespace Aspose.Email
         public void Save(string path, SaveOptions options)
         {
             if (options is MsgSaveOptions) Mapi.MapiMessage.FromMailMessage(this).Save(path, options);
-            else if (options.Format == SaveFormat.Html) File.WriteAllText(path, HtmlOrText, Encoding.UTF8);
+            else if (options.Format == SaveFormat.Html) File.WriteAllText(path, HtmlOrText, new UTF8Encoding(false));
             else if (options.Format == SaveFormat.Mhtml) Mhtml().WriteTo(path);
             else Mime.WriteTo(path);
         }
@@ -104,6 +104,10 @@ namespace Aspose.Email
         internal readonly MimeEntity Entity;
         internal AttachmentBase(MimeEntity entity) { Entity = entity; }
 
+        // The file name, else the content-type name, else an attached message's subject.
+        internal static string NameOf(MimeEntity e) =>
+            e.ContentDisposition?.FileName ?? e.ContentType.Name ?? (e as MessagePart)?.Message?.Subject;
+
         public System.Net.Mime.ContentType ContentType =>
             new System.Net.Mime.ContentType(Entity.ContentType.MimeType) { Name = Entity.ContentType.Name };
 
@@ -117,7 +121,7 @@ namespace Aspose.Email
     public class Attachment : AttachmentBase
     {
         internal Attachment(MimeEntity entity) : base(entity) { }
-        public string Name => Entity.ContentDisposition?.FileName ?? Entity.ContentType.Name;
+        public string Name => NameOf(Entity);
     }
 
     public class LinkedResource : AttachmentBase
