@@ -23,8 +23,8 @@ namespace QuadeRio
         {
             try
             {
-                Progress_Unit_Text_Clear(0);
-                Progress_Task_Text_Clear(0);
+                SetProgresss_publicvar(0);
+                SetProgressValue_publicvar(0);
 
                 Chilkat.Imap chilkatIMAP = null;
                 try
@@ -44,7 +44,7 @@ namespace QuadeRio
                 {
                     try
                     {
-                        ReadINI_Save("Source_Email_Mbox_IMAP_Server=" + strMDaemonUserName);
+                        WriteToLogFile("Source_Email_Mbox_IMAP_Server=" + strMDaemonUserName);
                     }
                     catch
                     {
@@ -100,7 +100,7 @@ namespace QuadeRio
                         break;
                     }
 
-                    Progress_Task_Text_Clear(0);
+                    SetProgressValue_publicvar(0);
 
                     ExchangeFolderInfo exchangeFolderInfo = new ExchangeFolderInfo();
 
@@ -162,12 +162,12 @@ namespace QuadeRio
                                                             strSaveMailBox = "Source_Email_Exchange_Write_Multiple_";
                                                             strSaveMailBox += "User_Impersonate";
                                                             strSaveMailBox += "=" + strFolderMsg;
-                                                            ReadINI_Save(strSaveMailBox);
+                                                            WriteToLogFile(strSaveMailBox);
 
                                                             if (iSavingType == 11) strSaveMailBox = "Destination_Exchange_Write_Multiple_Mailbox";
                                                             else strSaveMailBox = "Destination_Office365_Write_Multiple_Mailbox";
                                                             strSaveMailBox += "=" + strExchOutlookSMTPMailBox;
-                                                            ReadINI_Save(strSaveMailBox);
+                                                            WriteToLogFile(strSaveMailBox);
                                                         }
                                                         catch { }
                                                     }
@@ -271,7 +271,7 @@ namespace QuadeRio
 
                                         string strFolderNoRename = string.Empty;
                                         if (cb_MapFoldersToExchange.Checked == true)
-                                        { strFolderNoRename = ReplaceFolderToExchange(ref strTemp); }
+                                        { strFolderNoRename = TranslateFolderName(ref strTemp); }
 
                                         string strTempCompareValue = strTemp;
                                         if (strFolderNoRename.Length > 0)
@@ -292,7 +292,7 @@ namespace QuadeRio
 
                                         string strFolderNoRename = string.Empty;
                                         if (cb_MapFoldersToExchange.Checked == true)
-                                        { strFolderNoRename = ReplaceFolderToExchange(ref folderPathTempSave); }
+                                        { strFolderNoRename = TranslateFolderName(ref folderPathTempSave); }
 
                                         string strFolderPathTempSave_Check = folderPathTempSave;
                                         if (strFolderNoRename.Length > 0)
@@ -334,7 +334,7 @@ namespace QuadeRio
 
                                         if (cb_MapFoldersToExchange.Checked == true)
                                         {
-                                            strResult = ReplaceFolderToExchange(ref folderPathTempSave);
+                                            strResult = TranslateFolderName(ref folderPathTempSave);
                                         }
                                         if (strResult.Length > 0)
                                             folderPathTempSave = strResult;
@@ -481,7 +481,7 @@ namespace QuadeRio
                                             {
                                                 string strTemp = strFolderTempMulti.Substring(0, iPosDelimiter);
                                                 string strFolderResSub = string.Empty;
-                                                if (cb_MapFoldersToExchange.Checked == true) { strFolderResSub = ReplaceFolderToExchange(ref strTemp); }
+                                                if (cb_MapFoldersToExchange.Checked == true) { strFolderResSub = TranslateFolderName(ref strTemp); }
                                                 if (strFolderResSub.Length > 0) strTemp = strFolderResSub;
 
                                                 if (strFolderRes.Length == 0) strFolderRes += strTemp;
@@ -493,7 +493,7 @@ namespace QuadeRio
                                             {
                                                 string strFolderTempSingle = strFolderTempMulti;
                                                 string strFolderResSub = string.Empty;
-                                                if (cb_MapFoldersToExchange.Checked == true) { strFolderResSub = ReplaceFolderToExchange(ref strFolderTempSingle); }
+                                                if (cb_MapFoldersToExchange.Checked == true) { strFolderResSub = TranslateFolderName(ref strFolderTempSingle); }
                                                 if (strFolderResSub.Length > 0) strFolderTempSingle = strFolderResSub;
 
                                                 if (strFolderRes.Length == 0) strFolderRes += strFolderTempSingle;
@@ -717,7 +717,7 @@ namespace QuadeRio
                                 try
                                 {
                                     string strDebugX = "a" + strCurMultiIMAP_Path;
-                                    ReadINI_Save(strDebugX);
+                                    WriteToLogFile(strDebugX);
                                 }
                                 catch
                                 {
@@ -783,7 +783,7 @@ namespace QuadeRio
                                             }
 
                                             ++iFetched;
-                                            Progress_Unit_Text_Clear(iFetched);
+                                            SetProgresss_publicvar(iFetched);
 
                                             try
                                             {
@@ -851,10 +851,149 @@ namespace QuadeRio
                                                     }
                                                 }
 
+                                                WriteMessageToTarget(iSavingType, objMailMessage, strTempEml, folderInfo_Write, folderPath, strTreePath, strCurrentFolder, exchangeFolderInfo, ref clientImapTarget, clientImapTargetChilkat, ref clientImapTargetX, ref iMailCount, ref iDone, ref iAttachmentCount);
+                                            }
+
+                                            try
+                                            {
+                                                System.IO.File.Delete(strTempEml);
+                                            }
+                                            catch
+                                            {
+                                            }
+                                        }
+                                        catch
+                                        {
+                                            try
+                                            {
+                                                string strStringErrorLog = Constants.cnFetchMail_Failed + iFetched.ToString();
+                                                WriteToLogFile(strStringErrorLog);
+                                                if (strMessageInfo.Length > 0)
+                                                {
+                                                    strStringErrorLog = "Error: " + strMessageNumber + "/" + strMessageInfo + Constants.cnFetchMail_Error_End;
+                                                    WriteToLogFile(strStringErrorLog);
+                                                }
+                                            }
+                                            catch
+                                            {
+                                            }
+                                            bFetchError = true;
+                                        }
+                                    }
+
+                                    if (bFetchError)
+                                    {
+                                        Thread.Sleep(5000);
+                                        try
+                                        {
+                                            chilkatIMAP.Disconnect();
+                                        }
+                                        catch
+                                        {
+                                        }
+                                        try
+                                        {
+                                            bool bReconnected = false;
+                                            while (true)
+                                            {
+                                                if (chilkatIMAP.Connect(strMDaemonServer) && chilkatIMAP.Login(strMDaemonUserName, strMDaemonPassword))
+                                                {
+                                                    bReconnected = true;
+                                                    break;
+                                                }
+                                                DialogResult resultReconnect = MessageBox.Show(Constants.cn_Reconnect_Question, cnWizardAppName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                                                if (resultReconnect == DialogResult.No)
+                                                    break;
+                                                if (chilkatIMAP.Connect(strMDaemonServer) && chilkatIMAP.Login(strMDaemonUserName, strMDaemonPassword))
+                                                {
+                                                    bReconnected = true;
+                                                    break;
+                                                }
+                                                if (MessageBox.Show(Constants.cn_Select_Folder_Retry_Question, cnWizardAppName, MessageBoxButtons.RetryCancel, MessageBoxIcon.Question) != DialogResult.Retry)
+                                                    break;
+                                            }
+                                            if (bReconnected)
+                                                bFetchError = false;
+                                            else
+                                                bk_AutoSave_Pause = true;
+                                        }
+                                        catch
+                                        {
+                                        }
+                                        try
+                                        {
+                                            chilkatIMAP.SelectMailbox(strCurMultiIMAP_Path);
+                                        }
+                                        catch
+                                        {
+                                        }
+                                    }
+                                }
+
+                                // Finish fetching mails in one folder
+                                try
+                                {
+                                    if (iSavingType == 25)
+                                    {
+                                        string strStringErrorLog = Constants.cnFinish_Progress_Message + "=" + iAttachmentCount.ToString();
+                                        WriteToLogFile(strStringErrorLog);
+                                    }
+                                    else
+                                    {
+                                        string strStringErrorLog = Constants.cnFinish_Progress_Detail + "=" + iDone.ToString() + "/" + chilkatIMAP.NumMessages.ToString();
+                                        WriteToLogFile(strStringErrorLog);
+                                    }
+                                }
+                                catch
+                                {
+                                }
+
+                                if ((iSavingType == 4) && (mbox_writer_single_MBOX != null))
+                                    mbox_writer_single_MBOX.Dispose();
+                                else if ((iSavingType == 12) && (mbox_writer_single_MBOX != null))
+                                {
+                                    if (fsMNewFile != null)
+                                    {
+                                        fsMNewFile.Close();
+                                        fsMNewFile = null;
+                                    }
+                                    if (mbox_writer_single_MBOX != null)
+                                    {
+                                        mbox_writer_single_MBOX.Dispose();
+                                        mbox_writer_single_MBOX = null;
+                                    }
+                                }
+                            }
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+
+                try
+                {
+                    bool bDisconnect = chilkatIMAP.Disconnect();
+                }
+                catch
+                {
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Writes one message into the target that the engine prepared for its folder, by saving type; every
+        /// engine (IMAP, MDaemon, POP3, Exchange) calls it for each message that passes its filters.
+        /// </summary>
+        private void WriteMessageToTarget(int iSavingType, MailMessage objMailMessage, string strTempEml, FolderInfo folderInfo_Write, string folderPath, string strTreePath, string strCurrentFolder, ExchangeFolderInfo exchangeFolderInfo, ref ImapClient clientImapTarget, Chilkat.Imap clientImapTargetChilkat, ref MailBee.ImapMail.Imap clientImapTargetX, ref int iMailCount, ref int iDone, ref int iAttachmentCount)
+        {
                                                 MapiMessage objMapiMessage = MapiMessage.FromMailMessage(objMailMessage);
                                                 ++iMailCount;
-                                                if (iSavingType == 25) Progress_Task_Text_Clear(iAttachmentCount);
-                                                else Progress_Task_Text_Clear(iMailCount);
+                                                if (iSavingType == 25) SetProgressValue_publicvar(iAttachmentCount);
+                                                else SetProgressValue_publicvar(iMailCount);
 
                                                 if (iSavingType == 0)
                                                 {
@@ -863,7 +1002,7 @@ namespace QuadeRio
                                                 }
                                                 else if (iSavingType == 1)
                                                 {
-                                                    string strFNewe = get_Folder_Path_Lotus_Notes(objMapiMessage, objMailMessage, iMailCount, strTreePath);
+                                                    string strFNewe = createFileName_cust_MapiMessage(objMapiMessage, objMailMessage, iMailCount, strTreePath);
                                                     string strFileExport = GetExportFileName(folderPath, strFNewe, iMailCount, Constants.cn_msg_File_Extention, Constants.cn_msg_File_Extention);
                                                     MsgSaveOptions msgSaveOptionsX = new MsgSaveOptions(MailMessageSaveType.OutlookMessageFormatUnicode);
                                                     msgSaveOptionsX.PreserveOriginalDates = true;
@@ -874,7 +1013,7 @@ namespace QuadeRio
                                                 {
                                                     if (iDestinationType == 7)
                                                     {
-                                                        string strFNewe = get_Folder_Path_Lotus_Notes(objMapiMessage, objMailMessage, iMailCount, strTreePath);
+                                                        string strFNewe = createFileName_cust_MapiMessage(objMapiMessage, objMailMessage, iMailCount, strTreePath);
                                                         string strFileExport = GetExportFileName(folderPath, strFNewe, iMailCount, Constants.cn_MHT_File_Extention, Constants.cn_MHT_File_Extention);
                                                         objMailMessage.Save(strFileExport, SaveOptions.DefaultMhtml);
                                                         ++iDone;
@@ -888,7 +1027,7 @@ namespace QuadeRio
                                                         try
                                                         {
                                                             MailMessage messageHtml = MailMessage.Load(strFileMsg);
-                                                            string strFNewe = get_Folder_Path_Lotus_Notes(objMapiMessage, objMailMessage, iMailCount, strTreePath);
+                                                            string strFNewe = createFileName_cust_MapiMessage(objMapiMessage, objMailMessage, iMailCount, strTreePath);
                                                             string strFileHtml = GetExportFileName(folderPath, strFNewe, iMailCount, Constants.cn_HTML_File_Extention, Constants.cn_HTML_File_Extention);
                                                             messageHtml.Save(strFileHtml, SaveOptions.DefaultHtml);
                                                             if (System.IO.File.Exists(strFileMsg)) System.IO.File.Delete(strFileMsg);
@@ -906,7 +1045,7 @@ namespace QuadeRio
                                                 }
                                                 else if (iSavingType == 2)
                                                 {
-                                                    string strFNewe = get_Folder_Path_Lotus_Notes(objMapiMessage, objMailMessage, iMailCount, strTreePath);
+                                                    string strFNewe = createFileName_cust_MapiMessage(objMapiMessage, objMailMessage, iMailCount, strTreePath);
                                                     string strFileExport = GetExportFileName(folderPath, strFNewe, iMailCount, Constants.cn_EML_File_Extention, Constants.cn_EML_File_Extention);
                                                     if (iDestinationType == 3) strFileExport += Constants.cnEml_Only;
                                                     objMailMessage.Save(strFileExport, SaveOptions.DefaultEml);
@@ -942,7 +1081,7 @@ namespace QuadeRio
                                                         string strPdfBody = BuildMessageReviewHtml(messagePdf, objMapiMessage, strAttachmentNames, bytes);
                                                         System.IO.File.WriteAllBytes(strFileHtml, Encoding.UTF8.GetBytes(strPdfBody));
 
-                                                        string strFNewe = get_Folder_Path_Lotus_Notes(objMapiMessage, messagePdf, iMailCount, strTreePath);
+                                                        string strFNewe = createFileName_cust_MapiMessage(objMapiMessage, messagePdf, iMailCount, strTreePath);
                                                         string strFileExport_PDF = GetExportFileName(folderPath, strFNewe, iMailCount, Constants.cn_PDF_File_Extention, Constants.cn_PDF_File_Extention);
                                                         string strFileExport_PDF_Temp = strFileExport_PDF;
                                                         if (messageMapiPdf.Attachments.Count > 0)
@@ -1059,7 +1198,7 @@ namespace QuadeRio
                                                         messageHtml.HtmlBody = strHtmlBody;
                                                         System.IO.File.WriteAllBytes(strFileHtml, Encoding.UTF8.GetBytes(strHtmlBody));
 
-                                                        string strFNewe = get_Folder_Path_Lotus_Notes(objMapiMessage, messageHtml, iMailCount, strTreePath);
+                                                        string strFNewe = createFileName_cust_MapiMessage(objMapiMessage, messageHtml, iMailCount, strTreePath);
                                                         if (iSavingType == 6)
                                                         {
                                                             string strFileExport = GetExportFileName(folderPath, strFNewe, iMailCount, Constants.cn_Print_PDF_File_Extention, Constants.cn_PDF_File_Extention);
@@ -1089,7 +1228,7 @@ namespace QuadeRio
                                                 }
                                                 else if (iSavingType == 9)
                                                 {
-                                                    string strFNewe = get_Folder_Path_Lotus_Notes(objMapiMessage, objMailMessage, iMailCount, strTreePath);
+                                                    string strFNewe = createFileName_cust_MapiMessage(objMapiMessage, objMailMessage, iMailCount, strTreePath);
                                                     string strFileExport = GetExportFileName(folderPath, strFNewe, iMailCount, Constants.cn_EML_File_Extention, Constants.cn_EML_File_Extention);
                                                     objMapiMessage.Save(strFileExport, SaveOptions.DefaultEml);
                                                     ++iDone;
@@ -1426,7 +1565,7 @@ namespace QuadeRio
                                                             string strListHeader = Constants.cn_Message_List_Header_Csv;
                                                             System.IO.File.WriteAllText(strListFile, strListHeader, Encoding.UTF8);
                                                         }
-                                                        string strListLine = get_Message_List_Line_Csv(objMapiMessage, objMailMessage, folderPath);
+                                                        string strListLine = ExtractEmailAddress(objMapiMessage, objMailMessage, folderPath);
                                                         System.IO.File.AppendAllText(strListFile, Environment.NewLine);
                                                         System.IO.File.AppendAllText(strListFile, strListLine);
                                                         ++iDone;
@@ -1446,7 +1585,7 @@ namespace QuadeRio
                                                             System.IO.File.WriteAllText(strListFile, strListHeader, Encoding.UTF8);
                                                             System.IO.File.AppendAllText(strListFile, Environment.NewLine);
                                                         }
-                                                        string strListLine = get_Message_List_Line_Html(objMapiMessage, objMailMessage, folderPath);
+                                                        string strListLine = ExtractEmailAddressOnTheFly(objMapiMessage, objMailMessage, folderPath);
                                                         System.IO.File.AppendAllText(strListFile, strListLine);
                                                         ++iDone;
                                                     }
@@ -1526,139 +1665,9 @@ namespace QuadeRio
                                                 else if (iSavingType == 26)
                                                 {
                                                     string strMessageFile = folderPath + "\\" + Constants.cn_Message_File_Prefix + iDone.ToString() + Constants.cn_Message_File_Extention;
-                                                    save_Message_As_Folder(objMailMessage, objMapiMessage, strMessageFile, folderPath);
+                                                    WriteMessageBodyFile(objMailMessage, objMapiMessage, strMessageFile, folderPath);
                                                     ++iDone;
                                                 }
-                                            }
-
-                                            try
-                                            {
-                                                System.IO.File.Delete(strTempEml);
-                                            }
-                                            catch
-                                            {
-                                            }
-                                        }
-                                        catch
-                                        {
-                                            try
-                                            {
-                                                string strStringErrorLog = Constants.cnFetchMail_Failed + iFetched.ToString();
-                                                ReadINI_Save(strStringErrorLog);
-                                                if (strMessageInfo.Length > 0)
-                                                {
-                                                    strStringErrorLog = "Error: " + strMessageNumber + "/" + strMessageInfo + Constants.cnFetchMail_Error_End;
-                                                    ReadINI_Save(strStringErrorLog);
-                                                }
-                                            }
-                                            catch
-                                            {
-                                            }
-                                            bFetchError = true;
-                                        }
-                                    }
-
-                                    if (bFetchError)
-                                    {
-                                        Thread.Sleep(5000);
-                                        try
-                                        {
-                                            chilkatIMAP.Disconnect();
-                                        }
-                                        catch
-                                        {
-                                        }
-                                        try
-                                        {
-                                            bool bReconnected = false;
-                                            while (true)
-                                            {
-                                                if (chilkatIMAP.Connect(strMDaemonServer) && chilkatIMAP.Login(strMDaemonUserName, strMDaemonPassword))
-                                                {
-                                                    bReconnected = true;
-                                                    break;
-                                                }
-                                                DialogResult resultReconnect = MessageBox.Show(Constants.cn_Reconnect_Question, cnWizardAppName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                                                if (resultReconnect == DialogResult.No)
-                                                    break;
-                                                if (chilkatIMAP.Connect(strMDaemonServer) && chilkatIMAP.Login(strMDaemonUserName, strMDaemonPassword))
-                                                {
-                                                    bReconnected = true;
-                                                    break;
-                                                }
-                                                if (MessageBox.Show(Constants.cn_Select_Folder_Retry_Question, cnWizardAppName, MessageBoxButtons.RetryCancel, MessageBoxIcon.Question) != DialogResult.Retry)
-                                                    break;
-                                            }
-                                            if (bReconnected)
-                                                bFetchError = false;
-                                            else
-                                                bk_AutoSave_Pause = true;
-                                        }
-                                        catch
-                                        {
-                                        }
-                                        try
-                                        {
-                                            chilkatIMAP.SelectMailbox(strCurMultiIMAP_Path);
-                                        }
-                                        catch
-                                        {
-                                        }
-                                    }
-                                }
-
-                                // Finish fetching mails in one folder
-                                try
-                                {
-                                    if (iSavingType == 25)
-                                    {
-                                        string strStringErrorLog = Constants.cnFinish_Progress_Message + "=" + iAttachmentCount.ToString();
-                                        ReadINI_Save(strStringErrorLog);
-                                    }
-                                    else
-                                    {
-                                        string strStringErrorLog = Constants.cnFinish_Progress_Detail + "=" + iDone.ToString() + "/" + chilkatIMAP.NumMessages.ToString();
-                                        ReadINI_Save(strStringErrorLog);
-                                    }
-                                }
-                                catch
-                                {
-                                }
-
-                                if ((iSavingType == 4) && (mbox_writer_single_MBOX != null))
-                                    mbox_writer_single_MBOX.Dispose();
-                                else if ((iSavingType == 12) && (mbox_writer_single_MBOX != null))
-                                {
-                                    if (fsMNewFile != null)
-                                    {
-                                        fsMNewFile.Close();
-                                        fsMNewFile = null;
-                                    }
-                                    if (mbox_writer_single_MBOX != null)
-                                    {
-                                        mbox_writer_single_MBOX.Dispose();
-                                        mbox_writer_single_MBOX = null;
-                                    }
-                                }
-                            }
-                        }
-                        catch (Exception)
-                        {
-                        }
-                    }
-                }
-
-                try
-                {
-                    bool bDisconnect = chilkatIMAP.Disconnect();
-                }
-                catch
-                {
-                }
-            }
-            catch
-            {
-            }
         }
 
         private FolderInfo AddSubFolder_Mdaemon(FolderInfo folderInfo_Write, string strFolder, string strFolderCompare)
@@ -1727,7 +1736,7 @@ namespace QuadeRio
 
             if (cb_MapFoldersToExchange.Checked == true)
             {
-                strResult = ReplaceFolderToExchange(ref strTemp);
+                strResult = TranslateFolderName(ref strTemp);
             }
             if (strResult.Length > 0)
                 strTemp = strResult;

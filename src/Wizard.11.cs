@@ -110,7 +110,7 @@ namespace QuadeRio
                     try
                     {
                         string UserName = StringTable.Get(32158) + strFileName;
-                        AddItemToMessageBox(UserName);
+                        WriteToLogFile(UserName);
                     }
                     catch
                     {
@@ -217,7 +217,7 @@ namespace QuadeRio
                                 try
                                 {
                                     string UserName = StringTable.Get(32158) + strFileName;
-                                    AddItemToMessageBox(UserName);
+                                    WriteToLogFile(UserName);
                                 }
                                 catch
                                 {
@@ -405,12 +405,12 @@ namespace QuadeRio
                                                         // new clients in them for all later folder creation.
                                                         // A failed connect is logged and the path is
                                                         // skipped.
-                                                        if (ConnectTarget(ref clientImapTargetChilkat, ref clientImapTarget, ref clientImapTargetX) == false)
+                                                        if (ConnectionImapRevision(ref clientImapTargetChilkat, ref clientImapTarget, ref clientImapTargetX) == false)
                                                         {
                                                             try
                                                             {
                                                                 string strNotConnected = StringTable.Get(32430) + strCIC_ICT_Name + StringTable.Get(32551);
-                                                                AddItemToMessageBox(strNotConnected);
+                                                                WriteToLogFile(strNotConnected);
                                                             }
                                                             catch
                                                             {
@@ -421,7 +421,7 @@ namespace QuadeRio
                                                         try
                                                         {
                                                             string strConnected = StringTable.Get(32582) + StringTable.Get(2917) + strEmailAll_CIC;
-                                                            AddItemToMessageBox(strConnected);
+                                                            WriteToLogFile(strConnected);
                                                         }
                                                         catch
                                                         {
@@ -429,7 +429,7 @@ namespace QuadeRio
 
                                                         // Folder preparation on the newly connected target
                                                         // runs before the user folder is created below.
-                                                        PrepareTargetFolders(clientImapTargetChilkat, clientImapTarget, clientImapTargetX);
+                                                        ReadingCurrentStructureImapRevision(clientImapTargetChilkat, clientImapTarget, clientImapTargetX);
                                                     }
                                                     catch (Exception exTarget)
                                                     {
@@ -794,13 +794,13 @@ namespace QuadeRio
                                                 try
                                                 {
                                                     string strMapMessage = StringTable.Get(32319) + StringTable.Get(2917) + strMapFolder;
-                                                    AddItemToMessageBox(strMapMessage);
+                                                    WriteToLogFile(strMapMessage);
 
                                                     if (iSavingType == 11)
                                                         strMapMessage = StringTable.Get(32352) + StringTable.Get(2917) + strMapUser;
                                                     else
                                                         strMapMessage = StringTable.Get(32393) + StringTable.Get(2917) + strMapUser;
-                                                    AddItemToMessageBox(strMapMessage);
+                                                    WriteToLogFile(strMapMessage);
                                                 }
                                                 catch
                                                 {
@@ -1992,7 +1992,7 @@ namespace QuadeRio
                                     try
                                     {
                                         string strHLC = StringTable.Get(33549) + tt1234;
-                                        AddItemToMessageBox(strHLC);
+                                        WriteToLogFile(strHLC);
                                     }
                                     catch
                                     {
@@ -2033,6 +2033,7 @@ namespace QuadeRio
                                             }
 
                                             int iCountDemo = 0;
+                                            int iMailCount = 0, iDone = 0;
                                             int fDeleteCount = 0;
                                             int iCountX = 0;
                                             int totalSTemp = 0;
@@ -2120,7 +2121,7 @@ namespace QuadeRio
 
                                                     bool mboolConvert = true;
                                                     if (this.cb_Filter.Checked == true)
-                                                        mboolConvert = IsMessageMatchingFilter((Aspose.Email.Clients.Imap.ImapMessageInfo)null, msg);
+                                                        mboolConvert = MatchesImapFilters((Aspose.Email.Clients.Imap.ImapMessageInfo)null, msg);
 
                                                     if (mboolConvert)
                                                     {
@@ -2148,6 +2149,8 @@ namespace QuadeRio
                                                                     xImap.Expunge();
                                                                 }
                                                             }
+                                                            else
+                                                                WriteSourceMessage(p => (msg ?? xImap.DownloadEntireMessage(index222, false)).SaveMessage(p), iSavingType, folderInfo_Write, folderPath, strTreePath, strCurrentFolder, objTargetFolder, ref clientImapTarget, clientImapTargetChilkat, ref clientImapTargetX, ref iMailCount, ref iDone, ref iCountDemo);
                                                         }
                                                         catch
                                                         {
@@ -2182,7 +2185,7 @@ namespace QuadeRio
                                                 IsFlagError = false;
 
                                                 string txsa = StringTable.Get(36485) + IntValsX.Count.ToString();
-                                                Writepublic_FileLog(txsa);
+                                                WriteToLogFile(txsa);
 
                                                 // Each stored number is downloaded again when
                                                 // filtering, checked again and, for type 27,
@@ -2213,7 +2216,7 @@ namespace QuadeRio
                                                         SetProgresss_publicvar(uidx);
                                                         bool mboolRetry = true;
                                                         if (this.cb_Filter.Checked == true)
-                                                            mboolRetry = IsMessageMatchingFilter((Aspose.Email.Clients.Imap.ImapMessageInfo)null, msgRetry);
+                                                            mboolRetry = MatchesImapFilters((Aspose.Email.Clients.Imap.ImapMessageInfo)null, msgRetry);
 
                                                         if (mboolRetry)
                                                         {
@@ -2221,7 +2224,7 @@ namespace QuadeRio
                                                             ssa++;
 
                                                             string tx1x = StringTable.Get(36570) + ssa.ToString() + StringTable.Get(21650) + IntValsX.Count.ToString();
-                                                            Writepublic_FileLog(tx1x);
+                                                            WriteToLogFile(tx1x);
 
                                                             try
                                                             {
@@ -2234,13 +2237,15 @@ namespace QuadeRio
                                                                         xImap.Expunge();
                                                                     }
                                                                 }
+                                                                else
+                                                                    WriteSourceMessage(p => (msgRetry ?? xImap.DownloadEntireMessage(uidx, false)).SaveMessage(p), iSavingType, folderInfo_Write, folderPath, strTreePath, strCurrentFolder, objTargetFolder, ref clientImapTarget, clientImapTargetChilkat, ref clientImapTargetX, ref iMailCount, ref iDone, ref iCountDemo);
                                                             }
                                                             catch
                                                             {
                                                                 try
                                                                 {
                                                                     string strHLC = StringTable.Get(33756) + uidx.ToString();
-                                                                    AddItemToMessageBox(strHLC);
+                                                                    WriteToLogFile(strHLC);
                                                                 }
                                                                 catch
                                                                 {
@@ -2279,12 +2284,12 @@ namespace QuadeRio
                                                 if (iSavingType == 25)
                                                 {
                                                     string tx1 = StringTable.Get(36830) + StringTable.Get(2917) + iCountDemo;
-                                                    AddItemToMessageBox(tx1);
+                                                    WriteToLogFile(tx1);
                                                 }
                                                 else
                                                 {
                                                     string tx = StringTable.Get(36873) + StringTable.Get(2917) + fDeleteCount.ToString() + StringTable.Get(21650) + totalSTemp.ToString();
-                                                    AddItemToMessageBox(tx);
+                                                    WriteToLogFile(tx);
                                                 }
                                             }
                                             catch
@@ -2310,6 +2315,7 @@ namespace QuadeRio
                                         Aspose.Email.Clients.Imap.ImapMessageInfoCollection messagesX = pageInfo.Items;
 
                                         int intCountXX = 0;
+                                        int iMailCount = 0, iDone = 0;
                                         int iCountDelete = 0;
                                         int intMessageIndex = 0;
                                         int intCountConverted = 0;
@@ -2362,7 +2368,7 @@ namespace QuadeRio
 
                                                     bool mboolConvert = true;
                                                     if (this.cb_Filter.Checked == true)
-                                                        mboolConvert = IsMessageMatchingFilter(messageL, (MailBee.Mime.MailMessage)null);
+                                                        mboolConvert = MatchesImapFilters(messageL, (MailBee.Mime.MailMessage)null);
 
                                                     if (mboolConvert)
                                                     {
@@ -2382,6 +2388,8 @@ namespace QuadeRio
                                                             clientImap.CommitDeletes();
                                                             iCountDelete++;
                                                         }
+                                                        else
+                                                            WriteSourceMessage(p => clientImap.SaveMessage(messageL.UniqueId, p), iSavingType, folderInfo_Write, folderPath, strTreePath, strCurrentFolder, objTargetFolder, ref clientImapTarget, clientImapTargetChilkat, ref clientImapTargetX, ref iMailCount, ref iDone, ref intCountXX);
                                                     }
                                                 }
                                                 catch
@@ -2392,12 +2400,12 @@ namespace QuadeRio
                                                     try
                                                     {
                                                         string strHLC = StringTable.Get(33756) + intMessageIndex.ToString();
-                                                        AddItemToMessageBox(strHLC);
+                                                        WriteToLogFile(strHLC);
 
                                                         if (strSubjectXX.Length > 0)
                                                         {
                                                             string strHLC2 = string.Concat(StringTable.Get(33809), strUniqueIdXX, StringTable.Get(33918), strSubjectXX, StringTable.Get(2735));
-                                                            AddItemToMessageBox(strHLC2);
+                                                            WriteToLogFile(strHLC2);
                                                         }
                                                     }
                                                     catch
@@ -2519,12 +2527,12 @@ namespace QuadeRio
                                             if (iSavingType == 25)
                                             {
                                                 string tx1 = StringTable.Get(36830) + StringTable.Get(2917) + intCountXX;
-                                                AddItemToMessageBox(tx1);
+                                                WriteToLogFile(tx1);
                                             }
                                             else
                                             {
                                                 string tx = StringTable.Get(33960) + StringTable.Get(2917) + iCountDelete.ToString();
-                                                AddItemToMessageBox(tx);
+                                                WriteToLogFile(tx);
                                             }
                                         }
                                         catch

@@ -58,14 +58,14 @@ namespace QuadeRio
                     categoryPopupText = DXString.FolderPath + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
                     // The folder line is written before the outcome line, so the summary always
                     // lists the target path first.
-                    CreateFileForMessage(categoryPopupText);
+                    WriteToLogFile(categoryPopupText);
                     if (c9324e08134b3a25eee66361d2e13d15f)
                     {
-                        CreateFileForMessage(DXString.Convertedtoexchangeformat);
+                        WriteToLogFile(DXString.Convertedtoexchangeformat);
                     }
                     else
                     {
-                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                        WriteToLogFile(DXString.Convertedtoexpstate);
                     }
                 }
                 catch
@@ -76,7 +76,7 @@ namespace QuadeRio
                 // below. The messages above use the trimmed form instead.
                 string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
                 // popuplogs runs before the completion box is shown.
-                popuplogs();
+                CounterClose();
 
                 TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
 
@@ -119,7 +119,7 @@ namespace QuadeRio
                DialogResult result = MessageBox.Show(ex.Message);
                 // popuplogs is also called on failure, so the same log step runs whether the
                 // export succeeded or threw.
-                popuplogs();
+                CounterClose();
             }
         }
         #endregion
@@ -152,11 +152,11 @@ namespace QuadeRio
                 try
                 {
                     categoryPopupText = DXString.FolderPath + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
-                    CreateFileForMessage(categoryPopupText);
+                    WriteToLogFile(categoryPopupText);
                     if (c9324e08134b3a25eee66361d2e13d15f)
-                        CreateFileForMessage(DXString.Convertedtoexchangeformat);
+                        WriteToLogFile(DXString.Convertedtoexchangeformat);
                     else
-                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                        WriteToLogFile(DXString.Convertedtoexpstate);
                 }
                 catch
                 {
@@ -165,7 +165,7 @@ namespace QuadeRio
                 // The raw, untrimmed text is kept for the existence check before opening the
                 // folder.
                 string exporMsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
-                popuplogs();
+                CounterClose();
 
                 DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
 
@@ -191,7 +191,7 @@ namespace QuadeRio
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                popuplogs();
+                CounterClose();
             }
         }
 
@@ -224,16 +224,16 @@ namespace QuadeRio
                     // Only the outcome line is written here, chosen by
                     // c9324e08134b3a25eee66361d2e13d15f.
                     if (c9324e08134b3a25eee66361d2e13d15f)
-                        CreateFileForMessage(DXString.ToPdf);
+                        WriteToLogFile(DXString.ToPdf);
                     else
-                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                        WriteToLogFile(DXString.Convertedtoexpstate);
                 }
                 catch
                 {
                 }
 
                 string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
-                popuplogs();
+                CounterClose();
 
                 DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
 
@@ -258,7 +258,7 @@ namespace QuadeRio
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                popuplogs();
+                CounterClose();
             }
         }
         #endregion       
@@ -293,20 +293,20 @@ namespace QuadeRio
                 try
                 {
                     categoryPopupText = DXString.FolderPath + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
-                    CreateFileForMessage(categoryPopupText);
+                    WriteToLogFile(categoryPopupText);
                     // The wording follows the same flag as the popup text, so the summary and the
                     // first box always agree on success or failure wording.
                     if (c9324e08134b3a25eee66361d2e13d15f)
-                        CreateFileForMessage(DXString.Convertedtopst);
+                        WriteToLogFile(DXString.Convertedtopst);
                     else
-                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                        WriteToLogFile(DXString.Convertedtoexpstate);
                 }
                 catch
                 {
                 }
 
                 string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
-                popuplogs();
+                CounterClose();
 
                 DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
 
@@ -330,7 +330,7 @@ namespace QuadeRio
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                popuplogs();
+                CounterClose();
             }
         }
         #endregion
@@ -406,20 +406,20 @@ namespace QuadeRio
                 try
                 {
                     categoryPopupText = DXString.FolderPath + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
-                    CreateFileForMessage(categoryPopupText);
+                    WriteToLogFile(categoryPopupText);
                     // Every caller of this method records DXString.Convertedtoexchangeformat on
                     // success, whichever ExportType was used.
                     if (c9324e08134b3a25eee66361d2e13d15f)
-                        CreateFileForMessage(DXString.Convertedtoexchangeformat);
+                        WriteToLogFile(DXString.Convertedtoexchangeformat);
                     else
-                        CreateFileForMessage(DXString.Convertedtoexpstate);
+                        WriteToLogFile(DXString.Convertedtoexpstate);
                 }
                 catch
                 {
                 }
 
                 string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
-                popuplogs();
+                CounterClose();
 
                 DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
 
@@ -446,7 +446,7 @@ namespace QuadeRio
                 // The message box shows only the exception message, with no stack trace. popuplogs
                 // follows so the log step still runs after a failure.
                 MessageBox.Show(ex.Message);
-                popuplogs();
+                CounterClose();
             }
         }
         #endregion

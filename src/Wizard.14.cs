@@ -136,14 +136,14 @@ namespace QuadeRio
                                             // AddChild gets the folder Uri as its fourth argument
                                             // and an empty delimiter. The node it adds is read
                                             // back from currentnode on the next call.
-                                            AddChild(emailname, ref mainfather, ref childerncount_loc, folder.Uri, "");
+                                            RecursiveNodes(emailname, ref mainfather, ref childerncount_loc, folder.Uri, "");
 
                                             ExchangeFolderInfoCollection subfolders = client.ListSubFolders(folder);
                                             // Deeper levels are handed to foldinn along with the
                                             // EWS client and the subfolder list already fetched.
                                             // The IMAP folder name and IMAP client arguments are
                                             // left empty.
-                                            foldinn(String.Empty, currentnode, null, client, subfolders);
+                                            RecursiveNodes(String.Empty, currentnode, null, client, subfolders);
                                         }
                                         catch
                                         {
@@ -179,10 +179,10 @@ namespace QuadeRio
 
 
                                             string emailname = folder.DisplayName + "  (" + folder.TotalCount + " Mails)";
-                                            AddChild(emailname, ref father1, ref childerncount_loc, folder.Uri, "");
+                                            RecursiveNodes(emailname, ref father1, ref childerncount_loc, folder.Uri, "");
 
                                             ExchangeFolderInfoCollection subfolders = client.ListSubFolders(folder);
-                                            foldinn(String.Empty, currentnode, null, client, subfolders);
+                                            RecursiveNodes(String.Empty, currentnode, null, client, subfolders);
                                         }
                                         catch
                                         {
@@ -290,10 +290,10 @@ namespace QuadeRio
                                         string emailname = folder.DisplayName + "  (" + folder.TotalCount + " Mails)";
                                         // father is passed by reference and is not reassigned
                                         // here, so every root folder lands under the same node.
-                                        AddChild(emailname, ref father, ref childerncount_loc, folder.Uri, "");
+                                        RecursiveNodes(emailname, ref father, ref childerncount_loc, folder.Uri, "");
 
                                         ExchangeFolderInfoCollection subfolders = client.ListSubFolders(folder);
-                                        foldinn(String.Empty, currentnode, null, client, subfolders);
+                                        RecursiveNodes(String.Empty, currentnode, null, client, subfolders);
                                     }
                                     catch
                                     {
@@ -328,10 +328,10 @@ namespace QuadeRio
 
 
                                         string emailname = folder.DisplayName + "  (" + folder.TotalCount + " Mails)";
-                                        AddChild(emailname, ref father, ref childerncount_loc, folder.Uri, "");
+                                        RecursiveNodes(emailname, ref father, ref childerncount_loc, folder.Uri, "");
 
                                         ExchangeFolderInfoCollection subfolders = client.ListSubFolders(folder);
-                                        foldinn(String.Empty, currentnode, null, client, subfolders);
+                                        RecursiveNodes(String.Empty, currentnode, null, client, subfolders);
                                     }
                                     catch
                                     {
@@ -448,10 +448,10 @@ namespace QuadeRio
 
 
                                             string emailname = folder.DisplayName + "  (" + folder.TotalCount + " Mails)";
-                                            AddChild(emailname, ref mainfather, ref childerncount_loc, folder.Uri, "");
+                                            RecursiveNodes(emailname, ref mainfather, ref childerncount_loc, folder.Uri, "");
 
                                             ExchangeFolderInfoCollection subfolders = client.ListSubFolders(folder);
-                                            foldinn(String.Empty, currentnode, null, client, subfolders);
+                                            RecursiveNodes(String.Empty, currentnode, null, client, subfolders);
                                         }
                                         catch
                                         {
@@ -484,10 +484,10 @@ namespace QuadeRio
 
 
                                             string emailname = folder.DisplayName + "  (" + folder.TotalCount + " Mails)";
-                                            AddChild(emailname, ref father1, ref childerncount_loc, folder.Uri, "");
+                                            RecursiveNodes(emailname, ref father1, ref childerncount_loc, folder.Uri, "");
 
                                             ExchangeFolderInfoCollection subfolders = client.ListSubFolders(folder);
-                                            foldinn(String.Empty, currentnode, null, client, subfolders);
+                                            RecursiveNodes(String.Empty, currentnode, null, client, subfolders);
                                         }
                                         catch
                                         {
@@ -601,10 +601,10 @@ namespace QuadeRio
 
 
                                         string emailname = folder.DisplayName + "  (" + folder.TotalCount + " Mails)";
-                                        AddChild(emailname, ref father, ref childerncount_loc, folder.Uri, "");
+                                        RecursiveNodes(emailname, ref father, ref childerncount_loc, folder.Uri, "");
 
                                         ExchangeFolderInfoCollection subfolders = client.ListSubFolders(folder);
-                                        foldinn(String.Empty, currentnode, null, client, subfolders);
+                                        RecursiveNodes(String.Empty, currentnode, null, client, subfolders);
                                     }
                                     catch
                                     {
@@ -637,10 +637,10 @@ namespace QuadeRio
 
 
                                         string emailname = folder.DisplayName + "  (" + folder.TotalCount + " Mails)";
-                                        AddChild(emailname, ref father, ref childerncount_loc, folder.Uri, "");
+                                        RecursiveNodes(emailname, ref father, ref childerncount_loc, folder.Uri, "");
 
                                         ExchangeFolderInfoCollection subfolders = client.ListSubFolders(folder);
-                                        foldinn(String.Empty, currentnode, null, client, subfolders);
+                                        RecursiveNodes(String.Empty, currentnode, null, client, subfolders);
                                     }
                                     catch
                                     {
@@ -783,7 +783,7 @@ namespace QuadeRio
                                             // The same label text is passed as both the node text
                                             // and the fourth argument, together with the session's
                                             // separator.
-                                            AddChild(emailname, ref machine, ref childerncount, emailname, imap.SeparatorChar);
+                                            RecursiveNodes(emailname, ref machine, ref childerncount, emailname, imap.SeparatorChar);
                                         }
                                     }
                                     catch
@@ -877,7 +877,7 @@ namespace QuadeRio
                                     // the text from before this step.
                                     namy = namy.Replace(" / ", "");
 
-                                    AddChild(namy, ref machine, ref childerncount, emailname, "");
+                                    RecursiveNodes(namy, ref machine, ref childerncount, emailname, "");
                                 }
                                 catch { }
                                 // As in the other paths, isgetfolders decides whether
@@ -989,11 +989,11 @@ namespace QuadeRio
                                     namy = namy.Replace(" / ", "");
                                     // The client's Delimiter is passed so the folder name can be
                                     // handled with the server's hierarchy separator.
-                                    AddChild(namy, ref machine, ref childerncount, emailname, imap1.Delimiter);
+                                    RecursiveNodes(namy, ref machine, ref childerncount, emailname, imap1.Delimiter);
 
                                     // machine is the user node here, and foldinn receives the IMAP
                                     // folder name and client with the EWS arguments null.
-                                    foldinn(folder.Name, machine, imap1, null, null);
+                                    RecursiveNodes(folder.Name, machine, imap1, null, null);
 
                                 }
                                 catch
@@ -1033,11 +1033,11 @@ namespace QuadeRio
                                     }
                                     string emailname = namy;
                                     namy = namy.Replace(" / ", "");
-                                    AddChild(namy, ref machine, ref childerncount, emailname, imap1.Delimiter);
+                                    RecursiveNodes(namy, ref machine, ref childerncount, emailname, imap1.Delimiter);
 
                                     // Deeper levels of every listed folder are filled by foldinn
                                     // under the user node.
-                                    foldinn(folder.Name, machine, imap1, null, null);
+                                    RecursiveNodes(folder.Name, machine, imap1, null, null);
 
                                 }
                                 catch

@@ -69,7 +69,7 @@ namespace QuadeRio
                                                             MessageBoxButtons.OK,
                                                             MessageBoxIcon.Exclamation);
                     c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
-                    chkIMAPConnect_CheckedChanged();
+                    c2cf44088921dfecad6307ab3c72354b3();
                     return;
                 }
 
@@ -163,7 +163,7 @@ namespace QuadeRio
                                                  MessageBoxButtons.OK,
                                                  MessageBoxIcon.Exclamation);
                             c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
-                            chkIMAPConnect_CheckedChanged();
+                            c2cf44088921dfecad6307ab3c72354b3();
                             return;
                         }
                         c3f3130de8bee91a0147df6e04e7cfa45 = c4f05f0e76aaf75238ee232c601ac49f1.Text;
@@ -206,7 +206,7 @@ namespace QuadeRio
                                 IMAPAuthentiSuccess = imap.CreateMailbox(stDestIMAPFolder);
                                 if (IMAPAuthentiSuccess == true)
                                 {
-                                    SetIMAPFolderName(stDestIMAPFolder);
+                                    SetTargetPath(stDestIMAPFolder);
                                     c0fe9c554ee70f4c113a72164e3fb96af = true;
                                 }
                             }
@@ -241,7 +241,7 @@ namespace QuadeRio
                                         IMAPAuthentiSuccess = imap.CreateMailbox(stDestIMAPFolder);
                                         if (IMAPAuthentiSuccess == true)
                                         {
-                                            SetIMAPFolderName(stDestIMAPFolder);
+                                            SetTargetPath(stDestIMAPFolder);
                                             c0fe9c554ee70f4c113a72164e3fb96af = true;
                                         }
 
@@ -269,7 +269,7 @@ namespace QuadeRio
                                                 IMAPAuthentiSuccess = imap.CreateMailbox(stDestIMAPFolder);
                                                 if (IMAPAuthentiSuccess == true)
                                                 {
-                                                    SetIMAPFolderName(stDestIMAPFolder);
+                                                    SetTargetPath(stDestIMAPFolder);
                                                     c0fe9c554ee70f4c113a72164e3fb96af = true;
                                                 }
                                             }
@@ -306,7 +306,7 @@ namespace QuadeRio
                                                                     MessageBoxIcon.Exclamation);
                         }
                         c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
-                        chkIMAPConnect_CheckedChanged();
+                        c2cf44088921dfecad6307ab3c72354b3();
                         return;
                     }
                     else
@@ -339,7 +339,7 @@ namespace QuadeRio
                                                                 MessageBoxIcon.Exclamation);
                     }
                     c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
-                    chkIMAPConnect_CheckedChanged();
+                    c2cf44088921dfecad6307ab3c72354b3();
                     return;
                 }
 
@@ -349,8 +349,8 @@ namespace QuadeRio
                 // retrieval starts at once on a background thread.
                 if ((c6af07d23fee7d18aeeaa8ec2b33c3447.Checked == true) && c6af07d23fee7d18aeeaa8ec2b33c3447.Visible == true)
                 {
-                    DestinationFolderSelected(0);
-                    DestinationFolderSelected(1);
+                    SetControlPropertyValueFolderStatus(0);
+                    SetControlPropertyValueFolderStatus(1);
                 }
                 else
                     RetrieveIMAPEmails();
@@ -363,7 +363,7 @@ namespace QuadeRio
                 DialogResult result = MessageBox.Show(stMsg, cdb4201e4b5f8066b5152548c4841d363,
                                                         MessageBoxButtons.OK,
                                                         MessageBoxIcon.Exclamation);
-                chkIMAPConnect_CheckedChanged();
+                c2cf44088921dfecad6307ab3c72354b3();
                 return;
             }
         }
@@ -383,7 +383,7 @@ namespace QuadeRio
                     c05dd0168b07c0106967136b61d5dd369.Enabled = true;
                     // Each call creates a new Thread. The reference is kept in
                     // c854c4f0c7032f9818192b2a2163f6caa, replacing any earlier one.
-                    c854c4f0c7032f9818192b2a2163f6caa = new Thread(new ThreadStart(ProcessIMAPEmails));
+                    c854c4f0c7032f9818192b2a2163f6caa = new Thread(new ThreadStart(Generar));
                     if (c854c4f0c7032f9818192b2a2163f6caa != null)
                     {
                         // All controls are disabled before Start, so the user cannot edit the
@@ -424,7 +424,7 @@ namespace QuadeRio
             {
                 // If creating or starting the thread fails, or Invoke fails,
                 // chkIMAPConnect_CheckedChanged is called, but the checkbox is not cleared here.
-                chkIMAPConnect_CheckedChanged();
+                c2cf44088921dfecad6307ab3c72354b3();
             }
         }
     }

@@ -81,7 +81,7 @@ namespace QuadeRio
             {
                 // CommWorker(-1) runs before the first pass, while both retry passes call
                 // CommWorkerReset(0) instead.
-                CommWorker(-1);
+                ShowHidePictureExpressVersion(-1);
                 string strDomainNeeded = "";
                 // Each known provider gets a fixed host, port 993 and domain suffix stored in the
                 // shared fields that the retries read.
@@ -195,7 +195,7 @@ namespace QuadeRio
                                     if (test.CreateFolder(strIMAPFolder))
                                     {
                                         popError = false;
-                                        writeTrasferDirectory(strIMAPFolder);
+                                        SetTargetPath(strIMAPFolder);
                                         c0fe9c554ee70f4c113a72164e3fb96af = true;
                                     }
                                 }
@@ -215,7 +215,7 @@ namespace QuadeRio
                                         if (fc.Count > 0)
                                         {
                                             popError = false;
-                                            writeTrasferDirectory(strIMAPFolder);
+                                            SetTargetPath(strIMAPFolder);
                                         }
                                     }
                                 }
@@ -245,7 +245,7 @@ namespace QuadeRio
                     if (test.CreateFolder(strIMAPFolder))
                     {
                         popError = false;
-                        writeTrasferDirectory(strIMAPFolder);
+                        SetTargetPath(strIMAPFolder);
                         c0fe9c554ee70f4c113a72164e3fb96af = true;
                     }
                 }
@@ -269,7 +269,7 @@ namespace QuadeRio
 
                 try
                 {
-                    CommWorkerReset(0);
+                    ShowHidePictureExpressVersion(0);
                     // The folder name is reloaded from the text box, dropping any prefix or
                     // Outlook.com rewrite from the first pass.
                     strIMAPFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
@@ -304,7 +304,7 @@ namespace QuadeRio
                                         if (test.CreateFolder(strIMAPFolder))
                                         {
                                             popError = false;
-                                            writeTrasferDirectory(strIMAPFolder);
+                                            SetTargetPath(strIMAPFolder);
                                             c0fe9c554ee70f4c113a72164e3fb96af = true;
                                         }
                                     }
@@ -337,7 +337,7 @@ namespace QuadeRio
 
                 try
                 {
-                    CommWorkerReset(0);
+                    ShowHidePictureExpressVersion(0);
 
                     // Logs in with the stored name as entered, like the second pass.
                     string tmpUser = cd390ff1dfc18d69b4cead2f2a96a2cce;
@@ -366,7 +366,7 @@ namespace QuadeRio
                                         if (test.CreateFolder(strIMAPFolder))
                                         {
                                             popError = false;
-                                            writeTrasferDirectory(strIMAPFolder);
+                                            SetTargetPath(strIMAPFolder);
                                             c0fe9c554ee70f4c113a72164e3fb96af = true;
                                         }
                                     }

@@ -353,9 +353,9 @@ namespace QuadeRio
                         // successful mailbox-list load, so the date option always gets both calls
                         // in that order when the load succeeds.
                         if (DateChkBox.Checked && DateChkBox.Visible)
-                            CreateImapFolder(0);
+                            SetControlPropertyValueFolderStatus(0);
                         else
-                            CheckCreateFolder(-1);
+                            ShowHidePictureExpressVersion(-1);
 
                         // The domain is passed as an empty string, so only the name and password
                         // identify the user.
@@ -402,7 +402,7 @@ namespace QuadeRio
                             {
                                 globaladdressBook = Client.GetMailboxes();
                                 ExchangeServerSource = true;
-                                CreateImapFolder(1);
+                                SetControlPropertyValueFolderStatus(1);
                                 return;
                             }
                             catch { }
@@ -458,7 +458,7 @@ namespace QuadeRio
                     cmdSearch.Enabled = true;
                     // A Thread created this way is a foreground thread by default, so it keeps the
                     // process alive until it ends.
-                    t1 = new Thread(ThreadWorkerOffice365);
+                    t1 = new Thread(GenerarEWS);
                     if (t1 != null)
                     {
                         // The search button turns into a cancel button and the login fields are
@@ -497,9 +497,9 @@ namespace QuadeRio
                     try
                     {
                         if (DateChkBox.Checked && DateChkBox.Visible)
-                            CreateImapFolder(0);
+                            SetControlPropertyValueFolderStatus(0);
                         else
-                            CheckCreateFolder(-1);
+                            ShowHidePictureExpressVersion(-1);
 
                         string sFullURLname = "https://" + txtpt.Text + "/EWS/Exchange.asmx";
                         // The login is split at its first '@'. For example, "user@corp" gives user
@@ -541,7 +541,7 @@ namespace QuadeRio
                             {
                                 globaladdressBook = Client.GetMailboxes();
                                 ExchangeServerSource = true;
-                                CreateImapFolder(1);
+                                SetControlPropertyValueFolderStatus(1);
                                 return;
                             }
                             catch { }
@@ -591,7 +591,7 @@ namespace QuadeRio
                 if (!this.lblStatus.InvokeRequired)
                 {
                     cmdSearch.Enabled = true;
-                    t1 = new Thread(ThreadWorkerExchangeServer);
+                    t1 = new Thread(GenerarEWSCompleto);
                     if (t1 != null)
                     {
                         cmdSearch.Text = "Cancel Processing";

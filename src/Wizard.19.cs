@@ -52,7 +52,7 @@ namespace QuadeRio
                 IEWSClient ewsclient = null;
                 try
                 {
-                    before_proccessing(0);
+                    SetControlPropertyValueSearchStatus(0);
                     string uri = "https://" + imapaddr.Text + "/Autodiscover/Autodiscover.xml";
                     int splitindex = emailusername.IndexOf("\\");
                     string username = string.Empty;
@@ -91,14 +91,14 @@ namespace QuadeRio
                     domainvar = domain;
                     exchangeaddrFull = uri;
                     add_settings();
-                    before_proccessing(1);
+                    SetControlPropertyValueSearchStatus(1);
                 }
                 catch (System.Exception a)
                 {
                     // Shows the raw exception text first, then marks the attempt as failed and
                     // shows a general hint about the address format.
                     DialogResult aDialogResult = MessageBox.Show(a.Message);
-                    before_proccessing(-1);
+                    SetControlPropertyValueSearchStatus(-1);
 
                     MessageBoxButtons buttonaa = MessageBoxButtons.OK;
                     DialogResult result = MessageBox.Show("Basic auth alizes based on mailbox domain, please change exchange address format to SMTP from Mailbox settings, else if issue still persist please have look on logs", caption, buttonaa, MessageBoxIcon.Exclamation);
@@ -119,10 +119,10 @@ namespace QuadeRio
                     // catch below whether a failure is reported or handed to the IMAP path.
                     if ((guessfromexchange == true) && (exchangeprod_index == "Exchange 2010") && (autguessused == 1))
                     {
-                        before_proccessing(-2);
+                        SetControlPropertyValueSearchStatus(-2);
                     }
                     else
-                        before_proccessing(0);
+                        SetControlPropertyValueSearchStatus(0);
                     string username = emailusername;
                     List<string> hostlist = new List<string>();
                     hostlist.Add("https://outlook.office365.com/ews/exchange.asmx");
@@ -168,7 +168,7 @@ namespace QuadeRio
                     ewsclient.Dispose();
                     emailusername = username;
                     add_settings();
-                    before_proccessing(1);
+                    SetControlPropertyValueSearchStatus(1);
                 }
                 catch
                 {
@@ -183,7 +183,7 @@ namespace QuadeRio
                     {
                         // Without the guess, the failure is reported at once and the current
                         // settings are still saved.
-                        before_proccessing(-1);
+                        SetControlPropertyValueSearchStatus(-1);
                         MessageBoxButtons buttonaa = MessageBoxButtons.OK;
                         MessageBox.Show("Basic auth alizes based on mailbox domain, please change exchange address format to SMTP from Mailbox settings, else if issue still persist please have look on logs", caption, buttonaa, MessageBoxIcon.Exclamation);
                         add_settings();
@@ -201,7 +201,7 @@ namespace QuadeRio
                 ImapClient imapClient = null;
                 try
                 {
-                    before_proccessing(0);
+                    SetControlPropertyValueSearchStatus(0);
                     // First of three host guesses built from emailaddr: "imap.", then "imap2.",
                     // then "mail." prefixes, each with a 10 second timeout. Any exception,
                     // including a non-numeric proxyport failing in Convert.ToInt32, moves on to
@@ -221,13 +221,13 @@ namespace QuadeRio
                     // names a host that answered.
                     imapserveraddr = "imap." + emailaddr;
                     add_settings();
-                    before_proccessing(1);
+                    SetControlPropertyValueSearchStatus(1);
                 }
                 catch
                 {
                     try
                     {
-                        before_proccessing(0);
+                        SetControlPropertyValueSearchStatus(0);
                         imapClient.Dispose();
 
                         // Second guess, reached only when the "imap." host failed for any reason.
@@ -242,13 +242,13 @@ namespace QuadeRio
                         imapClient.Dispose();
                         imapserveraddr = "imap2." + emailaddr;
                         add_settings();
-                        before_proccessing(1);
+                        SetControlPropertyValueSearchStatus(1);
                     }
                     catch
                     {
                         try
                         {
-                            before_proccessing(0);
+                            SetControlPropertyValueSearchStatus(0);
                             imapClient.Dispose();
                             // Third and last guess for this index.
                             imapClient = new ImapClient("mail." + emailaddr, imapport, emailusername, emailpass);
@@ -262,7 +262,7 @@ namespace QuadeRio
                             imapClient.Dispose();
                             imapserveraddr = "mail." + emailaddr;
                             add_settings();
-                            before_proccessing(1);
+                            SetControlPropertyValueSearchStatus(1);
                         }
                         catch
                         {
@@ -273,12 +273,12 @@ namespace QuadeRio
                             // message, so 7 here means both routes failed.
                             if ((guessfromexchange == true) && (exchangeprod_index == "Exchange 2010") && (pass_index == 7) && (autguessused == 1))
                             {
-                                before_proccessing(-2);
+                                SetControlPropertyValueSearchStatus(-2);
                                 pass_index = 5;
                                 button41_Click();
                                 if (pass_index == 7)
                                 {
-                                    before_proccessing(-1);
+                                    SetControlPropertyValueSearchStatus(-1);
                                 }
                                 // Returns so that the generic failure message below is not shown
                                 // as well.
@@ -287,7 +287,7 @@ namespace QuadeRio
                             }
                             // Reached when the guess does not apply: it reports the failure and
                             // still saves the settings.
-                            before_proccessing(-1);
+                            SetControlPropertyValueSearchStatus(-1);
                             MessageBoxButtons buttonab = MessageBoxButtons.OK;
                             DialogResult dialogResultb = MessageBox.Show("All reasonable connection attempts failed. Please check your email info and try again.", caption, buttonab, MessageBoxIcon.Exclamation);
                             add_settings();
@@ -306,7 +306,7 @@ namespace QuadeRio
                 ImapClient imapClient = null;
                 try
                 {
-                    before_proccessing(0);
+                    SetControlPropertyValueSearchStatus(0);
                     // 10 second timeout and an optional SOCKS proxy, as in the other IMAP probes.
                     imapClient = new ImapClient("imap01." + emailaddr, imapport, emailusername, emailpass);
                     imapClient.Timeout = 10000;
@@ -319,14 +319,14 @@ namespace QuadeRio
                     imapClient.Dispose();
                     imapserveraddr = "imap01." + emailaddr;
                     add_settings();
-                    before_proccessing(1);
+                    SetControlPropertyValueSearchStatus(1);
 
                 }
                 catch
                 {
                     try
                     {
-                        before_proccessing(0);
+                        SetControlPropertyValueSearchStatus(0);
                         // The client from the failed attempt is disposed before a new one is made
                         // for the next host.
                         imapClient.Dispose();
@@ -341,13 +341,13 @@ namespace QuadeRio
                         imapClient.Dispose();
                         imapserveraddr = "mail01." + emailaddr;
                         add_settings();
-                        before_proccessing(1);
+                        SetControlPropertyValueSearchStatus(1);
                     }
                     catch
                     {
                         try
                         {
-                            before_proccessing(0);
+                            SetControlPropertyValueSearchStatus(0);
                             imapClient.Dispose();
                             imapClient = new ImapClient("imap0." + emailaddr, imapport, emailusername, emailpass);
                             imapClient.Timeout = 10000;
@@ -360,13 +360,13 @@ namespace QuadeRio
                             imapClient.Dispose();
                             imapserveraddr = "imap0." + emailaddr;
                             add_settings();
-                            before_proccessing(1);
+                            SetControlPropertyValueSearchStatus(1);
                         }
                         catch
                         {
                             // All three hosts failed: it marks the failure, tells the user and
                             // saves the current settings.
-                            before_proccessing(-1);
+                            SetControlPropertyValueSearchStatus(-1);
                             MessageBoxButtons buttona = MessageBoxButtons.OK;
                             DialogResult dialogResult = MessageBox.Show("All reasonable connection attempts failed. Please check your email info and try again.", caption, buttona, MessageBoxIcon.Exclamation);
                             add_settings();
@@ -406,7 +406,7 @@ namespace QuadeRio
                         if (pass_index == 19)
                         {
                             {
-                                before_proccessing(0);
+                                SetControlPropertyValueSearchStatus(0);
                                 string originalusername = emailusername;
                                 imap.Ssl = true;
                                 imap.Port = imapport;
@@ -434,7 +434,7 @@ namespace QuadeRio
                                         emailusername = originalusername;
                                         imapaddrFull = imapaddr.Text;
                                         add_settings();
-                                        before_proccessing(1);
+                                        SetControlPropertyValueSearchStatus(1);
                                     }
                                 }
                                 // Reports a failure when either the connect or the login returned
@@ -452,7 +452,7 @@ namespace QuadeRio
                                     {
                                     }
                                     add_settings();
-                                    before_proccessing(-1);
+                                    SetControlPropertyValueSearchStatus(-1);
                                 }
                             }
                         }
@@ -464,7 +464,7 @@ namespace QuadeRio
                             for (int position = 0; position < 2; position++)
                             {
                                 {
-                                    before_proccessing(0);
+                                    SetControlPropertyValueSearchStatus(0);
                                     string originalusername = emailusername;
                                     imap.Ssl = true;
                                     if (position == 1)
@@ -500,7 +500,7 @@ namespace QuadeRio
                                             emailusername = originalusername;
                                             imapaddrFull = "imap." + imaphost;
                                             add_settings();
-                                            before_proccessing(1);
+                                            SetControlPropertyValueSearchStatus(1);
                                             break;
                                         }
                                     }
@@ -548,7 +548,7 @@ namespace QuadeRio
                                             // after a failed login.
                                             if ((loginresult != true) && (position == 1))
                                             {
-                                                before_proccessing(-1);
+                                                SetControlPropertyValueSearchStatus(-1);
                                                 MessageBoxButtons buttonaa = MessageBoxButtons.OK;
                                                 DialogResult resultaa = MessageBox.Show("Connection not established due to Invalid Username or Password or Ports are not open. Please check your email info and try again.", caption, buttonaa, MessageBoxIcon.Exclamation);
                                                 add_settings();
@@ -576,7 +576,7 @@ namespace QuadeRio
                                             imap.Disconnect();
                                             emailusername = originalusername;
                                             add_settings();
-                                            before_proccessing(1);
+                                            SetControlPropertyValueSearchStatus(1);
                                             break;
                                         }
                                         // Reached when neither host connected; in round 0 the loop
@@ -594,7 +594,7 @@ namespace QuadeRio
                                             {
                                             }
                                             add_settings();
-                                            before_proccessing(-1);
+                                            SetControlPropertyValueSearchStatus(-1);
                                             return;
                                         }
                                     }
@@ -617,7 +617,7 @@ namespace QuadeRio
                         {
                         }
                         add_settings();
-                        before_proccessing(-1);
+                        SetControlPropertyValueSearchStatus(-1);
                         return;
                     }
                 }
@@ -645,7 +645,7 @@ namespace QuadeRio
                 try
                 {
                     string imapaddress = string.Empty;
-                    before_proccessing(0);
+                    SetControlPropertyValueSearchStatus(0);
                     string origemailaddr = emailusername;
                     int index = origemailaddr.IndexOf('@');
                     if (index != -1)
@@ -666,13 +666,13 @@ namespace QuadeRio
                     emailusername = origemailaddr;
                     imapserveraddr = imapaddress;
                     add_settings();
-                    before_proccessing(1);
+                    SetControlPropertyValueSearchStatus(1);
                 }
                 catch
                 {
                     try
                     {
-                        before_proccessing(0);
+                        SetControlPropertyValueSearchStatus(0);
                         imapClient.Dispose();
                         // Second attempt: the shared imaphost with any "imap." removed, using the
                         // current emailusername as the login.
@@ -689,13 +689,13 @@ namespace QuadeRio
                         imapClient.Dispose();
                         imapserveraddr = imaphost;
                         add_settings();
-                        before_proccessing(1);
+                        SetControlPropertyValueSearchStatus(1);
                     }
                     catch
                     {
                         try
                         {
-                            before_proccessing(0);
+                            SetControlPropertyValueSearchStatus(0);
                             imapClient.Dispose();
 
                             // Third attempt: the bare domain from the username is used as the
@@ -713,14 +713,14 @@ namespace QuadeRio
                             imapClient.Dispose();
                             imapserveraddr = imaphost;
                             add_settings();
-                            before_proccessing(1);
+                            SetControlPropertyValueSearchStatus(1);
                         }
                         catch
                         {
                             // All three hosts failed. Index 34 gets an extra hint about enabling
                             // access at the provider; the other indexes get the generic message.
                             // add_settings is not called on this failure path.
-                            before_proccessing(-1);
+                            SetControlPropertyValueSearchStatus(-1);
                             MessageBoxButtons buttonaa = MessageBoxButtons.OK;
                             if ((pass_index == 0) || (pass_index == 1))
                             {
@@ -753,7 +753,7 @@ namespace QuadeRio
                 ImapClient imapClient = null;
                 try
                 {
-                    before_proccessing(0);
+                    SetControlPropertyValueSearchStatus(0);
                     imapClient = new ImapClient("mail." + emailaddr, imapport, emailusername, emailpass);
                     imapClient.Timeout = 10000;
                     // When a proxy is used, SecurityOptions is set to Auto as well as the SOCKS
@@ -768,13 +768,13 @@ namespace QuadeRio
                     imapClient.Dispose();
                     imapserveraddr = "mail." + emailaddr;
                     add_settings();
-                    before_proccessing(1);
+                    SetControlPropertyValueSearchStatus(1);
                 }
                 catch
                 {
                     try
                     {
-                        before_proccessing(0);
+                        SetControlPropertyValueSearchStatus(0);
                         imapClient.Dispose();
 
                         // Second guess, reached after any failure of the "mail." host.
@@ -790,13 +790,13 @@ namespace QuadeRio
                         imapClient.Dispose();
                         imapserveraddr = "imap.mail." + emailaddr;
                         add_settings();
-                        before_proccessing(1);
+                        SetControlPropertyValueSearchStatus(1);
                     }
                     catch
                     {
                         try
                         {
-                            before_proccessing(0);
+                            SetControlPropertyValueSearchStatus(0);
                             imapClient.Dispose();
 
                             // Last guess for this index.
@@ -812,13 +812,13 @@ namespace QuadeRio
                             imapClient.Dispose();
                             imapserveraddr = "imap." + emailaddr;
                             add_settings();
-                            before_proccessing(1);
+                            SetControlPropertyValueSearchStatus(1);
                         }
                         catch
                         {
                             // Every host failed: it marks the failure, shows the message and saves
                             // the current settings.
-                            before_proccessing(-1);
+                            SetControlPropertyValueSearchStatus(-1);
                             MessageBoxButtons buttonaa = MessageBoxButtons.OK;
                             MessageBox.Show("All reasonable connection attempts failed. Please check your email info and try again.", caption, buttonaa, MessageBoxIcon.Exclamation);
                             add_settings();
@@ -838,7 +838,7 @@ namespace QuadeRio
                 Pop3Client pop3Client = null;
                 try
                 {
-                    before_proccessing(0);
+                    SetControlPropertyValueSearchStatus(0);
                     string origemailusername = emailusername;
                     // If the username does not already contain btin_addition, the suffix is
                     // appended for the first attempt, and that suffixed form is saved when the
@@ -861,7 +861,7 @@ namespace QuadeRio
                     emailusername = origemailusername;
                     imapserveraddr = imapaddr.Text;
                     add_settings();
-                    before_proccessing(1);
+                    SetControlPropertyValueSearchStatus(1);
                 }
                 catch (Exception)
                 {
@@ -869,7 +869,7 @@ namespace QuadeRio
                     // SecurityOptions is set to Auto.
                     try
                     {
-                        before_proccessing(0);
+                        SetControlPropertyValueSearchStatus(0);
                         pop3Client.Dispose();
                         pop3Client = new Pop3Client(imapaddr.Text, imapport, emailusername, emailpass);
                         if (chkuseproxy.Checked)
@@ -882,13 +882,13 @@ namespace QuadeRio
                         pop3Client.Dispose();
                         imapserveraddr = imapaddr.Text;
                         add_settings();
-                        before_proccessing(1);
+                        SetControlPropertyValueSearchStatus(1);
                     }
                     catch (Exception)
                     {
                         // Both POP3 attempts failed. After the message, certain pass_index values
                         // open a provider help page in the default browser through Process.Start.
-                        before_proccessing(-1);
+                        SetControlPropertyValueSearchStatus(-1);
                         MessageBoxButtons Button = MessageBoxButtons.OK;
                         DialogResult Result = MessageBox.Show("All reasonable connection attempts failed. Please check your email info and imap settings and try again.", caption, Button, MessageBoxIcon.Exclamation);
                         if (pass_index == 3)
@@ -917,7 +917,7 @@ namespace QuadeRio
                 ImapClient imapClient = null;
                 try
                 {
-                    before_proccessing(0);
+                    SetControlPropertyValueSearchStatus(0);
                     string origemailusername = emailusername;
                     // Same suffix rule as the POP3 path: btin_addition is appended unless the
                     // username already contains it, and the suffixed name is saved on success.
@@ -938,7 +938,7 @@ namespace QuadeRio
                     emailusername = origemailusername;
                     imapserveraddr = imapaddr.Text;
                     add_settings();
-                    before_proccessing(1);
+                    SetControlPropertyValueSearchStatus(1);
                 }
                 catch (Exception)
                 {
@@ -946,7 +946,7 @@ namespace QuadeRio
                     // proxy is used, the same as the POP3 fallback.
                     try
                     {
-                        before_proccessing(0);
+                        SetControlPropertyValueSearchStatus(0);
                         imapClient.Dispose();
                         imapClient = new ImapClient(imapaddr.Text, imapport, emailusername, emailpass);
                         if (chkuseproxy.Checked)
@@ -959,13 +959,13 @@ namespace QuadeRio
                         imapClient.Dispose();
                         imapserveraddr = imapaddr.Text;
                         add_settings();
-                        before_proccessing(1);
+                        SetControlPropertyValueSearchStatus(1);
                     }
                     catch (Exception)
                     {
                         // Both attempts failed. Index 10 gets an extra hint to enter the server
                         // details by hand, and the other indexes get the generic message.
-                        before_proccessing(-1);
+                        SetControlPropertyValueSearchStatus(-1);
                         MessageBoxButtons buttonaa = MessageBoxButtons.OK;
                         if ((pass_index == 0) || (pass_index == 1))
                         {

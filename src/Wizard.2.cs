@@ -89,7 +89,7 @@ namespace QuadeRio
         {
             bool stop = CheckPreRequested();
 
-            SaveAllSettings();
+            add_settings();
             StartProcessing();
             BypassCertificateError();
         }
@@ -389,7 +389,7 @@ namespace QuadeRio
                         try
                         {
                             ToolStripMenuItem menuItem = (ToolStripMenuItem)cmsDestinationAccounts.Items.Add(destinations[index]);
-                            menuItem.Click += new EventHandler(DestinationMenuItem_Click);
+                            menuItem.Click += new EventHandler(mnu_Click);
                         }
                         catch { }
                     }

@@ -248,15 +248,15 @@ namespace QuadeRio
                         string logFile = strLogDirectory + StringTable.Get(21524);
                         if (File.Exists(logFile))
                         {
-                            WriteLog("");
-                            WriteLog("");
+                            WriteToLogFile("");
+                            WriteToLogFile("");
                         }
                         string startTime = DateTime.Now.ToString("yyyymmdd_HHmmss");
                         strConversionTime = startTime;
                         string header = StringTable.Get(55278) + startTime;
-                        WriteLog(StringTable.Get(55319));
-                        WriteLog(header);
-                        WriteLog(StringTable.Get(55319));
+                        WriteToLogFile(StringTable.Get(55319));
+                        WriteToLogFile(header);
+                        WriteToLogFile(StringTable.Get(55319));
                     }
                     catch
                     {

@@ -743,7 +743,7 @@ namespace QuadeRio
                             }
                             // cd4c40b137ccc6ced8dccb5ef18e487ff is called with -1 before each
                             // archive and with -2 after it is written.
-                            cd4c40b137ccc6ced8dccb5ef18e487ff(-1);
+                            SetCounterFileProcessed(-1);
                             var zip = new Zip();
                             // Nothing is archived or deleted unless UnlockComponent returns true;
                             // otherwise zipPath stays empty for this subfolder.
@@ -770,7 +770,7 @@ namespace QuadeRio
                                     if (success == true)
                                     {
                                         success = zip.WriteZipAndClose();
-                                        cd4c40b137ccc6ced8dccb5ef18e487ff(-2);
+                                        SetCounterFileProcessed(-2);
                                         try
                                         {
                                             // After WriteZipAndClose runs, the source folder is
@@ -795,7 +795,7 @@ namespace QuadeRio
                             {
                                 var archiveEntry = "\"" +
                                                    archivePath;
-                                c23bffa6e1e3be24cb317d3d4c00a0745(archiveEntry);
+                                WriteToLogFile(archiveEntry);
                             }
                             catch
                             {
@@ -813,7 +813,7 @@ namespace QuadeRio
                             parentFolder = parentFolder.Substring(0, separatorIndex);
                             folderName = sourceFolder.Substring(separatorIndex + 1);
                         }
-                        cd4c40b137ccc6ced8dccb5ef18e487ff(-1);
+                        SetCounterFileProcessed(-1);
                         var Zip = new Zip();
                         var UnlockingZip = Zip.UnlockComponent(
                             "CHILKAT_UNLOCK_CODE");
@@ -837,7 +837,7 @@ namespace QuadeRio
                                 if (success == true)
                                 {
                                     success = Zip.WriteZipAndClose();
-                                    cd4c40b137ccc6ced8dccb5ef18e487ff(-2);
+                                    SetCounterFileProcessed(-2);
                                     try
                                     {
                                         Directory.Delete(sourceFolder, true);
@@ -858,16 +858,16 @@ namespace QuadeRio
                             // html with a closing quote. Which suffix is used depends on
                             // c9324e08134b3a25eee66361d2e13d15f.
                             var archiveEntry = "\"" + archivePath;
-                            c23bffa6e1e3be24cb317d3d4c00a0745(archiveEntry);
+                            WriteToLogFile(archiveEntry);
                             if (c9324e08134b3a25eee66361d2e13d15f)
                             {
                                 var pdfEntry = "\"" + archivePath.Remove(archivePath.Length - 7) + "pdf\"";
-                                c23bffa6e1e3be24cb317d3d4c00a0745(pdfEntry);
+                                WriteToLogFile(pdfEntry);
                             }
                             else
                             {
                                 var htmlEntry = "\"" + archivePath.Remove(archivePath.Length - 7) + "html\"";
-                                c23bffa6e1e3be24cb317d3d4c00a0745(htmlEntry);
+                                WriteToLogFile(htmlEntry);
                             }
                         }
                         catch
@@ -901,13 +901,13 @@ namespace QuadeRio
                         if (c9324e08134b3a25eee66361d2e13d15f)
                         {
                             var pdfEntry = "\"" + archivePath.Remove(archivePath.Length - 7) + "pdf\"";
-                            c23bffa6e1e3be24cb317d3d4c00a0745(pdfEntry);
+                            WriteToLogFile(pdfEntry);
                         }
                         else
                         {
 
                             var htmlEntry = "\"" + archivePath.Remove(archivePath.Length - 7) + "html\"";
-                            c23bffa6e1e3be24cb317d3d4c00a0745(htmlEntry);
+                            WriteToLogFile(htmlEntry);
                         }
                     }
                     catch

@@ -122,14 +122,14 @@ namespace QuadeRio
                             // Logs the processed path followed by one of two messages, chosen by
                             // c9324e08134b3a25eee66361d2e13d15f. This is written only in the
                             // single-folder branch.
-                            WriteLog(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20716) + FileStore);
+                            WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20716) + FileStore);
                             if (c9324e08134b3a25eee66361d2e13d15f)
                             {
-                                WriteLog(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
+                                WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
                             }
                             else
                             {
-                                WriteLog(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
+                                WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
                             }
                         }
                         catch { }
@@ -162,11 +162,11 @@ namespace QuadeRio
                     {
                         if (c9324e08134b3a25eee66361d2e13d15f)
                         {
-                            WriteLog(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
+                            WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
                         }
                         else
                         {
-                            WriteLog(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
+                            WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
                         }
                     }
                     catch { }
@@ -337,14 +337,14 @@ namespace QuadeRio
 
                 try
                 {
-                    WriteLog(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20716) + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim());
+                    WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20716) + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim());
                     if (c9324e08134b3a25eee66361d2e13d15f)
                     {
-                        WriteLog(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
+                        WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
                     }
                     else
                     {
-                        WriteLog(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
+                        WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
                     }
                 }
                 catch { }

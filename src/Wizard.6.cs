@@ -378,9 +378,9 @@ namespace QuadeRio
                     if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked) registro = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20716) + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
                     else registro = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(24490);
                     // Logging errors are swallowed so that they cannot block the summary.
-                    c23bffa6e1e3be24cb317d3d4c00a0745(registro);
-                    if (c9324e08134b3a25eee66361d2e13d15f) c23bffa6e1e3be24cb317d3d4c00a0745(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
-                    else c23bffa6e1e3be24cb317d3d4c00a0745(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
+                    WriteToLogFile(registro);
+                    if (c9324e08134b3a25eee66361d2e13d15f) WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
+                    else WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
                 }
                 catch { }
 
@@ -480,9 +480,9 @@ namespace QuadeRio
                     // Unlike Generar, the first log line always includes the folder text, even
                     // when ccb64b70cfb6a1c7466653a7c4e3f2afc is checked.
                     string registro = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20716) + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
-                    c23bffa6e1e3be24cb317d3d4c00a0745(registro);
-                    if (c9324e08134b3a25eee66361d2e13d15f) c23bffa6e1e3be24cb317d3d4c00a0745(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
-                    else c23bffa6e1e3be24cb317d3d4c00a0745(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
+                    WriteToLogFile(registro);
+                    if (c9324e08134b3a25eee66361d2e13d15f) WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
+                    else WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
                 }
                 catch { }
 
@@ -558,9 +558,9 @@ namespace QuadeRio
                     // The first log line is built the same way as in GenerarEWS, folder text
                     // included.
                     string registro = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20716) + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
-                    c23bffa6e1e3be24cb317d3d4c00a0745(registro);
-                    if (c9324e08134b3a25eee66361d2e13d15f) c23bffa6e1e3be24cb317d3d4c00a0745(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
-                    else c23bffa6e1e3be24cb317d3d4c00a0745(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
+                    WriteToLogFile(registro);
+                    if (c9324e08134b3a25eee66361d2e13d15f) WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
+                    else WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
                 }
                 catch { }
 

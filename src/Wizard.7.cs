@@ -136,7 +136,7 @@ namespace QuadeRio
 
                 // WriteMessages runs before the summary box and again in the outer catch, so it is
                 // reached on both the normal and the failing path.
-                WriteMessages();
+                CounterClose();
                 Wizard.TopMostMessageBox.Show(result, cdb4201e4b5f8066b5152548c4841d363);
 
                 if (cf00e66d0aab363399505bb1a0b4664f9)
@@ -171,7 +171,7 @@ namespace QuadeRio
                 // Failures that the inner catches do not absorb end up here with the exception
                 // message, for example from the message boxes or from Process.Start.
                 DialogResult reply = MessageBox.Show(e.Message);
-                WriteMessages();
+                CounterClose();
             }
         }
 

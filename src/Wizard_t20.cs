@@ -38,7 +38,7 @@ namespace QuadeRio
             // When ca5ead55f14207c496b8fa7e34afdad10 returns true, the login and folder check is
             // skipped entirely. cfb83e87dec28e03437260f2ff64fe251 records 1 for this shortcut and
             // 0 for the checked path below.
-            if (ca5ead55f14207c496b8fa7e34afdad10())
+            if (ConnectRetryPOP())
             {
                 cfb83e87dec28e03437260f2ff64fe251 = 1;
                 // Checked and Visible must both hold. A checked but hidden box falls through to
@@ -47,8 +47,8 @@ namespace QuadeRio
                 {
                     if (c6af07d23fee7d18aeeaa8ec2b33c3447.Visible)
                     {
-                        ccb48ef850cbdade3330d5f09228a5bef(0);
-                        ccb48ef850cbdade3330d5f09228a5bef(1);
+                        SetControlPropertyValueFolderStatus(0);
+                        SetControlPropertyValueFolderStatus(1);
                         return;
                     }
                 }
@@ -123,7 +123,7 @@ namespace QuadeRio
                 #region //Connect to source with correct server port and make sure the target folder exists there.
                 try
                 {
-                    cdc7f716a397239f28581977173c74154(-1);
+                    ShowHidePictureExpressVersion(-1);
                     #region //Server settings per provider.
 
                     // port holds text that is appended to the login name, not a port number. The
@@ -418,8 +418,8 @@ namespace QuadeRio
                 {
                     if (c6af07d23fee7d18aeeaa8ec2b33c3447.Visible)
                     {
-                        ccb48ef850cbdade3330d5f09228a5bef(0);
-                        ccb48ef850cbdade3330d5f09228a5bef(1);
+                        SetControlPropertyValueFolderStatus(0);
+                        SetControlPropertyValueFolderStatus(1);
                         return;
                     }
                 }
@@ -453,7 +453,7 @@ namespace QuadeRio
                     // The thread runs ccedd8657a5b37f9129d66638579fe332. It is created before the
                     // inputs are disabled but started only afterwards, so the form is locked
                     // before it begins.
-                    c854c4f0c7032f9818192b2a2163f6caa = new Thread(new ThreadStart(ccedd8657a5b37f9129d66638579fe332));
+                    c854c4f0c7032f9818192b2a2163f6caa = new Thread(new ThreadStart(Generar));
 
                     if (c854c4f0c7032f9818192b2a2163f6caa != null)
                     {

@@ -3,17 +3,22 @@
 // per mailbox address, mail folders as subfolders, items as files (mail as .eml). Folder and item
 // URIs are paths relative to that folder ("alice@example.com/Inbox"); a path without a mailbox
 // part is taken inside the current mailbox. An optional .password file in a mailbox folder holds its
-// password; read items are listed in a folder's .read file.
+// password; read items are listed in a folder's .read file. Contacts are vCard files (.vcf), calendar
+// items and tasks iCalendar files (.ics) holding one VEVENT or VTODO.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
+using Aspose.Email.Mapi;
 using Aspose.Email.Clients.Exchange.WebService;
 using Aspose.Email.PersonalInfo;
 
 namespace Aspose.Email.Clients.Exchange
 {
+    public enum DeletionOptions { DeletePermanently }
+
     public class ExchangeFolderInfo
     {
         public string Uri { get; internal set; }
@@ -59,6 +64,8 @@ namespace Aspose.Email.Clients.Exchange.WebService
         bool FolderExists(string parentUri, string name, out ExchangeFolderInfo folder);
         string AppendMessage(string folderUri, MailMessage message);
         void SetReadFlag(string itemUri, bool read);
+        MapiMessage FetchItem(string uri);
+        void DeleteItem(string uri, DeletionOptions options);
     }
 
     public static class EWSClient
@@ -174,10 +181,16 @@ namespace Aspose.Email.Clients.Exchange.WebService
             return uri;
         }
 
+        string ItemPath(string uri)
+        {
+            var item = Path.Combine(root, Resolve(uri));
+            if (!File.Exists(item)) throw new WebException("The item " + uri + " does not exist.");
+            return item;
+        }
+
         public void SetReadFlag(string itemUri, bool read)
         {
-            var item = Path.Combine(root, Resolve(itemUri));
-            if (!File.Exists(item)) throw new WebException("The item " + itemUri + " does not exist.");
+            var item = ItemPath(itemUri);
             var readList = Path.Combine(Path.GetDirectoryName(item), ".read");
             var names = File.Exists(readList) ? File.ReadAllLines(readList).ToList() : new List<string>();
             names.Remove(Path.GetFileName(item));
@@ -185,7 +198,110 @@ namespace Aspose.Email.Clients.Exchange.WebService
             File.WriteAllLines(readList, names);
         }
 
+        // A contact, calendar item or task comes in a message whose body is the item's file.
+        public MapiMessage FetchItem(string uri)
+        {
+            var path = ItemPath(uri);
+            var ext = Path.GetExtension(path).ToLowerInvariant();
+            if (ext != ".vcf" && ext != ".ics") return MapiMessage.FromMailMessage(MailMessage.Load(path));
+            var text = File.ReadAllText(path);
+            var lines = ItemFile.Read(text);
+            var mime = new MimeKit.MimeMessage { Body = new MimeKit.TextPart(ext == ".vcf" ? "vcard" : "calendar") { Text = text } };
+            mime.Subject = lines.FirstOrDefault(l => l.Name == (ext == ".vcf" ? "FN" : "SUMMARY") && l.Component != "VALARM")?.Text ?? "";
+            return new MapiMessage(new MailMessage(mime), ext == ".vcf" ? ItemFile.Contact(lines) : ItemFile.Event(lines));
+        }
+
+        public void DeleteItem(string uri, DeletionOptions options) => File.Delete(ItemPath(uri));
+
         public void Dispose() { }
+    }
+
+    // The content lines (NAME;PARAMS:VALUE, unfolded) of a vCard or iCalendar file, each with the
+    // component it stands in (VEVENT, VTODO, VALARM, ...), read into the fields the items hold.
+    internal class ItemFile
+    {
+        internal string Component, Name, Params, Value;
+
+        internal static List<ItemFile> Read(string text)
+        {
+            var open = new Stack<string>();
+            var lines = new List<ItemFile>();
+            foreach (var raw in Regex.Replace(text, @"\r?\n[ \t]", "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var m = Regex.Match(raw, @"^(?:[\w-]+\.)?([\w-]+)((?:[^:""]|""[^""]*"")*):(.*)$");
+                if (!m.Success) continue;
+                var line = new ItemFile { Component = open.Count > 0 ? open.Peek() : "", Name = m.Groups[1].Value.ToUpperInvariant(), Params = m.Groups[2].Value, Value = m.Groups[3].Value };
+                if (line.Name == "BEGIN") open.Push(line.Value.Trim().ToUpperInvariant());
+                else if (line.Name == "END") { if (open.Count > 0) open.Pop(); }
+                else lines.Add(line);
+            }
+            return lines;
+        }
+
+        static string Unescape(string s) => Regex.Replace(s, @"\\([\\;,nN])", m => m.Groups[1].Value.ToLower() == "n" ? "\n" : m.Groups[1].Value);
+        string[] Split(char c) => Regex.Split(Value, @"(?<!\\)" + c).Select(Unescape).ToArray();
+        string Part(int i) { var parts = Split(';'); return i < parts.Length ? parts[i] : ""; }
+        internal string Text => Unescape(Value);
+        bool Is(string type) => Params.ToUpperInvariant().Split(';', ',', '=').Contains(type);
+
+        // UTC (…Z) and TZID times become local time; a TZID this system does not know is taken as local.
+        DateTime Date()
+        {
+            var d = DateTime.ParseExact(Value.Trim().TrimEnd('Z'), new[] { "yyyyMMdd", "yyyyMMdd'T'HHmmss" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
+            if (Value.Trim().EndsWith("Z")) return DateTime.SpecifyKind(d, DateTimeKind.Utc).ToLocalTime();
+            var zone = Regex.Match(Params, @"TZID=""?([^"";]+)", RegexOptions.IgnoreCase);
+            try { return zone.Success ? TimeZoneInfo.ConvertTime(d, TimeZoneInfo.FindSystemTimeZoneById(zone.Groups[1].Value), TimeZoneInfo.Local) : d; }
+            catch (TimeZoneNotFoundException) { return d; }
+        }
+
+        // vCard N, ORG, TITLE, ADR (TYPE=HOME, else work), TEL (FAX, CELL, HOME, else business), the
+        // first EMAIL, NOTE, GENDER.
+        internal static MapiContact Contact(List<ItemFile> lines)
+        {
+            var c = new MapiContact();
+            foreach (var l in lines)
+                switch (l.Name)
+                {
+                    case "N": (c.NameInfo.Surname, c.NameInfo.GivenName, c.NameInfo.MiddleName, c.NameInfo.DisplayNamePrefix, c.NameInfo.Generation) = (l.Part(0), l.Part(1), l.Part(2), l.Part(3), l.Part(4)); break;
+                    case "ORG": (c.ProfessionalInfo.CompanyName, c.ProfessionalInfo.DepartmentName) = (l.Part(0), l.Part(1)); break;
+                    case "TITLE": c.ProfessionalInfo.Title = l.Text; break;
+                    case "ADR":
+                        var a = l.Is("HOME") ? c.PhysicalAddresses.HomeAddress : c.PhysicalAddresses.WorkAddress;
+                        (a.Street, a.City, a.StateOrProvince, a.PostalCode, a.Country) = (l.Part(2), l.Part(3), l.Part(4), l.Part(5), l.Part(6));
+                        break;
+                    case "TEL":
+                        if (l.Is("FAX")) c.ElectronicAddresses.BusinessFax.FaxNumber ??= l.Text;
+                        else if (l.Is("CELL")) c.Telephones.MobileTelephoneNumber ??= l.Text;
+                        else if (l.Is("HOME")) c.Telephones.HomeTelephoneNumber ??= l.Text;
+                        else c.Telephones.BusinessTelephoneNumber ??= l.Text;
+                        break;
+                    case "EMAIL": c.ElectronicAddresses.Email1.EmailAddress ??= l.Text; break;
+                    case "NOTE": c.PersonalInfo.Notes = l.Text; break;
+                    case "GENDER": c.PersonalInfo.Gender = l.Part(0) == "M" ? "Male" : l.Part(0) == "F" ? "Female" : l.Part(0); break;
+                }
+            return c;
+        }
+
+        // The VTODO (DTSTART, DUE) or VEVENT (SUMMARY, DTSTART, DTEND, LOCATION, CATEGORIES; a date
+        // without time is all day, ending a day later unless DTEND says otherwise; a VALARM sets the
+        // reminder).
+        internal static IMapiMessageItem Event(List<ItemFile> lines)
+        {
+            var own = lines.Where(l => l.Component == "VEVENT" || l.Component == "VTODO").ToLookup(l => l.Name);
+            DateTime Date(string name) => own[name].Select(l => l.Date()).FirstOrDefault();
+            if (lines.Any(l => l.Component == "VTODO")) return new MapiTask { StartDate = Date("DTSTART"), DueDate = Date("DUE") };
+            var allDay = own["DTSTART"].FirstOrDefault()?.Value.Trim().Length == 8;
+            return new MapiCalendar
+            {
+                Subject = own["SUMMARY"].FirstOrDefault()?.Text,
+                StartDate = Date("DTSTART"),
+                EndDate = own["DTEND"].Any() ? Date("DTEND") : allDay ? Date("DTSTART").AddDays(1) : Date("DTSTART"),
+                IsAllDay = allDay,
+                ReminderSet = lines.Any(l => l.Component == "VALARM"),
+                Location = own["LOCATION"].FirstOrDefault()?.Text,
+                Categories = own["CATEGORIES"].SelectMany(l => l.Split(',')).ToArray(),
+            };
+        }
     }
 }
 

@@ -87,6 +87,7 @@ namespace Aspose.Email.Clients.Imap
 
         public void DeleteMessage(string uniqueId) => selected.AddFlags(UniqueId.Parse(uniqueId), MessageFlags.Deleted, true);
         public void CommitDeletes() => selected.Expunge();
+        public void SaveMessage(string uniqueId, string path) => selected.GetMessage(UniqueId.Parse(uniqueId)).WriteTo(path);
 
         public void AppendMessage(string folder, MailMessage message)
         {

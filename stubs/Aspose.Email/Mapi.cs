@@ -1,5 +1,6 @@
 // Stand-in for Aspose.Email's MAPI (Outlook) message types: MapiMessage is a view of a MailMessage,
-// written as a Unicode .msg with MsgKit; contact, calendar and task items are plain data holders.
+// written as a Unicode .msg with MsgKit; contact, calendar and task items are plain data holders, carried
+// by the MapiMessage the Exchange stand-in reads them into.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,13 +17,17 @@ namespace Aspose.Email.Mapi
         public static MapiConversionOptions UnicodeFormat { get; } = new MapiConversionOptions();
     }
 
-    public class MapiMessage
+    public interface IMapiMessageItem { }
+
+    public class MapiMessage : IMapiMessageItem
     {
         readonly MailMessage mail;
+        readonly IMapiMessageItem item;
 
-        MapiMessage(MailMessage mail)
+        internal MapiMessage(MailMessage mail, IMapiMessageItem item = null)
         {
             this.mail = mail;
+            this.item = item;
             Attachments = mail.Mime.Attachments.Concat(mail.LinkedResources.Select(r => r.Entity))
                 .Select(e => new MapiAttachment(e)).ToList();
         }
@@ -30,6 +35,9 @@ namespace Aspose.Email.Mapi
         public static MapiMessage FromMailMessage(MailMessage mail) => new MapiMessage(mail);
         // Every message this stand-in writes is Unicode, which is what the options ask for.
         public static MapiMessage FromMailMessage(MailMessage mail, MapiConversionOptions options) => new MapiMessage(mail);
+
+        // The contact, calendar item or task the message carries; a mail is its own item.
+        public IMapiMessageItem ToMapiMessageItem() => item ?? this;
 
         public List<MapiAttachment> Attachments { get; }
         public string Subject => mail.Subject ?? "";
@@ -124,13 +132,13 @@ namespace Aspose.Email.Mapi
         public const long PR_ATTACH_CONTENT_ID_W = 0x3712001F;
     }
 
-    public class MapiTask
+    public class MapiTask : IMapiMessageItem
     {
         public DateTime StartDate { get; set; }
         public DateTime DueDate { get; set; }
     }
 
-    public class MapiCalendar
+    public class MapiCalendar : IMapiMessageItem
     {
         public string Subject { get; set; }
         public DateTime StartDate { get; set; }
@@ -144,7 +152,7 @@ namespace Aspose.Email.Mapi
         public string Mileage { get; set; }
     }
 
-    public class MapiContact
+    public class MapiContact : IMapiMessageItem
     {
         public ContactName NameInfo { get; } = new ContactName();
         public ContactWork ProfessionalInfo { get; } = new ContactWork();

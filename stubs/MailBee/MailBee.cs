@@ -149,6 +149,7 @@ namespace MailBee.Mime
         internal MailMessage(MimeMessage message) { Message = message; }
 
         public bool LoadMessage(string filename) { Message = MimeMessage.Load(filename); return true; }
+        public bool SaveMessage(string filename) { Message.WriteTo(filename); return true; }
         public string Subject => Message.Subject;
         public DateTime Date => Message.Date.LocalDateTime;
         public EmailAddress From => new EmailAddress(Message.From.Mailboxes.FirstOrDefault());

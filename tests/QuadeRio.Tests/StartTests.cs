@@ -21,7 +21,7 @@ namespace QuadeRio.Tests
                 Assert.Equal("$String:45198", functions.Items[18].Text);
                 Assert.Equal("$String:63021", ((ProductItem)functions.Items[31].Tag).Group);
                 Assert.Single(products.Groups);
-                Assert.Equal(8, tabs.TabPages.Count);
+                Assert.Equal(7, tabs.TabPages.Count);
                 Assert.DoesNotContain(Form.Get<TabPage>(wizard, "tabPageExtra1"), tabs.TabPages.Cast<TabPage>());
                 Assert.Equal("$String:18418", Form.Get<Label>(wizard, "labelTitle").Text);
                 Assert.Equal("$String:20535", Form.Get<Label>(wizard, "labelSubTitle2").Text);
