@@ -31,16 +31,6 @@ namespace BrightIdeasSoftware
 
     public class CellClickEventArgs : EventArgs
     {
-        public CellClickEventArgs(object model, int rowIndex, int columnIndex)
-        {
-            Model = model;
-            RowIndex = rowIndex;
-            ColumnIndex = columnIndex;
-        }
-
-        public object Model { get; private set; }
-        public int RowIndex { get; private set; }
-        public int ColumnIndex { get; private set; }
     }
 
     public class ObjectListView : ListView
@@ -100,10 +90,17 @@ namespace BrightIdeasSoftware
             EndUpdate();
         }
 
-        /// <summary>Sorts the rows by the text of the first column.</summary>
+        OLVColumn lastSortColumn;
+
+        /// <summary>
+        /// Sorts the rows again by the column whose header was clicked last; before any click there
+        /// is no sort column and the rows keep their order.
+        /// </summary>
         public new void Sort()
         {
-            var items = Items.Cast<ListViewItem>().OrderBy(item => item.Text, StringComparer.CurrentCultureIgnoreCase).ToList();
+            if (lastSortColumn == null)
+                return;
+            var items = Items.Cast<ListViewItem>().OrderBy(item => Convert.ToString(lastSortColumn.GetValue(item.Tag)), StringComparer.CurrentCultureIgnoreCase).ToList();
             BeginUpdate();
             Items.Clear();
             Items.AddRange(items.ToArray());
@@ -125,12 +122,19 @@ namespace BrightIdeasSoftware
             EndUpdate();
         }
 
+        protected override void OnColumnClick(ColumnClickEventArgs e)
+        {
+            lastSortColumn = GetColumn(e.Column);
+            Sort();
+            base.OnColumnClick(e);
+        }
+
         protected override void OnMouseClick(MouseEventArgs e)
         {
             base.OnMouseClick(e);
             ListViewHitTestInfo hit = HitTest(e.Location);
             if (hit.Item != null && CellClick != null)
-                CellClick(this, new CellClickEventArgs(hit.Item.Tag, hit.Item.Index, hit.Item.SubItems.IndexOf(hit.SubItem)));
+                CellClick(this, new CellClickEventArgs());
         }
     }
 }
