@@ -95,7 +95,7 @@ namespace QuadeRio
         private System.Windows.Forms.CheckBox chkArchiveFolders;
         private System.Windows.Forms.CheckBox chkArchiveMailbox;
         private System.Windows.Forms.CheckBox chkUseArchiveMailbox;
-        private List<string> attachmentNames;
+        private List<string> attachmentNames = new List<string>();
         string HasSelectedPSTFilePath;
         string mailboxHQInformationDescription;
 

@@ -140,7 +140,8 @@ namespace QuadeRio
 
         /// <summary>
         /// Last step of a fill over several roots (BG1_Doworkevent with radioButton1): each root
-        /// named in ListOfMainNode is tagged with its path and opened.
+        /// named in ListOfMainNode is tagged with its path and opened, and the loading state ends
+        /// (also when there was no root to fill).
         /// </summary>
         private void FillTreeOL()
         {
@@ -156,6 +157,7 @@ namespace QuadeRio
                         root.Tag = path1[i];
                     root.Expand();
                 }
+            loadmailfolders();
         }
 
         /// <summary>

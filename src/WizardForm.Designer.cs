@@ -110,7 +110,8 @@ namespace QuadeRio
         TabPage tpAccountMapping => pgeMarkMailAsRead;
         TextBox txtdestination => destinationTextBox;
         CheckBox cb_Advanced_Filter => cb_Filter;
-        CheckBox cb_CreateIcTop => c6af07d23fee7d18aeeaa8ec2b33c3447;
+        CheckBox cb_CreateIcTop => DateChkBox;
+        CheckBox c6af07d23fee7d18aeeaa8ec2b33c3447 => DateChkBox;
         CheckBox cb_Destination_Write_Multilpe_MBOX_Folders => cb_CreateSubFolders;
         CheckBox cb_Destination_Write_Multiple_Outlook_using_SMTP => cb_ImpersonateUsers;
         CheckBox cb_EWS_MailBoxEWS => c3012c0744a8b9ea72b6e2973c85a5373;
@@ -125,8 +126,9 @@ namespace QuadeRio
         DateTimePicker dtp_MsgEndDate => c2dd07eabd31c88dc441296261733733d;
         DateTimePicker dtp_MsgStartDate => c02e922942fcc222f1a71902016ce6200;
         CheckBox rb_Destination_Classic_ANSI_Old_Chilkat => c6059f0004d57ee5c7ddca74c7d5895e7;
-        TextBox textBoxFP => c8bb38e82e4758936870a1f185aa23ac8;
-        TextBox txtFolderPath => c8bb38e82e4758936870a1f185aa23ac8;
+        TextBox textBoxFP => destinationTextBox;
+        TextBox txtFolderPath => destinationTextBox;
+        TextBox c8bb38e82e4758936870a1f185aa23ac8 => destinationTextBox;
         TextBox c116ae4bf3baa65cae3346ba457ebe904 => txtUn;
         TextBox c4f05f0e76aaf75238ee232c601ac49f1 => txtpt;
         TextBox c7da46b0cbc478b851fb7abfe4c038e5f => txtPd;
@@ -229,7 +231,6 @@ namespace QuadeRio
         CheckBox c3f36feecf45c869a3727dedade8c4d7f;
         CheckBox c4fddbffdbc503409449115a4bc5af973;
         CheckBox c6059f0004d57ee5c7ddca74c7d5895e7;
-        TextBox c8bb38e82e4758936870a1f185aa23ac8;
         CheckBox c92fc862d3d4ae108be77f39d2ccb99bb;
         CheckBox ca3654702cf839f7247509946fb38ffb8;
         CheckBox cb_All_Categories;
@@ -258,7 +259,6 @@ namespace QuadeRio
         Control c2736574a1a6a910dc942295054c75031;
         CheckBox c47617c9346c09a1373b2d287a0659f26;
         Control c4decab0aa10501130aa9cccfdcc38ef0;
-        CheckBox c6af07d23fee7d18aeeaa8ec2b33c3447;
         CheckBox c6afbd233beaac16d9ba0c2ba18582083;
         TextBox c7cbf1a1e3ad55bb971760959a5b87a6f;
         Button c99b1e0d07521ad2e1ab9742da40da311;
@@ -318,8 +318,8 @@ namespace QuadeRio
             olvColumnFunctionName = new OLVColumn { AspectName = "Name", Text = "Output", Width = 380 };
             olvFunctions = Place(sourceTabPage, new ObjectListView { Size = new Size(420, 440), SmallImageList = imageListFunctions });
             olvFunctions.Columns.Add(olvColumnFunctionName);
-            radioButtonFirstOption = Place(sourceTabPage, new RadioButton { Text = "Convert", Checked = true });
-            radioButtonSecondOption = Place(sourceTabPage, new RadioButton { Text = "Migrate" });
+            radioButtonFirstOption = Place(sourceTabPage, new RadioButton { Text = "Convert" });
+            radioButtonSecondOption = Place(sourceTabPage, new RadioButton { Text = "Migrate", Checked = true });
             checkBox5 = Place(sourceTabPage, new CheckBox { Text = "Options" });
 
             dataGridViewFields = Place(tabPageExtra1, new DataGridView { Size = new Size(600, 300) });
@@ -444,7 +444,6 @@ namespace QuadeRio
             c3f36feecf45c869a3727dedade8c4d7f = Place(destinationTabPage, new CheckBox() { Text = "c3f36feecf45c869a3727dedade8c4d7f" });
             c4fddbffdbc503409449115a4bc5af973 = Place(filterTabPage, new CheckBox() { Text = "c4fddbffdbc503409449115a4bc5af973" });
             c6059f0004d57ee5c7ddca74c7d5895e7 = Place(advancedTabPage, new CheckBox() { Text = "c6059f0004d57ee5c7ddca74c7d5895e7" });
-            c8bb38e82e4758936870a1f185aa23ac8 = Place(destinationTabPage, new TextBox() { Width = 300 });
             c92fc862d3d4ae108be77f39d2ccb99bb = Place(destinationTabPage, new CheckBox() { Text = "c92fc862d3d4ae108be77f39d2ccb99bb" });
             ca3654702cf839f7247509946fb38ffb8 = Place(destinationTabPage, new CheckBox() { Text = "ca3654702cf839f7247509946fb38ffb8" });
             cb_All_Categories = Place(advancedTabPage, new CheckBox() { Text = "cb_All_Categories" });
@@ -473,7 +472,6 @@ namespace QuadeRio
             c2736574a1a6a910dc942295054c75031 = Place(destinationTabPage, new Control());
             c47617c9346c09a1373b2d287a0659f26 = Place(filterTabPage, new CheckBox() { Text = "c47617c9346c09a1373b2d287a0659f26" });
             c4decab0aa10501130aa9cccfdcc38ef0 = Place(destinationTabPage, new Control());
-            c6af07d23fee7d18aeeaa8ec2b33c3447 = Place(destinationTabPage, new CheckBox() { Text = "c6af07d23fee7d18aeeaa8ec2b33c3447" });
             c6afbd233beaac16d9ba0c2ba18582083 = Place(filterTabPage, new CheckBox() { Text = "c6afbd233beaac16d9ba0c2ba18582083" });
             c7cbf1a1e3ad55bb971760959a5b87a6f = Place(filterTabPage, new TextBox() { Width = 300 });
             c99b1e0d07521ad2e1ab9742da40da311 = Place(destinationTabPage, new Button() { Text = "c99b1e0d07521ad2e1ab9742da40da311" });
@@ -514,6 +512,10 @@ namespace QuadeRio
             dtpStartDate = Place(destinationTabPage, new DateTimePicker());
             endDateTimePicker = Place(filterTabPage, new DateTimePicker());
             exchangeFolderListGrid = Place(pgeMarkMailAsRead, new DataGridView() { Size = new Size(600, 380) });
+            sourceColumn = new DataGridViewTextBoxColumn { HeaderText = "Source" };
+            targetColumn = new DataGridViewTextBoxColumn { HeaderText = "Destination" };
+            mapButtonColumn = new DataGridViewButtonColumn { HeaderText = "Status" };
+            exchangeFolderListGrid.Columns.AddRange(new DataGridViewColumn[] { sourceColumn, targetColumn, mapButtonColumn });
             formatComboBox = Place(destinationTabPage, new ComboBox() { Width = 300 });
             grpDailyBackup = Place(destinationTabPage, new GroupBox());
             grpMailboxesAndFolders = Place(destinationTabPage, new GroupBox());
@@ -586,7 +588,12 @@ namespace QuadeRio
             Load += (sender, e) => startProcedureC();
             KeyDown += Wizard_KeyDown;
             btStart.Click += btStart_Click;
-            btnValidateGet.Click += (sender, e) => button41_Click();
+            btnValidateGet.Click += (sender, e) =>
+            {
+                emailusername = userNameTextBox.Text;
+                emailpass = passwordTextBox.Text;
+                button41_Click();
+            };
             loadBackgroundWorker.DoWork += BG1_Doworkevent;
             loadBackgroundWorker.RunWorkerCompleted += BG1_RunWorkerCompleted;
             bgwOffice365.DoWork += bgwOffice365_DoWork;

@@ -26,9 +26,9 @@ namespace QuadeRio.Tests
                 Assert.Equal("$String:18418", Form.Get<Label>(wizard, "labelTitle").Text);
                 Assert.Equal("$String:20535", Form.Get<Label>(wizard, "labelSubTitle2").Text);
                 Assert.Equal(3, Form.Get<DataGridView>(wizard, "dataGridViewFields").Columns.Count);
-                Assert.True(tabs.TabPages[1].Enabled);
+                Assert.False(tabs.TabPages[1].Enabled);
                 Assert.False(tabs.TabPages[2].Enabled);
-                Assert.False(tabs.TabPages[3].Enabled);
+                Assert.True(tabs.TabPages[3].Enabled);
             }
         }
     }
