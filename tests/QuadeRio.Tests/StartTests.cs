@@ -12,9 +12,9 @@ namespace QuadeRio.Tests
         {
             using (Wizard wizard = new Wizard())
             {
-                ObjectListView products = Form.Get<ObjectListView>(wizard, "olvProducts");
-                ObjectListView functions = Form.Get<ObjectListView>(wizard, "olvFunctions");
-                TabControl tabs = Form.Get<TabControl>(wizard, "tabControlMain");
+                ObjectListView products = Members.Get<ObjectListView>(wizard, "olvProducts");
+                ObjectListView functions = Members.Get<ObjectListView>(wizard, "olvFunctions");
+                TabControl tabs = Members.Get<TabControl>(wizard, "tabControlMain");
 
                 Assert.Equal(91, products.Items.Count);
                 Assert.Equal(32, functions.Items.Count);
@@ -22,10 +22,10 @@ namespace QuadeRio.Tests
                 Assert.Equal("$String:63021", ((ProductItem)functions.Items[31].Tag).Group);
                 Assert.Single(products.Groups);
                 Assert.Equal(7, tabs.TabPages.Count);
-                Assert.DoesNotContain(Form.Get<TabPage>(wizard, "tabPageExtra1"), tabs.TabPages.Cast<TabPage>());
-                Assert.Equal("$String:18418", Form.Get<Label>(wizard, "labelTitle").Text);
-                Assert.Equal("$String:20535", Form.Get<Label>(wizard, "labelSubTitle2").Text);
-                Assert.Equal(3, Form.Get<DataGridView>(wizard, "dataGridViewFields").Columns.Count);
+                Assert.DoesNotContain(Members.Get<TabPage>(wizard, "tabPageExtra1"), tabs.TabPages.Cast<TabPage>());
+                Assert.Equal("$String:18418", Members.Get<Label>(wizard, "labelTitle").Text);
+                Assert.Equal("$String:20535", Members.Get<Label>(wizard, "labelSubTitle2").Text);
+                Assert.Equal(3, Members.Get<DataGridView>(wizard, "dataGridViewFields").Columns.Count);
                 Assert.False(tabs.TabPages[1].Enabled);
                 Assert.False(tabs.TabPages[2].Enabled);
                 Assert.True(tabs.TabPages[3].Enabled);

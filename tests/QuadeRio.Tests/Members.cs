@@ -3,7 +3,7 @@ using System.Reflection;
 namespace QuadeRio.Tests
 {
     /// <summary>Reads and writes the wizard's private members, as its own handlers do.</summary>
-    static class Form
+    static class Members
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 

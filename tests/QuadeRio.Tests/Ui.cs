@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace QuadeRio.Tests
+{
+    /// <summary>Runs the wizard's message loop in a test, answering the message boxes it shows.</summary>
+    static class Ui
+    {
+        /// <summary>Texts of the message boxes closed so far.</summary>
+        public static readonly List<string> Messages = new List<string>();
+
+        static readonly Timer closer = new Timer { Interval = 100 };
+
+        static Ui()
+        {
+            closer.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    Messages.Add(string.Join(" ", box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Where(field => field.FieldType == typeof(string)).Select(field => field.GetValue(box))));
+                    box.DialogResult = DialogResult.OK;
+                    box.Close();
+                }
+            };
+        }
+
+        /// <summary>Shows the wizard as the program does and answers its message boxes.</summary>
+        public static Wizard Start()
+        {
+            Messages.Clear();
+            closer.Start();
+            Wizard wizard = new Wizard();
+            wizard.Show();
+            Application.DoEvents();
+            return wizard;
+        }
+
+        /// <summary>Pumps messages until the condition holds; false after the timeout.</summary>
+        public static bool Until(Func<bool> condition, int seconds = 30)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return true;
+        }
+    }
+}
