@@ -7,7 +7,7 @@ namespace QuadeRio.Tests
 {
     public class AccountTests
     {
-        static Wizard SignIn(int product, string server, string user, string password)
+        internal static Wizard SignIn(int product, string server, string user, string password)
         {
             Wizard wizard = Ui.Start();
             Members.Get<TabControl>(wizard, "wizardTabControl").SelectedIndex = 0;
@@ -20,7 +20,7 @@ namespace QuadeRio.Tests
             return wizard;
         }
 
-        static string[] Tree(Wizard wizard)
+        internal static string[] Tree(Wizard wizard)
         {
             TreeView tree = Members.Get<TreeView>(wizard, "treeView1");
             Assert.True(Ui.Until(() => !Members.Get<System.ComponentModel.BackgroundWorker>(wizard, "loadBackgroundWorker").IsBusy && tree.Nodes.Count > 0), string.Join("|", Ui.Messages));
