@@ -7,9 +7,11 @@ namespace QuadeRio.Tests
 {
     public class AccountTests
     {
-        internal static Wizard SignIn(int product, string server, string user, string password)
+        internal static Wizard SignIn(int product, string server, string user, string password, System.Action<System.Windows.Forms.Form> pickMailboxes = null)
         {
             Wizard wizard = Ui.Start();
+            Ui.Answer = pickMailboxes;
+            Members.Get<CheckBox>(wizard, "chkMailBoxBackup").Checked = pickMailboxes != null;
             Members.Get<TabControl>(wizard, "wizardTabControl").SelectedIndex = 0;
             Members.Get<TextBox>(wizard, "portTextBox").Text = "993";
             Members.Get<ObjectListView>(wizard, "olvProducts").SelectedIndex = product;
@@ -49,6 +51,24 @@ namespace QuadeRio.Tests
                 string[] tree = Tree(wizard);
                 Assert.Contains(tree, text => text.StartsWith("INBOX") && text.Contains("2"));
                 Assert.Contains(tree, text => text.StartsWith("Work") && text.Contains("1"));
+                Assert.Equal("127.0.0.1", Members.Get<string>(wizard, "imapserveraddr"));
+                Assert.Equal(user, Members.Get<string>(wizard, "strAccount"));
+            }
+        }
+
+        [Fact]
+        public void ChoosingAFileSourceShowsItsPathFieldAndDropsTheOutputPages()
+        {
+            using (Wizard wizard = Ui.Start())
+            {
+                TabControl tabs = Members.Get<TabControl>(wizard, "wizardTabControl");
+                tabs.SelectedIndex = 0;
+                Members.Get<ObjectListView>(wizard, "olvProducts").SelectedIndex = 15;
+                Assert.Equal(15, Members.Get<int>(wizard, "providerIndex"));
+                Assert.True(Members.Get<TextBox>(wizard, "extraTextBox").Visible);
+                Assert.True(Members.Get<Button>(wizard, "browseButton").Visible);
+                Assert.Equal("$String:9741", Members.Get<Label>(wizard, "extraFieldLabel").Text);
+                Assert.Equal(4, tabs.TabPages.Count);
             }
         }
     
@@ -83,6 +103,25 @@ namespace QuadeRio.Tests
                 string[] tree = Tree(wizard);
                 Assert.Contains(tree, text => text.StartsWith("Inbox") && text.Contains("2"));
                 Assert.Contains(tree, text => text.StartsWith("Projects") && text.Contains("1"));
+            }
+        }
+
+        [Fact]
+        public void ExchangeImpersonationLoadsThePickedMailboxToo()
+        {
+            string user = Exchange.Mailbox("Inbox", 1);
+            string other = Exchange.Mailbox("Archive", 3);
+            System.Action<System.Windows.Forms.Form> pick = dialog =>
+            {
+                foreach (ListViewItem item in dialog.Controls.OfType<ListView>().Single().Items)
+                    item.Checked = item.SubItems[1].Text == other;
+                Members.Call(dialog, "btnOK_Click", dialog, System.EventArgs.Empty);
+            };
+            using (Wizard wizard = SignIn(41, "127.0.0.1", user, "secret", pick))
+            {
+                string[] tree = Tree(wizard);
+                Assert.Contains(other, tree);
+                Assert.Contains(tree, text => text.StartsWith("Archive") && text.Contains("3"));
             }
         }
 

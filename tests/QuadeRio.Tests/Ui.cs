@@ -14,12 +14,17 @@ namespace QuadeRio.Tests
         /// <summary>Texts of the message boxes closed so far.</summary>
         public static readonly List<string> Messages = new List<string>();
 
+        /// <summary>Answers any other dialog the wizard opens; a test sets it before the dialog shows.</summary>
+        public static Action<System.Windows.Forms.Form> Answer;
+
         static readonly Timer closer = new Timer { Interval = 100 };
 
         static Ui()
         {
             closer.Tick += (sender, e) =>
             {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.GetType().Name.Contains("MessageBox")).ToList())
+                    Answer?.Invoke(dialog);
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
                 {
                     Messages.Add(string.Join(" ", box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
@@ -34,6 +39,7 @@ namespace QuadeRio.Tests
         public static Wizard Start()
         {
             Messages.Clear();
+            Answer = null;
             closer.Start();
             Wizard wizard = new Wizard();
             wizard.Show();
