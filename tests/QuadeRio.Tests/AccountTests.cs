@@ -107,6 +107,14 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
+        public void Office365MailboxLoadsItsFolders()
+        {
+            string user = Exchange.Mailbox("Inbox", 1, "Receipts", 2);
+            using (Wizard wizard = SignIn(6, "", user, "secret"))
+                Assert.Contains(Tree(wizard), text => text.StartsWith("Receipts") && text.Contains("2"));
+        }
+
+        [Fact]
         public void ExchangeImpersonationLoadsThePickedMailboxToo()
         {
             string user = Exchange.Mailbox("Inbox", 1);
