@@ -836,7 +836,7 @@ namespace QuadeRio
                                     // 2730. Without the marker, LastIndexOf returns -1 and
                                     // Substring throws ArgumentOutOfRangeException, so the catch
                                     // leaves the full path.
-                                    strSelectedFolder = strSelectedFolder.Substring(0, strSelectedFolder.LastIndexOf(StringTable.Get(2730)));
+                                    strSelectedFolder = FolderNameWithoutCount(strSelectedFolder);
                                 }
                                 catch
                                 {
@@ -930,7 +930,7 @@ namespace QuadeRio
                                         string strPstName = (intSep != -1) ? strRemainingPath.Substring(0, intSep) : strRemainingPath;
                                         try
                                         {
-                                            strPstName = strPstName.Substring(0, strPstName.LastIndexOf(StringTable.Get(2730)));
+                                            strPstName = FolderNameWithoutCount(strPstName);
                                         }
                                         catch
                                         {
@@ -1040,7 +1040,7 @@ namespace QuadeRio
 
                                             try
                                             {
-                                                strRemainingPath = strRemainingPath.Substring(0, strRemainingPath.LastIndexOf(StringTable.Get(2730)));
+                                                strRemainingPath = FolderNameWithoutCount(strRemainingPath);
                                             }
                                             catch
                                             {
@@ -1785,7 +1785,7 @@ namespace QuadeRio
                                             string strMboxName = strRemainingPath.Substring(0, intSep);
                                             try
                                             {
-                                                strMboxName = strMboxName.Substring(0, strMboxName.LastIndexOf(StringTable.Get(2730)));
+                                                strMboxName = FolderNameWithoutCount(strMboxName);
                                             }
                                             catch
                                             {
@@ -1839,7 +1839,7 @@ namespace QuadeRio
                                             string strMboxLast = strRemainingPath;
                                             try
                                             {
-                                                strMboxLast = strMboxLast.Substring(0, strMboxLast.LastIndexOf(StringTable.Get(2730)));
+                                                strMboxLast = FolderNameWithoutCount(strMboxLast);
                                             }
                                             catch
                                             {
@@ -1914,7 +1914,7 @@ namespace QuadeRio
                                         string strDiskName = (intSep != -1) ? strRemainingPath.Substring(0, intSep) : strRemainingPath;
                                         try
                                         {
-                                            strDiskName = strDiskName.Substring(0, strDiskName.LastIndexOf(StringTable.Get(2730)));
+                                            strDiskName = FolderNameWithoutCount(strDiskName);
                                         }
                                         catch
                                         {
@@ -1983,7 +1983,7 @@ namespace QuadeRio
                                 // makes Substring throw, and the outer catch then skips message
                                 // handling for this path. An empty name skips it too.
                                 string aa12345 = ListSelectedTags[cnt];
-                                string tt1234 = aa12345.Substring(0, aa12345.LastIndexOf(StringTable.Get(2730)));
+                                string tt1234 = FolderNameWithoutCount(aa12345);
 
                                 if (tt1234.Length > 0)
                                 {
@@ -2746,7 +2746,7 @@ namespace QuadeRio
 
             try
             {
-                strName = strName.Substring(0, strName.LastIndexOf(StringTable.Get(2730)));
+                strName = FolderNameWithoutCount(strName);
             }
             catch
             {
@@ -2786,8 +2786,8 @@ namespace QuadeRio
         private static bool IsInsideLocalFolder(string strBase, string strPath)
         {
             string strFullBase = (strBase.Trim().Length == 0) ? Path.GetPathRoot(Path.GetFullPath("\\")) : Path.GetFullPath(strBase);
-            strFullBase = strFullBase.TrimEnd('\\', '/') + "\\";
-            string strFullPath = Path.GetFullPath(strPath).TrimEnd('\\', '/') + "\\";
+            strFullBase = strFullBase.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+            string strFullPath = Path.GetFullPath(strPath).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             return strFullPath.StartsWith(strFullBase, StringComparison.OrdinalIgnoreCase);
         }
 

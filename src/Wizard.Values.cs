@@ -53,7 +53,7 @@ namespace QuadeRio
         string sMailBoxToBackup = string.Empty;
         string strConversionTime = string.Empty;
         string strDestinationFolder = string.Empty;
-        string strLogDirectory = string.Empty;
+        string strLogDirectory = Application.StartupPath;
         string strParentnode = null;
         string strSourcePath = null;
         string strSourceType = string.Empty;

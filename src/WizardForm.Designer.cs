@@ -482,7 +482,7 @@ namespace QuadeRio
             isgetfolders = Place(accountTabPage, new CheckBox() { Text = "isgetfolders" });
             rbtnAllfolders = Place(accountTabPage, new RadioButton() { Text = "rbtnAllfolders" });
             rbtnInbox = Place(accountTabPage, new RadioButton() { Text = "rbtnInbox" });
-            treeView1 = Place(accountTabPage, new TreeView() { Size = new Size(600, 380) });
+            treeView1 = Place(accountTabPage, new TreeView() { Size = new Size(600, 380), CheckBoxes = true });
             DateChkBox = Place(destinationTabPage, new CheckBox() { Text = "DateChkBox" });
             btnselectFolder = Place(destinationTabPage, new Button() { Text = "btnselectFolder" });
             cancelButton = Place(destinationTabPage, new Button() { Text = "cancelButton" });
@@ -598,6 +598,7 @@ namespace QuadeRio
             loadBackgroundWorker.RunWorkerCompleted += BG1_RunWorkerCompleted;
             bgwOffice365.DoWork += bgwOffice365_DoWork;
             exportBackgroundWorker.DoWork += BackgroundWorker_DoWork;
+            cmdSearch.Click += cmdSearch_Click;
             btnclear.Click += btnclear_Click;
             toolStripButton3.Click += toolStripButton3_Click;
             convertButton.Click += btnConvert_Click;

@@ -1,5 +1,5 @@
 // Stand-in for MailBee.NET's Imap, Pop3, MailMessage and proxy settings: IMAP and POP3 hand on to MailKit
-// (plain connections, no SSL), messages to MimeKit. As in MailBee, failures throw; no licence key is asked for.
+// (plain connections, SSL from the start on IMAP's SSL port 993 as MailBee does), messages to MimeKit. As in MailBee, failures throw; no licence key is asked for.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -50,7 +50,7 @@ namespace MailBee.ImapMail
         public bool IsConnected => client.IsConnected;
         public int MessageCount => folder.Count;
 
-        public bool Connect(string serverName, int port) { MailHost.Connect(client, serverName, port, false, Proxy.Name, Proxy.Port); return true; }
+        public bool Connect(string serverName, int port) { MailHost.Connect(client, serverName, port, port == 993, Proxy.Name, Proxy.Port); return true; }
         public bool Login(string accountName, string password) { client.Authenticate(accountName, password); return true; }
         public bool Disconnect() { folder = null; client.Disconnect(true); return true; }
         public void Dispose() => client.Dispose();

@@ -1,0 +1,183 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using BrightIdeasSoftware;
+using Xunit;
+
+namespace QuadeRio.Tests
+{
+    public class ConversionTests
+    {
+        /// <summary>An IMAP account with two folders: plain, attachment, HTML-only, plain.</summary>
+        static Wizard Loaded(out string user)
+        {
+            user = MailServer.Account("secret");
+            MailServer.Put(user, "INBOX", "alpha", "first body");
+            MailServer.Put(user, "INBOX", "beta", "second body", null, "note.txt");
+            MailServer.Put(user, "Work", "gamma", null, "<p>html only</p>");
+            MailServer.Put(user, "Work", "delta", "fourth body");
+            Wizard wizard = AccountTests.SignIn(12, "127.0.0.1", user, "secret");
+            AccountTests.Tree(wizard);
+            return wizard;
+        }
+
+        /// <summary>Ticks every folder below the account, picks the output and destination, presses Convert and waits for the run.</summary>
+        static string Convert(Wizard wizard, int output, bool tick = true, string destination = null)
+        {
+            destination = destination ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "conv" + Guid.NewGuid().ToString("N").Substring(0, 8))).FullName;
+            if (tick)
+                foreach (TreeNode node in Members.Get<TreeView>(wizard, "treeView1").Nodes.Cast<TreeNode>().SelectMany(root => root.Nodes.Cast<TreeNode>()).SelectMany(account => account.Nodes.Cast<TreeNode>()))
+                    node.Checked = true;
+            Members.Get<ObjectListView>(wizard, "olvFunctions").SelectedIndex = output;
+            Members.Get<TextBox>(wizard, "destinationTextBox").Text = destination;
+            Button convert = Members.Get<Button>(wizard, "convertButton");
+            TabControl tabs = Members.Get<TabControl>(wizard, "wizardTabControl");
+            //Console.WriteLine("tabs " + string.Join(",", tabs.TabPages.Cast<TabPage>().Select(t => t.Text + ":" + t.Enabled)) + " parent " + convert.Parent.Text + " vis " + convert.Visible + " en " + convert.Enabled);
+            tabs.SelectedTab = (TabPage)convert.Parent.Parent;
+            //Console.WriteLine("can " + convert.CanSelect + " " + Members.Get<int>(wizard, "c32fb081b6cac7ab0629129dabbe511df") + " " + Members.Get<TreeView>(wizard, "treeView1").CheckBoxes);
+            convert.PerformClick();
+            Assert.True(Ui.Until(() => Members.Get<Thread>(wizard, "conversionThread")?.IsAlive != true, 120));
+            return destination;
+        }
+
+        /// <summary>Converts both folders of a fresh account to the output; returns the written files and the account.</summary>
+        static string[] Run(int output, out string user, string file = null, Action<Wizard> options = null)
+        {
+            using (Wizard wizard = Loaded(out user))
+            {
+                options?.Invoke(wizard);
+                string dir = Convert(wizard, output, true, file == null ? null : Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + file));
+                return file == null ? Directory.GetFiles(dir, "*", SearchOption.AllDirectories) : new[] { dir };
+            }
+        }
+
+        static string Text(string[] files) => string.Join("\n", files.Select(File.ReadAllText));
+
+        [Fact]
+        public void MsgFilesOpenInMsgReader()
+        {
+            string[] files = Run(1, out string user);
+            Assert.Equal(4, files.Length);
+            Assert.Contains(files, f => f.Contains(user + "/Work/"));
+            using (var msg = new MsgReader.Outlook.Storage.Message(files.Single(f => new FileInfo(f).Length == files.Max(g => new FileInfo(g).Length))))
+            {
+                Assert.Equal("beta", msg.Subject);
+                Assert.Contains("second body", msg.BodyText);
+                Assert.Equal("note.txt", ((MsgReader.Outlook.Storage.Attachment)msg.Attachments[0]).FileName);
+            }
+        }
+
+        [Fact]
+        public void EmlFilesHoldEveryMessage()
+        {
+            string all = Text(Run(2, out _));
+            foreach (string subject in new[] { "alpha", "beta", "gamma", "delta" })
+                Assert.Contains("Subject: " + subject, all);
+            Assert.Contains("html only", all);
+        }
+
+        [Fact]
+        public void MboxFileAFolder()
+        {
+            string[] files = Run(4, out _);
+            Assert.Equal(new[] { "INBOX.mbox", "Work.mbox" }, files.Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(4, Text(files).Split('\n').Count(line => line.StartsWith("From ")));
+        }
+
+        [Fact]
+        public void HtmlAndMhtPerMessage()
+        {
+            Assert.Contains("html only", Text(Run(6, out _).Where(f => f.EndsWith(".html")).ToArray()));
+            Assert.Equal(4, Run(7, out _).Count(f => f.EndsWith(".mht")));
+        }
+
+        [Fact]
+        public void PdfsCarryTheTextAndTheTrialWatermark()
+        {
+            string[] files = Run(5, out _);
+            Assert.Equal(4, files.Length);
+            // The stamped copy (watermark, embedded attachments) is kept for the message with an attachment.
+            var reader = new iTextSharp.text.pdf.PdfReader(files.OrderBy(f => new FileInfo(f).Length).Last());
+            string text = System.Text.Encoding.GetEncoding(1252).GetString(reader.GetPageContent(1));
+            Assert.Contains(Constants.cnDemoWatermark, text);
+            Assert.Contains("second body", text);
+        }
+
+        [Fact]
+        public void PstStandInHoldsBothFolders()
+        {
+            string pst = Run(0, out _, ".pst")[0];
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(pst))
+            {
+                Assert.Equal(4, zip.Entries.Count(e => e.Name.EndsWith(".msg")));
+                Assert.Contains(zip.Entries, e => e.FullName.Contains("Work/"));
+            }
+        }
+
+        [Fact]
+        public void NotesDatabaseGetsADocumentAMessage()
+        {
+            string[] files = Run(13, out _);
+            Assert.Contains(files, f => f.EndsWith("note.txt"));
+            Assert.Contains("gamma", Text(files));
+        }
+
+        [Fact]
+        public void SubjectFilterLeavesOutTheRest()
+        {
+            string[] files = Run(2, out _, null, wizard =>
+            {
+                Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
+                Members.Get<CheckBox>(wizard, "c1211eaeb8b4dc133e426ea1ce0166256").Checked = true;
+                Members.Get<TextBox>(wizard, "c7cbf1a1e3ad55bb971760959a5b87a6f").Text = "ALP";
+            });
+            Assert.Contains("Subject: alpha", Assert.Single(files).Length > 0 ? File.ReadAllText(files[0]) : "");
+        }
+
+        [Fact]
+        public void ConvertWithNoFolderTickedShowsTheMessage()
+        {
+            using (Wizard wizard = Loaded(out _))
+            {
+                Convert(wizard, 2, false);
+                Assert.Equal(new[] { "$String:54514" }, Ui.Messages.Select(m => m.Trim()));
+            }
+        }
+
+        /// <summary>No output entry starts it: run on the ticked folders as btnConvert_Click leaves them. The EML
+        /// are written, the .emailr archive stops at Chilkat Zip's refused UnlockComponent and the EML stay.</summary>
+        [Fact]
+        public void ArchiveStopsAtTheRefusedZipLicence()
+        {
+            using (Wizard wizard = Loaded(out string user))
+            {
+                string dir = Convert(wizard, 2);
+                foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
+                    File.Delete(file);
+                Members.Call(wizard, "ArchiveResultsAndNotify");
+                Assert.Equal(4, Directory.GetFiles(dir, "*.eml", SearchOption.AllDirectories).Length);
+                Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(dir), "*.emailr", SearchOption.AllDirectories).Concat(Directory.GetFiles(dir, "*.emailr", SearchOption.AllDirectories)));
+            }
+        }
+
+        /// <summary>The ten layouts of namingComboBox: which of sender (A), subject (P) and year (Y) each name holds, in order.</summary>
+        [Fact]
+        public void NamingLayoutsOrderSenderSubjectAndDate()
+        {
+            string eml = Path.GetTempFileName();
+            File.WriteAllText(eml, "From: Ann Lee <ann@example.com>\r\nTo: bob@example.com\r\nSubject: Plan: A\r\nDate: Tue, 3 Mar 2026 14:05:06 +0000\r\n\r\nbody\r\n");
+            var mail = Aspose.Email.MailMessage.Load(eml);
+            string[] orders = { "PY", "APY", "APY", "YAP", "YAP", "Y", "AY", "YPA", "YAP", "" }; // 9: the message number alone
+            using (Wizard wizard = Ui.Start())
+                for (int layout = 0; layout < 10; layout++)
+                {
+                    Members.Get<ComboBox>(wizard, "namingComboBox").SelectedIndex = layout;
+                    string name = (string)Members.Call(wizard, "createFileName_cust_MapiMessage", Aspose.Email.Mapi.MapiMessage.FromMailMessage(mail), mail, 7, "_");
+                    string order = string.Concat(new[] { ("A", "Ann Lee"), ("P", "Plan_ A"), ("Y", "2026") }.Where(p => name.Contains(p.Item2)).OrderBy(p => name.IndexOf(p.Item2)).Select(p => p.Item1));
+                    Assert.Equal(orders[layout], order);
+                }
+        }
+    }
+}

@@ -1,0 +1,175 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BrightIdeasSoftware;
+using Xunit;
+
+namespace QuadeRio.Tests
+{
+    public class MigrationTests
+    {
+        /// <summary>The subjects of the messages in an account's folder and the folders below it on the local server.</summary>
+        static string[] Subjects(string account, string folder)
+        {
+            string dir = Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_MAIL_DIR"), "mail", account);
+            return Directory.GetDirectories(dir, "." + folder.Replace('/', '.') + "*").SelectMany(sub => new[] { "new", "cur" }.SelectMany(box => Directory.GetFiles(Path.Combine(sub, box))))
+                .Select(file => File.ReadLines(file).First(line => line.StartsWith("Subject: ")).Substring(9)).OrderBy(s => s).ToArray();
+        }
+
+        /// <summary>Signs in to a source account, ticks its whole tree and picks an output.</summary>
+        static Wizard Source(int product, string server, string user, string password, int output)
+        {
+            Wizard wizard = AccountTests.SignIn(product, server, user, password);
+            AccountTests.Tree(wizard);
+            Tick(Members.Get<TreeView>(wizard, "treeView1").Nodes);
+            Members.Get<ObjectListView>(wizard, "olvFunctions").SelectedIndex = output;
+            return wizard;
+        }
+
+        static void Tick(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                node.Checked = node.Nodes.Count == 0;
+                Tick(node.Nodes);
+            }
+        }
+
+        /// <summary>Sets the output code as picking it in the output list does.</summary>
+        static void Code(Wizard wizard, int code) =>
+            typeof(Wizard).GetField("SelectedSource", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(wizard, code);
+
+        static void Target(Wizard wizard, string user, string password, string folder)
+        {
+            Members.Get<TabControl>(wizard, "wizardTabControl").SelectedTab = Members.Get<TabPage>(wizard, "destinationTabPage");
+            Members.Get<TextBox>(wizard, "txtUn").Text = user;
+            Members.Get<TextBox>(wizard, "txtPd").Text = password;
+            Members.Get<TextBox>(wizard, "destinationTextBox").Text = folder;
+        }
+
+        [Fact]
+        public void ImapFoldersAreCopiedUnderTheTargetFolder()
+        {
+            string source = MailServer.Account("secret");
+            MailServer.Put(source, "INBOX", "one", "first");
+            MailServer.Put(source, "Work", "two", "second");
+            string target = MailServer.Account("other");
+            MailServer.Put(target, "$String:28965", "probe", "the folder the target check looks at");
+            using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 18))
+            {
+                Target(wizard, target, "other", "Backup");
+                Members.Get<Button>(wizard, "cmdSearch").PerformClick();
+                bool done = Ui.Until(() => Subjects(target, "Backup/" + source).Length == 2, 60);
+                Assert.True(done, string.Join("|", Ui.Messages));
+                Assert.Equal(new[] { "one", "two" }, Subjects(target, "Backup/" + source));
+            }
+        }
+
+        [Fact]
+        public void ImapFoldersAreCopiedIntoAnExchangeMailbox()
+        {
+            string source = MailServer.Account("secret");
+            MailServer.Put(source, "INBOX", "one", "first");
+            MailServer.Put(source, "Work", "two", "second");
+            string mailbox = Exchange.Mailbox("Inbox", 0);
+            using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 19))
+            {
+                Target(wizard, mailbox, "secret", "Backup");
+                Members.Get<CheckBox>(wizard, "cb_UseMailboxRoot").Checked = true;
+                Members.Get<Button>(wizard, "cmdSearch").PerformClick();
+                string folder = Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT"), mailbox, "Backup");
+                Func<string[]> subjects = () => Directory.Exists(folder) ? Directory.GetFiles(folder, "*.eml", SearchOption.AllDirectories)
+                    .Select(file => File.ReadLines(file).First(line => line.StartsWith("Subject: ")).Substring(9)).OrderBy(t => t).ToArray() : new string[0];
+                Assert.True(Ui.Until(() => subjects().Length == 2, 60), string.Join("|", Ui.Messages));
+                Assert.Equal(new[] { "one", "two" }, subjects());
+            }
+        }
+
+        [Fact]
+        public void WrongTargetPasswordShowsTheFailureAndResetsThePage()
+        {
+            string source = MailServer.Account("secret");
+            string target = MailServer.Account("other");
+            using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 20))
+            {
+                Target(wizard, target, "wrong", "Backup");
+                Button search = Members.Get<Button>(wizard, "cmdSearch");
+                search.PerformClick();
+                Assert.True(Ui.Until(() => !Members.Get<System.ComponentModel.BackgroundWorker>(wizard, "exportBackgroundWorker").IsBusy, 120), string.Join("|", Ui.Messages));
+                Assert.Contains(Ui.Messages, text => text.Contains("$String:41954"));
+                Assert.True(Members.Get<TextBox>(wizard, "txtUn").Enabled);
+                Assert.Equal("Search", search.Text);
+                Assert.Null(Members.Get<System.Threading.Thread>(wizard, "t1"));
+            }
+        }
+
+        // The MailBee check (ConnectRetryPOP) begins behind the removal of entries 24 to 31: codes
+        // 28 and 29 are set as the output list would set them.
+        [Fact]
+        public void EachCodeTriesItsProvidersHosts()
+        {
+            string target = MailServer.Account("other");
+            using (Wizard wizard = Ui.Start())
+            {
+                Target(wizard, target, "wrong", "Backup");
+                foreach (var pair in new[] { Tuple.Create(18, "imap.gmail.com"), Tuple.Create(28, "imap-mail.outlook.com"), Tuple.Create(29, "imap.coremail.cn") })
+                {
+                    Code(wizard, pair.Item1);
+                    Assert.False((bool)Members.Call(wizard, "ConnectRetryPOP"));
+                    Assert.Equal(pair.Item2, Members.Get<string>(wizard, "c3f3130de8bee91a0147df6e04e7cfa45"));
+                }
+            }
+        }
+
+        [Fact]
+        public void TheTargetFolderIsCreatedAsTypedExceptForOutlookCom()
+        {
+            string target = MailServer.Account("other");
+            using (Wizard wizard = Ui.Start())
+            {
+                Target(wizard, target, "other", "Mail Archive");
+                Code(wizard, 21);
+                Assert.True((bool)Members.Call(wizard, "ConnectRetryPOP"));
+                Assert.Empty(Directory.GetDirectories(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_MAIL_DIR"), "mail", target), ".Mail*"));
+                Code(wizard, 20);
+                Assert.True((bool)Members.Call(wizard, "ConnectRetryPOP"));
+                Assert.True(Directory.Exists(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_MAIL_DIR"), "mail", target, ".Mail Archive")));
+                Assert.Equal(target, Members.Get<string>(wizard, "cd390ff1dfc18d69b4cead2f2a96a2cce"));
+            }
+        }
+
+        // The addresses are hidden strings (their keys here): each is a program on PATH that records
+        // that the shell was started on it.
+        [Fact]
+        public void LinksHandTheirAddressToTheShell()
+        {
+            string[] addresses = { "$String:55969", "$String:56056", "$String:56145", "$String:56331", "$String:55477" };
+            string dir = Path.Combine(Path.GetTempPath(), "shell" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string record = Path.Combine(dir, "opened");
+            foreach (string address in addresses)
+            {
+                File.WriteAllText(Path.Combine(dir, address), "#!/bin/sh\necho \"$(basename \"$0\")\" >> " + record + "\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, address).Replace("$", "\\$")).WaitForExit();
+            }
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            try
+            {
+                using (Wizard wizard = Ui.Start())
+                {
+                    foreach (string link in new[] { "helpLink", "websiteLink", "supportLink", "buyLink" })
+                        Members.Call(wizard, link + "_Click", wizard, EventArgs.Empty);
+                    Members.Call(wizard, "purchaseButton_Click", wizard, EventArgs.Empty);
+                    Assert.True(Ui.Until(() => File.Exists(record) && File.ReadAllLines(record).Length == 5, 10));
+                    Assert.Equal(addresses, File.ReadAllLines(record));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+        }
+    }
+}
