@@ -832,10 +832,7 @@ namespace QuadeRio
                                 string strSelectedFolder = ListSelectedPath[cnt];
                                 try
                                 {
-                                    // The path is cut before the last occurrence of marker entry
-                                    // 2730. Without the marker, LastIndexOf returns -1 and
-                                    // Substring throws ArgumentOutOfRangeException, so the catch
-                                    // leaves the full path.
+                                    // The path is cut before the message count the tree adds.
                                     strSelectedFolder = FolderNameWithoutCount(strSelectedFolder);
                                 }
                                 catch
@@ -1979,9 +1976,8 @@ namespace QuadeRio
                                 bool nextDownloadError = false;
 
                                 // The source folder name comes from ListSelectedTags at the same
-                                // index, cut before the last marker. A tag without the marker
-                                // makes Substring throw, and the outer catch then skips message
-                                // handling for this path. An empty name skips it too.
+                                // index, cut before the message count the tree adds. An empty
+                                // name skips message handling for this path.
                                 string aa12345 = ListSelectedTags[cnt];
                                 string tt1234 = FolderNameWithoutCount(aa12345);
 
