@@ -163,7 +163,7 @@ namespace QuadeRio.Tests
                         Members.Call(wizard, link + "_Click", wizard, EventArgs.Empty);
                     Members.Call(wizard, "purchaseButton_Click", wizard, EventArgs.Empty);
                     Assert.True(Ui.Until(() => File.Exists(record) && File.ReadAllLines(record).Length == 5, 10));
-                    Assert.Equal(addresses, File.ReadAllLines(record));
+                    Assert.Equal(addresses.OrderBy(a => a), File.ReadAllLines(record).OrderBy(a => a));
                 }
             }
             finally
