@@ -194,6 +194,8 @@ namespace QuadeRio
                 FolderInfo folderWrite = folderInfo_Write;
                 string strFolderPath = folderPath;
                 ExchangeFolderInfo exchangeFolder = null;
+                if ((iSavingType == 11 || iSavingType == 23) && cb_ImpersonateUsers.Checked && !ImpersonateMappedUser(ListSelectedPath[cnt]))
+                    continue;
                 if (names.Count == 0 || !PrepareTargetFolder(iSavingType, names, ref folderWrite, ref strFolderPath, ref exchangeFolder, clientImapTarget, clientImapTargetChilkat, clientImapTargetX))
                     continue;
 
@@ -246,6 +248,29 @@ namespace QuadeRio
                 else
                     WriteToLogFile(StringTable.Get(36873) + StringTable.Get(2917) + iDone.ToString() + StringTable.Get(21650) + iIndex.ToString());
             }
+        }
+
+        /// <summary>
+        /// The copy into Exchange after the mapping page: the target client acts for the mailbox
+        /// mapped to the path's source account (the first mapped account that begins its name, as
+        /// ReadFolderStructure matches them), so the folder is made in that mailbox; false, and the
+        /// path is skipped, when the account is not mapped.
+        /// </summary>
+        private bool ImpersonateMappedUser(string strPath)
+        {
+            string strAccount = loginxp.Checked ? strPath.Split('\\')[1] : username;
+            int index = ListCIC_Folders.FindIndex(folder => strAccount.StartsWith(folder, StringComparison.OrdinalIgnoreCase));
+            if (index == -1)
+                return false;
+            try
+            {
+                Client.ImpersonateUser(ItemChoice.SmtpAddress, ListUserCriteria[index]);
+            }
+            catch
+            {
+            }
+            MailboxInfo = Client.GetMailboxInfo(ListUserCriteria[index]);
+            return true;
         }
 
         /// <summary>

@@ -348,10 +348,10 @@ namespace QuadeRio
             appPasswordLink = Place(sourceTabPage, new LinkLabel());
             noteLabel = Place(sourceTabPage, new Label());
             warningLabel = Place(sourceTabPage, new Label());
-            backButton = Place(sourceTabPage, new Button { Text = "< Back" });
-            nextButton = Place(sourceTabPage, new Button { Text = "Next >" });
 
             buttonPanel = Place(this, new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36 });
+            backButton = Place(buttonPanel, new Button { Text = "< Back" });
+            nextButton = Place(buttonPanel, new Button { Text = "Next >" });
             pgeMarkMailAsRead = Page("pgeMarkMailAsRead", false);
             GetSourceFolders = Place(accountTabPage, new Button() { Text = "GetSourceFolders" });
             attachmentsCheckBox = Place(destinationTabPage, new CheckBox() { Text = "attachmentsCheckBox" });
@@ -511,7 +511,7 @@ namespace QuadeRio
             dtpEndDate = Place(destinationTabPage, new DateTimePicker());
             dtpStartDate = Place(destinationTabPage, new DateTimePicker());
             endDateTimePicker = Place(filterTabPage, new DateTimePicker());
-            exchangeFolderListGrid = Place(pgeMarkMailAsRead, new DataGridView() { Size = new Size(600, 380) });
+            exchangeFolderListGrid = Place(pgeMarkMailAsRead, new DataGridView() { Size = new Size(600, 380), AllowUserToAddRows = false });
             sourceColumn = new DataGridViewTextBoxColumn { HeaderText = "Source" };
             targetColumn = new DataGridViewTextBoxColumn { HeaderText = "Destination" };
             mapButtonColumn = new DataGridViewButtonColumn { HeaderText = "Status" };
@@ -612,6 +612,8 @@ namespace QuadeRio
             websiteLinkLabel.Click += WebsiteLink_Click;
             supportLink.Click += supportLink_Click;
             homeLink.Click += homeLink_Click;
+            backButton.Click += (sender, e) => PreviousPage();
+            nextButton.Click += (sender, e) => wizardTabControl.SelectedIndex = System.Math.Min(wizardTabControl.SelectedIndex + 1, wizardTabControl.TabCount - 1);
             buyLink.Click += buyLink_Click;
             buyButton.Click += purchaseButton_Click;
             linkLabel1.LinkClicked += linkLabel3_LinkClicked1_RESET;

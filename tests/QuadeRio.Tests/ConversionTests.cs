@@ -137,6 +137,50 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
+        public void ExchangeMailboxToMsgWithContactAndEventRows()
+        {
+            string user = Exchange.Mailbox("Inbox", 1, "Receipts", 1, "Contacts", 0, "Calendar", 0);
+            string root = Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT"), user);
+            File.WriteAllText(Path.Combine(root, "Contacts", "ann.vcf"), "BEGIN:VCARD\r\nVERSION:3.0\r\nFN:Ann Lee\r\nN:Lee;Ann;;;\r\nEMAIL:ann@example.com\r\nEND:VCARD\r\n");
+            File.WriteAllText(Path.Combine(root, "Calendar", "plan.ics"), "BEGIN:VCALENDAR\r\nBEGIN:VEVENT\r\nSUMMARY:Planning\r\nDTSTART:20260302T100000Z\r\nDTEND:20260302T110000Z\r\nLOCATION:Room 4\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            using (Wizard wizard = AccountTests.SignIn(41, "127.0.0.1", user, "secret"))
+            {
+                AccountTests.Tree(wizard);
+                MigrationTests.Tick(Members.Get<TreeView>(wizard, "treeView1").Nodes);
+                string[] files = Directory.GetFiles(Convert(wizard, 1, false), "*", SearchOption.AllDirectories);
+                Assert.True(4 == files.Count(f => f.EndsWith(".msg")), string.Join("|", files.Concat(Ui.Messages)));
+                string rows = Text(files.Where(f => f.EndsWith(".csv")).ToArray());
+                foreach (string field in new[] { "Ann", "Lee", "ann@example.com", "Planning", "Room 4" })
+                    Assert.Contains(field, rows);
+            }
+        }
+
+        /// <summary>The IMAP filter reads the server's arrival date: the files' times are set.</summary>
+        [Fact]
+        public void DateFilterKeepsFromInclusiveToExclusive()
+        {
+            string user = MailServer.Account("secret");
+            foreach (var put in new[] { ("february", new DateTime(2026, 2, 20)), ("march", new DateTime(2026, 3, 1)), ("april", new DateTime(2026, 4, 1)) })
+            {
+                MailServer.Put(user, "INBOX", put.Item1, "body");
+                string file = Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_MAIL_DIR"), "mail", user, "new")).Single(f => File.ReadAllText(f).Contains("Subject: " + put.Item1));
+                File.SetLastWriteTime(file, put.Item2);
+            }
+            using (Wizard wizard = AccountTests.SignIn(12, "127.0.0.1", user, "secret"))
+            {
+                AccountTests.Tree(wizard);
+                Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
+                Members.Get<CheckBox>(wizard, "chsetMessageDate").Checked = true;
+                Members.Get<DateTimePicker>(wizard, "dtp_MsgStartDate").Value = new DateTime(2026, 3, 1);
+                Members.Get<DateTimePicker>(wizard, "dtp_MsgEndDate").Value = new DateTime(2026, 4, 1);
+                string all = Text(Directory.GetFiles(Convert(wizard, 2), "*", SearchOption.AllDirectories));
+                Assert.Contains("Subject: march", all);
+                Assert.DoesNotContain("Subject: february", all);
+                Assert.DoesNotContain("Subject: april", all);
+            }
+        }
+
+        [Fact]
         public void ConvertWithNoFolderTickedShowsTheMessage()
         {
             using (Wizard wizard = Loaded(out _))

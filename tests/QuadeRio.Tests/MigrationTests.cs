@@ -27,7 +27,7 @@ namespace QuadeRio.Tests
             return wizard;
         }
 
-        static void Tick(TreeNodeCollection nodes)
+        internal static void Tick(TreeNodeCollection nodes)
         {
             foreach (TreeNode node in nodes)
             {
@@ -67,6 +67,29 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
+        public void CancelStopsARunningCopyBeforeTheNextFolder()
+        {
+            string source = MailServer.Account("secret");
+            for (int n = 0; n < 25; n++)
+            {
+                MailServer.Put(source, "INBOX", "in" + n, "body");
+                MailServer.Put(source, "Work", "work" + n, "body");
+            }
+            string target = MailServer.Account("other");
+            MailServer.Put(target, "$String:28965", "probe", "the folder the target check looks at");
+            using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 18))
+            {
+                Target(wizard, target, "other", "Backup");
+                Button search = Members.Get<Button>(wizard, "cmdSearch");
+                search.PerformClick();
+                Assert.True(Ui.Until(() => Directory.Exists(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_MAIL_DIR"), "mail", target, ".Backup." + source)) && Subjects(target, "Backup/" + source).Length > 0, 60), string.Join("|", Ui.Messages));
+                search.PerformClick();
+                Assert.True(Ui.Until(() => !Members.Get<System.Threading.Thread>(wizard, "t1").IsAlive, 60));
+                Assert.InRange(Subjects(target, "Backup/" + source).Length, 1, 25);
+            }
+        }
+
+        [Fact]
         public void ImapFoldersAreCopiedIntoAnExchangeMailbox()
         {
             string source = MailServer.Account("secret");
@@ -83,6 +106,46 @@ namespace QuadeRio.Tests
                     .Select(file => File.ReadLines(file).First(line => line.StartsWith("Subject: ")).Substring(9)).OrderBy(t => t).ToArray() : new string[0];
                 Assert.True(Ui.Until(() => subjects().Length == 2, 60), string.Join("|", Ui.Messages));
                 Assert.Equal(new[] { "one", "two" }, subjects());
+            }
+        }
+
+        // Code 24 (Office 365 mailboxes) begins behind the removal of entries 24 to 31.
+        [Fact]
+        public void MappedSourceMailboxesGoToTheirDestinations()
+        {
+            string user = Exchange.Mailbox("Inbox", 1);
+            string other = Exchange.Mailbox("Archive", 2);
+            string first = Exchange.Mailbox("Inbox", 0);
+            string second = Exchange.Mailbox("Inbox", 0);
+            System.Action<Form> pick = dialog =>
+            {
+                foreach (ListViewItem item in dialog.Controls.OfType<ListView>().Single().Items)
+                    item.Checked = item.SubItems[1].Text == user || item.SubItems[1].Text == other;
+                Members.Call(dialog, "btnOK_Click", dialog, EventArgs.Empty);
+            };
+            using (Wizard wizard = AccountTests.SignIn(41, "127.0.0.1", user, "secret", pick))
+            {
+                AccountTests.Tree(wizard);
+                Tick(Members.Get<TreeView>(wizard, "treeView1").Nodes);
+                Code(wizard, 24);
+                Target(wizard, first, "secret", "Backup");
+                Members.Get<CheckBox>(wizard, "DateChkBox").Checked = true;
+                Members.Get<CheckBox>(wizard, "cb_UseMailboxRoot").Checked = true;
+                Members.Get<Button>(wizard, "cmdSearch").PerformClick();
+                DataGridView grid = Members.Get<DataGridView>(wizard, "exchangeFolderListGrid");
+                Assert.True(Ui.Until(() => grid.Rows.Count == 2 && Members.Get<Button>(wizard, "btnMapAccountsNext").Enabled, 60), string.Join("|", Ui.Messages));
+                ContextMenuStrip menu = Members.Get<ContextMenuStrip>(wizard, "contextMenuStrip1");
+                foreach (var pair in new[] { Tuple.Create(user, first), Tuple.Create(other, second) })
+                {
+                    int row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == pair.Item1).Index;
+                    menu.Tag = row;
+                    menu.Items.Cast<ToolStripItem>().Single(item => item.Text.Contains(pair.Item2)).PerformClick();
+                }
+                Members.Get<Button>(wizard, "continueButton").PerformClick();
+                string root = Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT");
+                Func<string, int> count = mailbox => Directory.GetFiles(Path.Combine(root, mailbox), "*.eml", SearchOption.AllDirectories).Length;
+                Assert.True(Ui.Until(() => count(first) == 1 && count(second) == 2, 60), string.Join("|", Ui.Messages));
+                Assert.True(Ui.Until(() => !Members.Get<System.Threading.Thread>(wizard, "t1").IsAlive, 60));
             }
         }
 
@@ -136,6 +199,29 @@ namespace QuadeRio.Tests
                 Assert.True((bool)Members.Call(wizard, "ConnectRetryPOP"));
                 Assert.True(Directory.Exists(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_MAIL_DIR"), "mail", target, ".Mail Archive")));
                 Assert.Equal(target, Members.Get<string>(wizard, "cd390ff1dfc18d69b4cead2f2a96a2cce"));
+            }
+        }
+
+        [Fact]
+        public void EachNavigationButtonMovesToItsPage()
+        {
+            using (Wizard wizard = Ui.Start())
+            {
+                TabControl pages = Members.Get<TabControl>(wizard, "wizardTabControl");
+                Func<string, int> click = name => { Members.Call(Members.Get<Button>(wizard, name), "OnClick", EventArgs.Empty); return pages.SelectedIndex; };
+                Func<string, int> handle = name => { Members.Call(wizard, name, wizard, EventArgs.Empty); return pages.SelectedIndex; };
+                pages.SelectedIndex = 2;
+                Assert.Equal(1, click("backButton"));
+                Assert.Equal(2, click("nextButton"));
+                Assert.Equal(0, handle("homeLink_Click"));
+                Assert.False(Members.Get<Button>(wizard, "backButton").Enabled);
+                Assert.Equal(1, handle("newConversionButton_Click"));
+                Members.Get<RadioButton>(wizard, "advancedCheckBox").Checked = true;
+                Members.Get<CheckBox>(wizard, "filterCheckBox").Checked = true;
+                Assert.Equal(3, handle("newConversionButton_Click"));
+                Assert.Equal(0, handle("restartButton_Click"));
+                Assert.Equal(0, handle("continueButton_Click"));
+                Assert.Contains(Ui.Messages, text => text.Contains("$String:56685"));
             }
         }
 

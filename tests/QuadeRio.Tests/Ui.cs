@@ -39,6 +39,10 @@ namespace QuadeRio.Tests
         public static Wizard Start()
         {
             Messages.Clear();
+            // The last test's forms are finalized here, while no other form is made: libgdiplus
+            // frees fonts unsafely when the finalizer runs beside the window code.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Answer = null;
             closer.Start();
             Wizard wizard = new Wizard();
