@@ -24,7 +24,7 @@ namespace QuadeRio.Tests
         }
 
         /// <summary>Ticks every folder below the account, picks the output and destination, presses Convert and waits for the run.</summary>
-        static string Convert(Wizard wizard, int output, bool tick = true, string destination = null)
+        static string Convert(Wizard wizard, int output, bool tick = true, string destination = null, Action<Button, string> whileRunning = null)
         {
             destination = destination ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "conv" + Guid.NewGuid().ToString("N").Substring(0, 8))).FullName;
             if (tick)
@@ -38,6 +38,7 @@ namespace QuadeRio.Tests
             tabs.SelectedTab = (TabPage)convert.Parent.Parent;
             //Console.WriteLine("can " + convert.CanSelect + " " + Members.Get<int>(wizard, "c32fb081b6cac7ab0629129dabbe511df") + " " + Members.Get<TreeView>(wizard, "treeView1").CheckBoxes);
             convert.PerformClick();
+            whileRunning?.Invoke(convert, destination);
             Assert.True(Ui.Until(() => Members.Get<Thread>(wizard, "conversionThread")?.IsAlive != true, 120));
             return destination;
         }
@@ -177,6 +178,28 @@ namespace QuadeRio.Tests
                 Assert.Contains("Subject: march", all);
                 Assert.DoesNotContain("Subject: february", all);
                 Assert.DoesNotContain("Subject: april", all);
+            }
+        }
+
+        [Fact]
+        public void StopEndsARunningConversionBeforeTheNextFolder()
+        {
+            string user = MailServer.Account("secret");
+            for (int n = 0; n < 25; n++)
+            {
+                MailServer.Put(user, "INBOX", "in" + n, "body");
+                MailServer.Put(user, "Work", "work" + n, "body");
+            }
+            using (Wizard wizard = AccountTests.SignIn(12, "127.0.0.1", user, "secret"))
+            {
+                AccountTests.Tree(wizard);
+                Ui.Reply = DialogResult.Yes;
+                string dir = Convert(wizard, 2, true, null, (convert, destination) =>
+                {
+                    Ui.Until(() => Directory.GetFiles(destination, "*.eml", SearchOption.AllDirectories).Length > 0, 60);
+                    convert.PerformClick();
+                });
+                Assert.InRange(Directory.GetFiles(dir, "*.eml", SearchOption.AllDirectories).Length, 1, 25);
             }
         }
 

@@ -89,8 +89,11 @@ namespace QuadeRio.Tests
             }
         }
 
-        [Fact]
-        public void ImapFoldersAreCopiedIntoAnExchangeMailbox()
+        /// <summary>Code 19 (Office 365) and, behind the removal of entries 24 to 31, code 25 (an Exchange server by host).</summary>
+        [Theory]
+        [InlineData(19)]
+        [InlineData(25)]
+        public void ImapFoldersAreCopiedIntoAnExchangeMailbox(int code)
         {
             string source = MailServer.Account("secret");
             MailServer.Put(source, "INBOX", "one", "first");
@@ -98,7 +101,9 @@ namespace QuadeRio.Tests
             string mailbox = Exchange.Mailbox("Inbox", 0);
             using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 19))
             {
+                Code(wizard, code);
                 Target(wizard, mailbox, "secret", "Backup");
+                Members.Get<TextBox>(wizard, "txtpt").Text = "127.0.0.1";
                 Members.Get<CheckBox>(wizard, "cb_UseMailboxRoot").Checked = true;
                 Members.Get<Button>(wizard, "cmdSearch").PerformClick();
                 string folder = Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT"), mailbox, "Backup");
@@ -106,6 +111,7 @@ namespace QuadeRio.Tests
                     .Select(file => File.ReadLines(file).First(line => line.StartsWith("Subject: ")).Substring(9)).OrderBy(t => t).ToArray() : new string[0];
                 Assert.True(Ui.Until(() => subjects().Length == 2, 60), string.Join("|", Ui.Messages));
                 Assert.Equal(new[] { "one", "two" }, subjects());
+                Assert.True(Ui.Until(() => !Members.Get<System.Threading.Thread>(wizard, "t1").IsAlive, 60));
             }
         }
 

@@ -16,6 +16,8 @@ namespace QuadeRio.Tests
 
         /// <summary>Answers any other dialog the wizard opens; a test sets it before the dialog shows.</summary>
         public static Action<System.Windows.Forms.Form> Answer;
+        /// <summary>The button the message boxes are closed with; a test sets it before they show.</summary>
+        public static DialogResult Reply;
 
         static readonly Timer closer = new Timer { Interval = 100 };
 
@@ -29,7 +31,7 @@ namespace QuadeRio.Tests
                 {
                     Messages.Add(string.Join(" ", box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                         .Where(field => field.FieldType == typeof(string)).Select(field => field.GetValue(box))));
-                    box.DialogResult = DialogResult.OK;
+                    box.DialogResult = Reply;
                     box.Close();
                 }
             };
@@ -44,6 +46,7 @@ namespace QuadeRio.Tests
             GC.Collect();
             GC.WaitForPendingFinalizers();
             Answer = null;
+            Reply = DialogResult.OK;
             closer.Start();
             Wizard wizard = new Wizard();
             wizard.Show();
