@@ -133,6 +133,27 @@ namespace QuadeRio.Tests
             }
         }
 
+        /// <summary>Nothing in the program chooses a POP3 source (mailtypechosen, mailtypename): the fill
+        /// begins behind that choice, set here, after an IMAP sign-in to the same account.</summary>
+        [Fact]
+        public void Pop3TreeShowsTheInboxWithItsCount()
+        {
+            string user = MailServer.Account("secret");
+            MailServer.Put(user, "INBOX", "one", "first");
+            MailServer.Put(user, "INBOX", "two", "second");
+            using (Wizard wizard = SignIn(12, "127.0.0.1", user, "secret"))
+            {
+                Tree(wizard);
+                Members.Get<TreeView>(wizard, "treeView1").Nodes.Clear();
+                var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                typeof(Wizard).GetField("mailtypechosen", flags).SetValue(wizard, true);
+                typeof(Wizard).GetField("strSourceType", flags).SetValue(wizard, "POP3");
+                typeof(Wizard).GetField("port", flags).SetValue(wizard, 995);
+                Members.Get<System.ComponentModel.BackgroundWorker>(wizard, "loadBackgroundWorker").RunWorkerAsync();
+                Assert.Contains(Tree(wizard), text => text.StartsWith("Inbox") && text.Contains("2 Mails"));
+            }
+        }
+
         [Fact]
         public void ChilkatSignInStopsAtItsLicenceCheck()
         {
