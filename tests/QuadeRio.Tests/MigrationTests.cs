@@ -209,7 +209,7 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
-        public void EachNavigationButtonMovesToItsPage()
+        public void EachNavigationButtonMovesToItsPageAndClearEmptiesTheTree()
         {
             using (Wizard wizard = Ui.Start())
             {
@@ -228,6 +228,11 @@ namespace QuadeRio.Tests
                 Assert.Equal(0, handle("restartButton_Click"));
                 Assert.Equal(0, handle("continueButton_Click"));
                 Assert.Contains(Ui.Messages, text => text.Contains("$String:56685"));
+                TreeView tree = Members.Get<TreeView>(wizard, "treeView1");
+                tree.Nodes.Add("account");
+                Ui.Reply = DialogResult.Yes;
+                handle("btnclear_Click");
+                Assert.Empty(tree.Nodes);
             }
         }
 
