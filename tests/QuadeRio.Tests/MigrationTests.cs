@@ -48,8 +48,12 @@ namespace QuadeRio.Tests
             Members.Get<TextBox>(wizard, "destinationTextBox").Text = folder;
         }
 
-        [Fact]
-        public void ImapFoldersAreCopiedUnderTheTargetFolder()
+        /// <summary>Through Aspose (GmailOption), and through Chilkat (IMAPOption), which goes on past its
+        /// refused UnlockComponent because the code ignores the result.</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ImapFoldersAreCopiedUnderTheTargetFolder(bool chilkat)
         {
             string source = MailServer.Account("secret");
             MailServer.Put(source, "INBOX", "one", "first");
@@ -59,10 +63,12 @@ namespace QuadeRio.Tests
             using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 18))
             {
                 Target(wizard, target, "other", "Backup");
+                Members.Get<CheckBox>(wizard, "c6059f0004d57ee5c7ddca74c7d5895e7").Checked = chilkat;
                 Members.Get<Button>(wizard, "cmdSearch").PerformClick();
                 bool done = Ui.Until(() => Subjects(target, "Backup/" + source).Length == 2, 60);
                 Assert.True(done, string.Join("|", Ui.Messages));
                 Assert.Equal(new[] { "one", "two" }, Subjects(target, "Backup/" + source));
+                Assert.True(Ui.Until(() => !Members.Get<System.Threading.Thread>(wizard, "t1").IsAlive, 60));
             }
         }
 
