@@ -204,6 +204,21 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
+        public void StartBackupConvertsTheTickedFolders()
+        {
+            using (Wizard wizard = Loaded(out _))
+            {
+                string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "start" + Guid.NewGuid().ToString("N").Substring(0, 8))).FullName;
+                MigrationTests.Tick(Members.Get<TreeView>(wizard, "treeView1").Nodes);
+                Members.Get<ObjectListView>(wizard, "olvFunctions").SelectedIndex = 2;
+                Members.Get<TextBox>(wizard, "destinationTextBox").Text = dir;
+                Members.Call(wizard, "btStart_Click", wizard, EventArgs.Empty);
+                Assert.True(Ui.Until(() => Members.Get<Thread>(wizard, "conversionThread")?.IsAlive == false, 120));
+                Assert.Equal(4, Directory.GetFiles(dir, "*.eml", SearchOption.AllDirectories).Length);
+            }
+        }
+
+        [Fact]
         public void ConvertWithNoFolderTickedShowsTheMessage()
         {
             using (Wizard wizard = Loaded(out _))

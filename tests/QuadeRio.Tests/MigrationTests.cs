@@ -215,7 +215,7 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
-        public void EachNavigationButtonMovesToItsPageAndClearEmptiesTheTree()
+        public void NavigationButtonsClearAndOptionBox()
         {
             using (Wizard wizard = Ui.Start())
             {
@@ -239,6 +239,14 @@ namespace QuadeRio.Tests
                 Ui.Reply = DialogResult.Yes;
                 handle("btnclear_Click");
                 Assert.Empty(tree.Nodes);
+                var product = typeof(Wizard).GetField("providerIndex", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                CheckBox option = Members.Get<CheckBox>(wizard, "optionCheckBox");
+                product.SetValue(wizard, 5);
+                option.Checked = true;
+                Assert.Equal("$String:10441", Members.Get<Label>(wizard, "optionLabel").Text);
+                product.SetValue(wizard, 12);
+                option.Checked = false;
+                Assert.Equal(1, Members.Get<int>(wizard, "optionMode"));
             }
         }
 
