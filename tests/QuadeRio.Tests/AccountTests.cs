@@ -145,10 +145,9 @@ namespace QuadeRio.Tests
             {
                 Tree(wizard);
                 Members.Get<TreeView>(wizard, "treeView1").Nodes.Clear();
-                var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-                typeof(Wizard).GetField("mailtypechosen", flags).SetValue(wizard, true);
-                typeof(Wizard).GetField("strSourceType", flags).SetValue(wizard, "POP3");
-                typeof(Wizard).GetField("port", flags).SetValue(wizard, 995);
+                Members.Set(wizard, "mailtypechosen", true);
+                Members.Set(wizard, "strSourceType", "POP3");
+                Members.Set(wizard, "port", 995);
                 Members.Get<System.ComponentModel.BackgroundWorker>(wizard, "loadBackgroundWorker").RunWorkerAsync();
                 Assert.Contains(Tree(wizard), text => text.StartsWith("Inbox") && text.Contains("2 Mails"));
             }

@@ -15,6 +15,11 @@ namespace QuadeRio.Tests
             return (T)target.GetType().GetProperty(name, Any).GetValue(target, null);
         }
 
+        public static void Set(object target, string name, object value)
+        {
+            target.GetType().GetField(name, Any).SetValue(target, value);
+        }
+
         public static object Call(object target, string name, params object[] args)
         {
             return target.GetType().GetMethod(name, Any).Invoke(target, args);

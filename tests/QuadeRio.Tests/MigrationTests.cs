@@ -37,8 +37,10 @@ namespace QuadeRio.Tests
         }
 
         /// <summary>Sets the output code as picking it in the output list does.</summary>
-        static void Code(Wizard wizard, int code) =>
-            typeof(Wizard).GetField("SelectedSource", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(wizard, code);
+        static void Code(Wizard wizard, int code) => Members.Set(wizard, "SelectedSource", code);
+
+        /// <summary>Waits for the copy thread to end, so that its summary box is closed before the form is.</summary>
+        static bool CopyEnds(Wizard wizard) => Ui.Until(() => !Members.Get<System.Threading.Thread>(wizard, "t1").IsAlive, 60);
 
         static void Target(Wizard wizard, string user, string password, string folder)
         {
@@ -68,7 +70,7 @@ namespace QuadeRio.Tests
                 bool done = Ui.Until(() => Subjects(target, "Backup/" + source).Length == 2, 60);
                 Assert.True(done, string.Join("|", Ui.Messages));
                 Assert.Equal(new[] { "one", "two" }, Subjects(target, "Backup/" + source));
-                Assert.True(Ui.Until(() => !Members.Get<System.Threading.Thread>(wizard, "t1").IsAlive, 60));
+                Assert.True(CopyEnds(wizard));
             }
         }
 
@@ -90,7 +92,7 @@ namespace QuadeRio.Tests
                 search.PerformClick();
                 Assert.True(Ui.Until(() => Directory.Exists(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_MAIL_DIR"), "mail", target, ".Backup." + source)) && Subjects(target, "Backup/" + source).Length > 0, 60), string.Join("|", Ui.Messages));
                 search.PerformClick();
-                Assert.True(Ui.Until(() => !Members.Get<System.Threading.Thread>(wizard, "t1").IsAlive, 60));
+                Assert.True(CopyEnds(wizard));
                 Assert.InRange(Subjects(target, "Backup/" + source).Length, 1, 25);
             }
         }
@@ -117,7 +119,7 @@ namespace QuadeRio.Tests
                     .Select(file => File.ReadLines(file).First(line => line.StartsWith("Subject: ")).Substring(9)).OrderBy(t => t).ToArray() : new string[0];
                 Assert.True(Ui.Until(() => subjects().Length == 2, 60), string.Join("|", Ui.Messages));
                 Assert.Equal(new[] { "one", "two" }, subjects());
-                Assert.True(Ui.Until(() => !Members.Get<System.Threading.Thread>(wizard, "t1").IsAlive, 60));
+                Assert.True(CopyEnds(wizard));
             }
         }
 
@@ -157,7 +159,7 @@ namespace QuadeRio.Tests
                 string root = Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT");
                 Func<string, int> count = mailbox => Directory.GetFiles(Path.Combine(root, mailbox), "*.eml", SearchOption.AllDirectories).Length;
                 Assert.True(Ui.Until(() => count(first) == 1 && count(second) == 2, 60), string.Join("|", Ui.Messages));
-                Assert.True(Ui.Until(() => !Members.Get<System.Threading.Thread>(wizard, "t1").IsAlive, 60));
+                Assert.True(CopyEnds(wizard));
             }
         }
 
@@ -239,12 +241,11 @@ namespace QuadeRio.Tests
                 Ui.Reply = DialogResult.Yes;
                 handle("btnclear_Click");
                 Assert.Empty(tree.Nodes);
-                var product = typeof(Wizard).GetField("providerIndex", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
                 CheckBox option = Members.Get<CheckBox>(wizard, "optionCheckBox");
-                product.SetValue(wizard, 5);
+                Members.Set(wizard, "providerIndex", 5);
                 option.Checked = true;
                 Assert.Equal("$String:10441", Members.Get<Label>(wizard, "optionLabel").Text);
-                product.SetValue(wizard, 12);
+                Members.Set(wizard, "providerIndex", 12);
                 option.Checked = false;
                 Assert.Equal(1, Members.Get<int>(wizard, "optionMode"));
             }
