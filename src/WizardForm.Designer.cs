@@ -110,6 +110,18 @@ namespace QuadeRio
         TabPage tpAccountMapping => pgeMarkMailAsRead;
         TextBox txtdestination => destinationTextBox;
         CheckBox cb_Advanced_Filter => cb_Filter;
+        // The filter page's names for the engine's filters. No line ties chkFilter2 to 4 to a text
+        // filter; they take the engine's order: subject, sender, recipient.
+        CheckBox chkApplyFilter => cb_Filter;
+        CheckBox chkFilter1 => c4fddbffdbc503409449115a4bc5af973;
+        DateTimePicker filterOption1 => c02e922942fcc222f1a71902016ce6200;
+        DateTimePicker filterOption2 => c2dd07eabd31c88dc441296261733733d;
+        CheckBox chkFilter2 => c1211eaeb8b4dc133e426ea1ce0166256;
+        TextBox txtFilter2 => c7cbf1a1e3ad55bb971760959a5b87a6f;
+        CheckBox chkFilter3 => c47617c9346c09a1373b2d287a0659f26;
+        TextBox txtFilter3 => c18cdaadc792b7e4b345dd69278ba0b0e;
+        CheckBox chkFilter4 => c6afbd233beaac16d9ba0c2ba18582083;
+        TextBox txtFilter4 => cec4b873b9fee3a190e64ff10620703e7;
         CheckBox cb_CreateIcTop => DateChkBox;
         CheckBox c6af07d23fee7d18aeeaa8ec2b33c3447 => DateChkBox;
         CheckBox cb_Destination_Write_Multilpe_MBOX_Folders => cb_CreateSubFolders;
@@ -165,11 +177,6 @@ namespace QuadeRio
         Label cec89925a7f630147a23745081bb79377;
         CheckBox cfa1cd47a590acb30349bc52663e8c5dd;
         CheckBox chkAlternateLink;
-        CheckBox chkApplyFilter;
-        CheckBox chkFilter1;
-        CheckBox chkFilter2;
-        CheckBox chkFilter3;
-        CheckBox chkFilter4;
         CheckBox chkFilter5;
         CheckBox chkMailBoxBackup;
         CheckBox chkOption1;
@@ -187,8 +194,6 @@ namespace QuadeRio
         Label doneLabel;
         CheckBox embedImagesCheckBox;
         Button exportButton;
-        DateTimePicker filterOption1;
-        DateTimePicker filterOption2;
         Label formatLabel;
         CheckBox headerCheckBox;
         PictureBox imgloading1;
@@ -217,9 +222,6 @@ namespace QuadeRio
         TextBox tbAccName;
         Label trialLabel;
         TreeView tvComputer;
-        TextBox txtFilter2;
-        TextBox txtFilter3;
-        TextBox txtFilter4;
         TextBox txtFilter5;
         TextBox txtsource;
         Button ucMoreServers;
@@ -378,11 +380,6 @@ namespace QuadeRio
             cec89925a7f630147a23745081bb79377 = Place(destinationTabPage, new Label() { Text = "cec89925a7f630147a23745081bb79377" });
             cfa1cd47a590acb30349bc52663e8c5dd = Place(advancedTabPage, new CheckBox() { Text = "cfa1cd47a590acb30349bc52663e8c5dd" });
             chkAlternateLink = Place(sourceTabPage, new CheckBox() { Text = "chkAlternateLink" });
-            chkApplyFilter = Place(filterTabPage, new CheckBox() { Text = "chkApplyFilter" });
-            chkFilter1 = Place(filterTabPage, new CheckBox() { Text = "chkFilter1" });
-            chkFilter2 = Place(filterTabPage, new CheckBox() { Text = "chkFilter2" });
-            chkFilter3 = Place(filterTabPage, new CheckBox() { Text = "chkFilter3" });
-            chkFilter4 = Place(filterTabPage, new CheckBox() { Text = "chkFilter4" });
             chkFilter5 = Place(filterTabPage, new CheckBox() { Text = "chkFilter5" });
             chkMailBoxBackup = Place(sourceTabPage, new CheckBox() { Text = "chkMailBoxBackup" });
             chkOption1 = Place(advancedTabPage, new CheckBox() { Text = "chkOption1" });
@@ -400,8 +397,6 @@ namespace QuadeRio
             doneLabel = Place(destinationTabPage, new Label() { Text = "doneLabel" });
             embedImagesCheckBox = Place(destinationTabPage, new CheckBox() { Text = "embedImagesCheckBox" });
             exportButton = Place(destinationTabPage, new Button() { Text = "exportButton" });
-            filterOption1 = Place(filterTabPage, new DateTimePicker());
-            filterOption2 = Place(filterTabPage, new DateTimePicker());
             formatLabel = Place(destinationTabPage, new Label() { Text = "formatLabel" });
             headerCheckBox = Place(destinationTabPage, new CheckBox() { Text = "headerCheckBox" });
             imgloading1 = Place(accountTabPage, new PictureBox());
@@ -430,9 +425,6 @@ namespace QuadeRio
             tbAccName = Place(sourceTabPage, new TextBox() { Width = 300 });
             trialLabel = Place(buttonPanel, new Label() { Text = "trialLabel" });
             tvComputer = Place(destinationTabPage, new TreeView() { Size = new Size(600, 380) });
-            txtFilter2 = Place(filterTabPage, new TextBox() { Width = 300 });
-            txtFilter3 = Place(filterTabPage, new TextBox() { Width = 300 });
-            txtFilter4 = Place(filterTabPage, new TextBox() { Width = 300 });
             txtFilter5 = Place(filterTabPage, new TextBox() { Width = 300 });
             txtsource = Place(destinationTabPage, new TextBox() { Width = 300 });
             ucMoreServers = Place(sourceTabPage, new Button() { Text = "ucMoreServers" });

@@ -138,6 +138,18 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
+        public void TickedSubjectFilterWithNoTextStartsNothing()
+        {
+            string[] files = Run(2, out _, null, wizard =>
+            {
+                Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
+                Members.Get<CheckBox>(wizard, "c1211eaeb8b4dc133e426ea1ce0166256").Checked = true;
+            });
+            Assert.Empty(files);
+            Assert.Equal(new[] { "$String:54764" }, Ui.Messages.Select(m => m.Trim()));
+        }
+
+        [Fact]
         public void ExchangeMailboxToMsgWithContactAndEventRows()
         {
             string user = Exchange.Mailbox("Inbox", 1, "Receipts", 1, "Contacts", 0, "Calendar", 0);
