@@ -340,8 +340,9 @@ namespace QuadeRio
         }
 
         /// <summary>
-        /// A tree node's folder name without the message count the tree adds to it (". N" as the
-        /// IMAP and POP3 trees write it, "  (N Mails)" as the Exchange tree does).
+        /// A tree node's folder name without the message count the tree adds to it: from the last
+        /// "  (" (a top folder's "  (N Mails)") or string-table marker on, and a trailing ". N" of
+        /// digits only (a subfolder's), so that "Mr. Smith" keeps its name.
         /// </summary>
         static string FolderNameWithoutCount(string strName)
         {
@@ -351,7 +352,7 @@ namespace QuadeRio
                 if (iPos > 0)
                     strName = strName.Substring(0, iPos);
             }
-            return strName.Trim();
+            return System.Text.RegularExpressions.Regex.Replace(strName, @"\. \d+$", "").Trim();
         }
 
         /// <summary>

@@ -34,9 +34,7 @@ namespace QuadeRio.Tests
             Members.Get<TextBox>(wizard, "destinationTextBox").Text = destination;
             Button convert = Members.Get<Button>(wizard, "convertButton");
             TabControl tabs = Members.Get<TabControl>(wizard, "wizardTabControl");
-            //Console.WriteLine("tabs " + string.Join(",", tabs.TabPages.Cast<TabPage>().Select(t => t.Text + ":" + t.Enabled)) + " parent " + convert.Parent.Text + " vis " + convert.Visible + " en " + convert.Enabled);
             tabs.SelectedTab = (TabPage)convert.Parent.Parent;
-            //Console.WriteLine("can " + convert.CanSelect + " " + Members.Get<int>(wizard, "c32fb081b6cac7ab0629129dabbe511df") + " " + Members.Get<TreeView>(wizard, "treeView1").CheckBoxes);
             convert.PerformClick();
             whileRunning?.Invoke(convert, destination);
             Assert.True(Ui.Until(() => Members.Get<Thread>(wizard, "conversionThread")?.IsAlive != true, 120));
@@ -135,6 +133,23 @@ namespace QuadeRio.Tests
                 Members.Get<TextBox>(wizard, "c7cbf1a1e3ad55bb971760959a5b87a6f").Text = "ALP";
             });
             Assert.Contains("Subject: alpha", Assert.Single(files).Length > 0 ? File.ReadAllText(files[0]) : "");
+        }
+
+        /// <summary>The tree writes a subfolder's count as "2025. 1"; the folder asked for is "Travel/2025".</summary>
+        [Fact]
+        public void NestedImapFolderIsConverted()
+        {
+            string user = MailServer.Account("secret");
+            MailServer.Put(user, "Travel", "trip", "b");
+            MailServer.Put(user, "Travel/2025", "older trip", "b");
+            using (Wizard wizard = AccountTests.SignIn(12, "127.0.0.1", user, "secret"))
+            {
+                AccountTests.Tree(wizard);
+                MigrationTests.Tick(Members.Get<TreeView>(wizard, "treeView1").Nodes);
+                string[] files = Directory.GetFiles(Convert(wizard, 2, false), "*.eml", SearchOption.AllDirectories);
+                Assert.Contains("Subject: older trip", File.ReadAllText(Assert.Single(files, f => f.Contains("/Travel/2025/"))));
+                Assert.Equal(2, files.Length);
+            }
         }
 
         [Fact]

@@ -60,6 +60,7 @@ namespace QuadeRio.Tests
             string source = MailServer.Account("secret");
             MailServer.Put(source, "INBOX", "one", "first");
             MailServer.Put(source, "Work", "two", "second");
+            MailServer.Put(source, "Work/2025", "three", "third");
             string target = MailServer.Account("other");
             MailServer.Put(target, "$String:28965", "probe", "the folder the target check looks at");
             using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 18))
@@ -67,9 +68,9 @@ namespace QuadeRio.Tests
                 Target(wizard, target, "other", "Backup");
                 Members.Get<CheckBox>(wizard, "c6059f0004d57ee5c7ddca74c7d5895e7").Checked = chilkat;
                 Members.Get<Button>(wizard, "cmdSearch").PerformClick();
-                bool done = Ui.Until(() => Subjects(target, "Backup/" + source).Length == 2, 60);
+                bool done = Ui.Until(() => Subjects(target, "Backup/" + source).Length == 3, 60);
                 Assert.True(done, string.Join("|", Ui.Messages));
-                Assert.Equal(new[] { "one", "two" }, Subjects(target, "Backup/" + source));
+                Assert.Equal(new[] { "one", "three", "two" }, Subjects(target, "Backup/" + source));
                 Assert.True(CopyEnds(wizard));
             }
         }
