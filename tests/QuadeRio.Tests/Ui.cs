@@ -23,6 +23,11 @@ namespace QuadeRio.Tests
 
         static Ui()
         {
+            // The pointer is kept off every window: Mono's X11 driver shares one hover timer between
+            // threads, and a pointer event on a box the conversion thread shows can then crash the run.
+            System.Drawing.Rectangle screen = Screen.PrimaryScreen.Bounds;
+            Cursor.Position = new System.Drawing.Point(screen.Right - 1, screen.Bottom - 1);
+
             closer.Tick += (sender, e) =>
             {
                 foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.GetType().Name.Contains("MessageBox")).ToList())
@@ -48,10 +53,6 @@ namespace QuadeRio.Tests
             Answer = null;
             Reply = DialogResult.OK;
             closer.Start();
-            // The pointer is kept off every window: Mono's X11 driver shares one hover timer between
-            // threads, and a pointer event on a box the conversion thread shows can then crash the run.
-            System.Drawing.Rectangle screen = Screen.PrimaryScreen.Bounds;
-            Cursor.Position = new System.Drawing.Point(screen.Right - 1, screen.Bottom - 1);
             Wizard wizard = new Wizard();
             wizard.Show();
             Application.DoEvents();
