@@ -128,6 +128,7 @@ namespace QuadeRio.Tests
         {
             string[] files = Run(2, out _, null, wizard =>
             {
+                Assert.All(new[] { "cb_Filter", "chkOption1" }, name => Assert.True(Members.Get<TabControl>(wizard, "wizardTabControl").TabPages.Contains((TabPage)Members.Get<CheckBox>(wizard, name).Parent.Parent)));
                 Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
                 Members.Get<CheckBox>(wizard, "c1211eaeb8b4dc133e426ea1ce0166256").Checked = true;
                 Members.Get<TextBox>(wizard, "c7cbf1a1e3ad55bb971760959a5b87a6f").Text = "ALP";
@@ -157,6 +158,7 @@ namespace QuadeRio.Tests
         {
             string[] files = Run(2, out _, null, wizard =>
             {
+                Assert.All(new[] { "cb_Filter", "chkOption1" }, name => Assert.True(Members.Get<TabControl>(wizard, "wizardTabControl").TabPages.Contains((TabPage)Members.Get<CheckBox>(wizard, name).Parent.Parent)));
                 Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
                 Members.Get<CheckBox>(wizard, "c1211eaeb8b4dc133e426ea1ce0166256").Checked = true;
             });
