@@ -110,7 +110,7 @@ namespace QuadeRio
         TabPage tpAccountMapping => pgeMarkMailAsRead;
         TextBox txtdestination => destinationTextBox;
         CheckBox cb_Advanced_Filter => cb_Filter;
-        // The filter page's names for the engine's filters. No line ties chkFilter2 to 4 to a text
+        // The conversion click's names for the engine's filters. No line ties chkFilter2 to 4 to a text
         // filter; they take the engine's order: subject, sender, recipient.
         CheckBox chkApplyFilter => cb_Filter;
         CheckBox chkFilter1 => c4fddbffdbc503409449115a4bc5af973;
