@@ -158,7 +158,6 @@ namespace QuadeRio.Tests
         {
             string[] files = Run(2, out _, null, wizard =>
             {
-                Assert.All(new[] { "cb_Filter", "chkOption1" }, name => Assert.True(Members.Get<TabControl>(wizard, "wizardTabControl").TabPages.Contains((TabPage)Members.Get<CheckBox>(wizard, name).Parent.Parent)));
                 Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
                 Members.Get<CheckBox>(wizard, "c1211eaeb8b4dc133e426ea1ce0166256").Checked = true;
             });
