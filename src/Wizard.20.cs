@@ -251,7 +251,7 @@ namespace QuadeRio
                             WriteToLogFile("");
                             WriteToLogFile("");
                         }
-                        string startTime = DateTime.Now.ToString("yyyymmdd_HHmmss");
+                        string startTime = DateTime.Now.ToString("yyyyMMdd_HHmmss");
                         strConversionTime = startTime;
                         string header = StringTable.Get(55278) + startTime;
                         WriteToLogFile(StringTable.Get(55319));
@@ -405,7 +405,7 @@ namespace QuadeRio
                     {
                         return;
                     }
-                    time = DateTime.Now.ToString("yyyymmdd_HHmmss");
+                    time = DateTime.Now.ToString("yyyyMMdd_HHmmss");
                     sourcedir = folderbrowsedlgwithnewbutton.SelectedPath;
                     if(boolOutlook)
                         sourcedir += StringTable.Get(1844) + outlookFolderName + StringTable.Get(31138) + time;
@@ -438,7 +438,7 @@ namespace QuadeRio
                         {
                             return;
                         }
-                        time = System.DateTime.Now.ToString("yyyymmdd_HHmmss");
+                        time = System.DateTime.Now.ToString("yyyyMMdd_HHmmss");
                         sourcedir = folderbrowsedlgwithnewbutton.SelectedPath;
                         if(boolOutlook)
                             sourcedir += StringTable.Get(1844) + outlookFolderName + StringTable.Get(31138) + time;
@@ -450,7 +450,7 @@ namespace QuadeRio
                     }
                     else if (boolSingleFile)
                     {
-                        time = System.DateTime.Now.ToString("yyyymmdd_HHmmss");
+                        time = System.DateTime.Now.ToString("yyyyMMdd_HHmmss");
                         saveFileDg.FileName = time;
                         if(saveFileDg.ShowDialog() != DialogResult.OK)
                         {
@@ -465,7 +465,7 @@ namespace QuadeRio
                     }
                     else
                     {
-                        sourcedir = System.DateTime.Now.ToString("yyyymmdd_HHmmss");
+                        sourcedir = System.DateTime.Now.ToString("yyyyMMdd_HHmmss");
                         string strDest = string.Empty;
                         if(boolOutlook)
                             strDest = outlookFolderName + StringTable.Get(31138) + sourcedir;
@@ -492,7 +492,7 @@ namespace QuadeRio
                         {
                             return;
                         }
-                        time = System.DateTime.Now.ToString("yyyymmdd_HHmmss");
+                        time = System.DateTime.Now.ToString("yyyyMMdd_HHmmss");
                         sourcedir = folderbrowsedlgwithnewbutton.SelectedPath;
                         if(boolOutlook)
                             sourcedir += StringTable.Get(1844) + outlookFolderName + StringTable.Get(31138) + time;
