@@ -511,14 +511,16 @@ namespace QuadeRio
                         else
                             strDest = StringTable.Get(44331) + time;
                         saveFileDg.FileName = strDest;
-                        // The filter stays on saveFileDg after this call, so later save dialogs
-                        // also show only OLM files.
+                        // The OLM filter holds for this dialog only; the earlier filter comes
+                        // back afterwards for the other types' save dialogs.
+                        string filter = saveFileDg.Filter;
                         saveFileDg.Filter = "Outlook for mac file|*.olm";
                         if(saveFileDg.ShowDialog() == DialogResult.OK)
                         {
                             txtdestination.Text = saveFileDg.FileName;
                             this.m_oDropDownTarget = "msg";
                         }
+                        saveFileDg.Filter = filter;
                     }
                 }
 			}
