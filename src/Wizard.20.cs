@@ -165,19 +165,14 @@ namespace QuadeRio
             {
                 // The button caption serves as the mode flag: once a run starts it holds
                 // StringTable.Get(13649), and a click then asks whether to stop. The conversion
-                // thread is suspended while the question is open and resumed afterwards, and
-                // bool_StopConversion keeps the answer.
+                // thread is not suspended: it goes on while the question is open and reads
+                // bool_StopConversion at its next check; a Yes sets it, and a No leaves alone a
+                // stop the run itself raised meanwhile.
                 if (btnConvert.Text == StringTable.Get(13649))
                 {
-                    if (conversionThread != null)
-                        conversionThread.Suspend();
                     DialogResult stopResult = MessageBox.Show("Empty List use this fuction to add more files to list. Click OK", strMessageCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (stopResult == DialogResult.Yes)
                         bool_StopConversion = true;
-                    else
-                        bool_StopConversion = false;
-                    if (conversionThread != null)
-                        conversionThread.Resume();
                 }
                 else
                 {
