@@ -289,7 +289,8 @@ namespace QuadeRio
                     }
                     // The thread keeps its default settings, which makes it a foreground thread:
                     // the process keeps running until ConvertMails returns, even after the form
-                    // closes.
+                    // closes. A stop asked for in an earlier run is cleared first.
+                    bool_StopConversion = false;
                     conversionThread.Start();
                 }
             }
