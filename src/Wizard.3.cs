@@ -309,8 +309,8 @@ namespace QuadeRio
                     {
                         subject.Trim();
                         // Characters not allowed in file names, plus tab, newline and carriage
-                        // return, become '_' before the search. A filter that contains any of
-                        // them, such as "Re:", can therefore never be found in the subject.
+                        // return, become '_' before the search, in the filter text too, so a
+                        // filter such as "Re:" still finds "Re: plan".
                         subject = subject.Replace(':', '_');
                         subject = subject.Replace('*', '_');
                         subject = subject.Replace('?', '_');
@@ -325,6 +325,7 @@ namespace QuadeRio
                         subject = subject.Replace('\r', '_');
                     }
                     string subjectFilter = c7cbf1a1e3ad55bb971760959a5b87a6f.Text.ToString();
+                    foreach (char c in ":*?><|\"\\/\t\n\r") subjectFilter = subjectFilter.Replace(c, '_');
                     // Matching is a case-insensitive substring search: filter "invoice" matches
                     // the subject "Re_ Invoice 42".
                     if (subject.Length > 0)
@@ -365,6 +366,7 @@ namespace QuadeRio
                         sender = sender.Replace('\n', '_');
                     }
                     string senderFilter = c18cdaadc792b7e4b345dd69278ba0b0e.Text.ToString();
+                    foreach (char c in ":*?><|\"\\/\t\n") senderFilter = senderFilter.Replace(c, '_');
                     if (sender.Length > 0 && senderFilter.Length > 0)
                         if (sender.ToLower().IndexOf(senderFilter.ToLower(), 0) != -1)
                             matchCount++;
@@ -400,6 +402,7 @@ namespace QuadeRio
                         recipients = recipients.Replace('\n', '_');
                     }
                     string recipientFilter = cec4b873b9fee3a190e64ff10620703e7.Text.ToString();
+                    foreach (char c in ":*?><|\"\\/\t\n") recipientFilter = recipientFilter.Replace(c, '_');
                     if (recipients.Length > 0)
                         if (recipientFilter.Length > 0)
                             if (recipients.ToLower().IndexOf(recipientFilter.ToLower(), 0) != -1)
@@ -576,6 +579,7 @@ namespace QuadeRio
                             subject = subject.Replace('\r', '_');
                         }
                         string subjectFilter = c7cbf1a1e3ad55bb971760959a5b87a6f.Text.ToString();
+                        foreach (char c in ":*?><|\"\\/\t\n\r") subjectFilter = subjectFilter.Replace(c, '_');
                         if (subject.Length > 0)
                             if (subjectFilter.Length > 0)
                                 if (subject.ToLower().IndexOf(subjectFilter.ToLower(), 0) != -1)
@@ -609,6 +613,7 @@ namespace QuadeRio
                             sender = sender.Replace('\n', '_');
                         }
                         string senderFilter = c18cdaadc792b7e4b345dd69278ba0b0e.Text.ToString();
+                        foreach (char c in ":*?><|\"\\/\t\n") senderFilter = senderFilter.Replace(c, '_');
                         if (sender.Length > 0)
                             if (senderFilter.Length > 0)
                                 if (sender.ToLower().IndexOf(senderFilter.ToLower(), 0) != -1)
@@ -641,6 +646,7 @@ namespace QuadeRio
                             recipients = recipients.Replace('\n', '_');
                         }
                         string recipientFilter = cec4b873b9fee3a190e64ff10620703e7.Text.ToString();
+                        foreach (char c in ":*?><|\"\\/\t\n") recipientFilter = recipientFilter.Replace(c, '_');
                         if (recipients.Length > 0)
                             if (recipientFilter.Length > 0)
                                 if (recipients.ToLower().IndexOf(recipientFilter.ToLower(), 0) != -1)
