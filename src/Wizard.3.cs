@@ -779,11 +779,13 @@ namespace QuadeRio
                                         SetCounterFileProcessed(-2);
                                         try
                                         {
-                                            // After WriteZipAndClose runs, the source folder is
-                                            // deleted recursively, so the converted files then
-                                            // exist only inside the .emailr archive; a failed
-                                            // delete is ignored.
-                                            Directory.Delete(sourceFolder, true);
+                                            // Once WriteZipAndClose has written the archive, the
+                                            // source folder is deleted recursively, so the
+                                            // converted files then exist only inside the .emailr
+                                            // archive; a failed write keeps the folder, and a
+                                            // failed delete is ignored.
+                                            if (success == true)
+                                                Directory.Delete(sourceFolder, true);
                                         }
                                         catch
                                         {
@@ -846,7 +848,8 @@ namespace QuadeRio
                                     SetCounterFileProcessed(-2);
                                     try
                                     {
-                                        Directory.Delete(sourceFolder, true);
+                                        if (success == true)
+                                            Directory.Delete(sourceFolder, true);
                                     }
                                     catch
                                     {

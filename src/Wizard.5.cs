@@ -62,6 +62,7 @@ namespace QuadeRio
                             // phase is running; the counter's handling of these values is defined
                             // elsewhere.
                             SetCounterFileProcessed(-1);
+                            bool zipped = false;
 
                             try
                             {
@@ -74,20 +75,23 @@ namespace QuadeRio
                                 string zipName = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(23963) + date2 + "_Archive.zip";
                                 String destDirName = path + @"\" + zipName;
                                 // The zip file is written inside the folder it archives. Each step
-                                // has its own empty catch, so a failed zip does not stop the
-                                // deletion that follows.
+                                // has its own empty catch; a failed zip leaves zipped false, and
+                                // the deletion that follows is then skipped.
                                 ZipArchive(path, destDirName);
+                                zipped = true;
                             }
                             catch { }
 
                             try
                             {
                                 // A looked-up subfolder name is appended to the current folder,
-                                // and that subfolder is removed recursively. If it is missing,
-                                // Directory.Delete throws and the empty catch skips it.
+                                // and once the zip is written that subfolder is removed
+                                // recursively. If it is missing, Directory.Delete throws and the
+                                // empty catch skips it.
                                 path = path + @"\" + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(24021);
                                 SetCounterFileProcessed(-2);
-                                Directory.Delete(path, true);
+                                if (zipped)
+                                    Directory.Delete(path, true);
                             }
                             catch
                             {
@@ -96,6 +100,7 @@ namespace QuadeRio
                     }
                     else
                     {
+                        bool zipped = false;
                         try
                         {
                             // In the single-folder case the archive is named and placed the same
@@ -104,16 +109,18 @@ namespace QuadeRio
                             string zipName = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(23963) + date2 + "_Archive.zip";
                             String destDirName = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString() + @"\" + zipName;
                             ZipArchive(c8bb38e82e4758936870a1f185aa23ac8.Text.ToString(), destDirName);
+                            zipped = true;
                         }
                         catch { }
 
                         try
                         {
-                            // The same looked-up subfolder is removed from the root path. A
-                            // missing folder is ignored by the catch.
+                            // The same looked-up subfolder is removed from the root path once
+                            // the zip is written. A missing folder is ignored by the catch.
                             path = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString() + @"\" + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(24021);
                             SetCounterFileProcessed(-2);
-                            Directory.Delete(path, true);
+                            if (zipped)
+                                Directory.Delete(path, true);
                         }
                         catch { }
 
