@@ -360,9 +360,9 @@ namespace QuadeRio
                     globvarMessageDateTime_str_MM = globvarMapiMessage_mapi.DeliveryTime.Date.Month.ToString();
                     globvarMessageDateTime_str_YYYY = globvarMapiMessage_mapi.DeliveryTime.Date.Year.ToString();
                     
-                    globvarMessageDateTimeHH_str_HH = globvarMapiMessage_mapi.DeliveryTime.Date.Hour.ToString();
-                    globvarMessageDateTimeHH_str_MM = globvarMapiMessage_mapi.DeliveryTime.Date.Minute.ToString();
-                    globvarMessageDateTimeHH_str_SS = globvarMapiMessage_mapi.DeliveryTime.Date.Second.ToString();
+                    globvarMessageDateTimeHH_str_HH = globvarMapiMessage_mapi.DeliveryTime.Hour.ToString();
+                    globvarMessageDateTimeHH_str_MM = globvarMapiMessage_mapi.DeliveryTime.Minute.ToString();
+                    globvarMessageDateTimeHH_str_SS = globvarMapiMessage_mapi.DeliveryTime.Second.ToString();
                 }
             }
             catch

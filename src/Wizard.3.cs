@@ -715,7 +715,7 @@ namespace QuadeRio
                 ReadFolderStructure(9, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
 
                 // archivePath ends as the last archive path produced and stays empty when no
-                // subfolder exists. The later removal of seven characters then throws and is
+                // subfolder exists. The later removal of six characters then throws and is
                 // caught, so no pdf or html entry is passed on.
                 string archivePath = string.Empty;
                 try
@@ -863,19 +863,19 @@ namespace QuadeRio
                         try
                         {
                             // Besides the archive path, a second entry is derived by dropping the
-                            // last seven characters (the length of ".emailr") and appending pdf or
+                            // last six characters ("emailr", keeping the dot) and appending pdf or
                             // html with a closing quote. Which suffix is used depends on
                             // c9324e08134b3a25eee66361d2e13d15f.
                             var archiveEntry = "\"" + archivePath;
                             WriteToLogFile(archiveEntry);
                             if (c9324e08134b3a25eee66361d2e13d15f)
                             {
-                                var pdfEntry = "\"" + archivePath.Remove(archivePath.Length - 7) + "pdf\"";
+                                var pdfEntry = "\"" + archivePath.Remove(archivePath.Length - 6) + "pdf\"";
                                 WriteToLogFile(pdfEntry);
                             }
                             else
                             {
-                                var htmlEntry = "\"" + archivePath.Remove(archivePath.Length - 7) + "html\"";
+                                var htmlEntry = "\"" + archivePath.Remove(archivePath.Length - 6) + "html\"";
                                 WriteToLogFile(htmlEntry);
                             }
                         }
@@ -909,13 +909,13 @@ namespace QuadeRio
                     {
                         if (c9324e08134b3a25eee66361d2e13d15f)
                         {
-                            var pdfEntry = "\"" + archivePath.Remove(archivePath.Length - 7) + "pdf\"";
+                            var pdfEntry = "\"" + archivePath.Remove(archivePath.Length - 6) + "pdf\"";
                             WriteToLogFile(pdfEntry);
                         }
                         else
                         {
 
-                            var htmlEntry = "\"" + archivePath.Remove(archivePath.Length - 7) + "html\"";
+                            var htmlEntry = "\"" + archivePath.Remove(archivePath.Length - 6) + "html\"";
                             WriteToLogFile(htmlEntry);
                         }
                     }
@@ -945,8 +945,8 @@ namespace QuadeRio
 
                 // A second box is shown only when cf00e66d0aab363399505bb1a0b4664f9 is true. Its
                 // text comes from ca839a69f7cf3da3559747d7a977faf89 when
-                // ce72c6ebc6d26bfc97c9b34c36be03481 is set; the folder below is opened whatever
-                // the answer.
+                // ce72c6ebc6d26bfc97c9b34c36be03481 is set; a No keeps the folder below from
+                // being opened.
                 if (cf00e66d0aab363399505bb1a0b4664f9 == true)
                 {
                     string question;
@@ -954,7 +954,9 @@ namespace QuadeRio
                         question = ca839a69f7cf3da3559747d7a977faf89 + "\r\rDo you want to open folder ?";
                     else
                         question = "You have successfully created archive report.\r\rDo you want to open folder ?";
-                    DialogResult questionResult = TopMostMessageBox.Show(question, cdb4201e4b5f8066b5152548c4841d363);
+                    DialogResult questionResult = TopMostMessageBox.Show(question, cdb4201e4b5f8066b5152548c4841d363, MessageBoxButtons.YesNo);
+                    if (questionResult == DialogResult.No)
+                        folderToOpen = string.Empty;
                 }
 
                 // The spreadsheet is looked for in the Reports subfolder of
