@@ -136,6 +136,23 @@ namespace QuadeRio.Tests
             Assert.Contains("Subject: alpha", Assert.Single(files).Length > 0 ? File.ReadAllText(files[0]) : "");
         }
 
+        [Fact]
+        public void SubjectFilterWithAColonFindsItsMessage()
+        {
+            string user = MailServer.Account("secret");
+            MailServer.Put(user, "INBOX", "Re: plan", "b");
+            MailServer.Put(user, "INBOX", "other", "b");
+            using (Wizard wizard = AccountTests.SignIn(12, "127.0.0.1", user, "secret"))
+            {
+                AccountTests.Tree(wizard);
+                Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
+                Members.Get<CheckBox>(wizard, "c1211eaeb8b4dc133e426ea1ce0166256").Checked = true;
+                Members.Get<TextBox>(wizard, "c7cbf1a1e3ad55bb971760959a5b87a6f").Text = "re: PLAN";
+                string[] files = Directory.GetFiles(Convert(wizard, 2), "*.eml", SearchOption.AllDirectories);
+                Assert.Contains("Subject: Re: plan", File.ReadAllText(Assert.Single(files)));
+            }
+        }
+
         /// <summary>The tree writes a subfolder's count as "2025. 1"; the folder asked for is "Travel/2025".</summary>
         [Fact]
         public void NestedImapFolderIsConverted()
@@ -228,6 +245,44 @@ namespace QuadeRio.Tests
                     convert.PerformClick();
                 });
                 Assert.InRange(Directory.GetFiles(dir, "*.eml", SearchOption.AllDirectories).Length, 1, 25);
+                // The next run is not stopped by the earlier answer.
+                Assert.Equal(50, Directory.GetFiles(Convert(wizard, 2), "*.eml", SearchOption.AllDirectories).Length);
+            }
+        }
+
+        /// <summary>The browsed destination folder and the run's log header carry the date as year, month, day.</summary>
+        [Fact]
+        public void BrowsedFolderAndLogHeaderCarryTheMonth()
+        {
+            using (Wizard wizard = Loaded(out _))
+            {
+                string day = DateTime.Now.ToString("yyyyMMdd_");
+                Members.Get<ObjectListView>(wizard, "olvFunctions").SelectedIndex = 2;
+                Members.Get<FolderBrowserDialog>(wizard, "destinationFolderBrowserDialog").SelectedPath = Path.GetTempPath();
+                Ui.Answer = dialog => dialog.DialogResult = DialogResult.OK;
+                Members.Call(wizard, "browsebtn_Click", wizard, EventArgs.Empty);
+                string destination = Members.Get<TextBox>(wizard, "destinationTextBox").Text;
+                Assert.Contains("$String:55683" + day, destination);
+                Convert(wizard, 2, true, destination);
+                Assert.StartsWith(day, Members.Get<string>(wizard, "strConversionTime"));
+            }
+        }
+
+        /// <summary>Output 13's save dialog shows OLM files; a later output 0 save dialog has its own filter back.</summary>
+        [Fact]
+        public void OlmFilterHoldsForOutput13Only()
+        {
+            using (Wizard wizard = Ui.Start())
+            {
+                SaveFileDialog save = Members.Get<SaveFileDialog>(wizard, "destinationSaveFileDialog");
+                var filters = new System.Collections.Generic.List<string>();
+                Ui.Answer = dialog => { filters.Add(save.Filter); dialog.DialogResult = DialogResult.Cancel; };
+                foreach (int output in new[] { 13, 0 })
+                {
+                    Members.Get<ObjectListView>(wizard, "olvFunctions").SelectedIndex = output;
+                    Members.Call(wizard, "browsebtn_Click", wizard, EventArgs.Empty);
+                }
+                Assert.Equal(new[] { "Outlook for mac file|*.olm", "" }, filters.Distinct());
             }
         }
 
