@@ -3,8 +3,8 @@
  * user. Each method first calls ReadFolderStructure with the target folder text from
  * c8bb38e82e4758936870a1f185aa23ac8. It then writes the folder and an outcome line through
  * CreateFileForMessage, calls popuplogs, and shows a topmost message box, with an optional second
- * box about the log file. Finally it starts DXString.NotePadFileName for the log file and for the
- * target folder when each exists. The flag c9324e08134b3a25eee66361d2e13d15f picks the wording at
+ * box about the log file. Finally it starts DXString.NotePadFileName for the log file and Explorer
+ * on the target folder when each exists. The flag c9324e08134b3a25eee66361d2e13d15f picks the wording at
  * every step. Five export types share ConvertWithStandardSummary, while four methods repeat the
  * sequence inline with small differences.
  */
@@ -109,7 +109,7 @@ namespace QuadeRio
                 // text or a path that was never created counts as not existing.
                 if (Directory.Exists(exportmsg))
                 {
-                    Process.Start(DXString.NotePadFileName, exportmsg);
+                    Process.Start("explorer.exe", "\"" + exportmsg + "\"");
                 }
 
 
@@ -185,7 +185,7 @@ namespace QuadeRio
                     Process.Start(DXString.NotePadFileName, LogFilePath);
 
                 if (Directory.Exists(exporMsg))
-                    Process.Start(DXString.NotePadFileName, exporMsg);
+                    Process.Start("explorer.exe", "\"" + exporMsg + "\"");
 
             }
             catch (Exception ex)
@@ -252,7 +252,7 @@ namespace QuadeRio
                     Process.Start(DXString.NotePadFileName, LogFilePath);
 
                 if (Directory.Exists(exportmsg))
-                    Process.Start(DXString.NotePadFileName, exportmsg);
+                    Process.Start("explorer.exe", "\"" + exportmsg + "\"");
 
             }
             catch (Exception ex)
@@ -325,7 +325,7 @@ namespace QuadeRio
                     Process.Start(DXString.NotePadFileName, cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile);
                 
                 if (Directory.Exists(exportmsg))
-                    Process.Start(DXString.NotePadFileName, exportmsg);
+                    Process.Start("explorer.exe", "\"" + exportmsg + "\"");
             }
             catch (Exception ex)
             {
@@ -439,7 +439,7 @@ namespace QuadeRio
 
                 // Uses the untrimmed text captured above, matching the other methods.
                 if (Directory.Exists(exportmsg))
-                    Process.Start(DXString.NotePadFileName, exportmsg);
+                    Process.Start("explorer.exe", "\"" + exportmsg + "\"");
             }
             catch (Exception ex)
             {

@@ -77,6 +77,28 @@ namespace QuadeRio.Tests
             Assert.Contains("html only", all);
         }
 
+        /// <summary>The summary opens the output folder in Explorer: here a program on PATH that records its argument.</summary>
+        [Fact]
+        public void SummaryOpensTheOutputFolderInExplorer()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "shell" + Guid.NewGuid().ToString("N"))).FullName;
+            string record = Path.Combine(dir, "opened");
+            File.WriteAllText(Path.Combine(dir, "explorer.exe"), "#!/bin/sh\necho \"$1\" >> " + record + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, "explorer.exe")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            try
+            {
+                string folder = Run(2, out _, " out")[0];
+                Assert.True(Ui.Until(() => File.Exists(record), 10), string.Join("|", Ui.Messages));
+                Assert.Equal(folder, File.ReadAllText(record).Trim());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+        }
+
         [Fact]
         public void MboxFileAFolder()
         {
