@@ -34,8 +34,9 @@ namespace QuadeRio
         {
             try
             {
-                // Any failure while reading is swallowed here, so the dispose, the summary and the
-                // folder opening below still run.
+                // A failure while creating the file or reading is kept here and thrown after the
+                // dispose, so the outer catch shows it instead of the summary and the folder.
+                Exception readError = null;
                 try
                 {
                     // This branch takes priority: when both conditions hold, no storage file is
@@ -61,19 +62,21 @@ namespace QuadeRio
                         ReadFolderStructure(0, null, null, "", "", "", null, null, null);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    readError = ex;
                 }
 
                 try
                 {
                     // Disposing closes the storage file even when reading threw, because the catch
-                    // above swallows every error.
+                    // above keeps the error until after this step.
                     if (c2e389a63765b71bb706ce405fde6dabf != null) c2e389a63765b71bb706ce405fde6dabf.Dispose();
                 }
                 catch
                 {
                 }
+                if (readError != null) throw readError;
 
                 string result;
                 // When c9324e08134b3a25eee66361d2e13d15f is set, the summary starts empty;
@@ -144,8 +147,8 @@ namespace QuadeRio
                     // The second notice appears only when cf00e66d0aab363399505bb1a0b4664f9 is
                     // set, and its text gets the ca839a69f7cf3da3559747d7a977faf89 prefix only
                     // when ce72c6ebc6d26bfc97c9b34c36be03481 is also set.
-                    if (ce72c6ebc6d26bfc97c9b34c36be03481) result = ca839a69f7cf3da3559747d7a977faf89 + "\n\n    has saved converted files in \n\n    ";
-                    else result = "\n\n    has saved converted files in \n\n    ";
+                    if (ce72c6ebc6d26bfc97c9b34c36be03481) result = ca839a69f7cf3da3559747d7a977faf89 + "\n\n    has saved converted files in \n\n    " + pstDir;
+                    else result = "\n\n    has saved converted files in \n\n    " + pstDir;
                     DialogResult reply = Wizard.TopMostMessageBox.Show(result, cdb4201e4b5f8066b5152548c4841d363);
                 }
 
@@ -169,7 +172,8 @@ namespace QuadeRio
             catch (Exception e)
             {
                 // Failures that the inner catches do not absorb end up here with the exception
-                // message, for example from the message boxes or from Process.Start.
+                // message, for example from creating the file, from the message boxes or from
+                // Process.Start.
                 DialogResult reply = MessageBox.Show(e.Message);
                 CounterClose();
             }

@@ -138,6 +138,15 @@ namespace QuadeRio.Tests
         }
 
         [Fact]
+        public void PstInAMissingFolderShowsTheErrorNotTheSavedNotice()
+        {
+            string pst = Run(0, out _, "/missing/mail.pst")[0];
+            Assert.False(File.Exists(pst));
+            Assert.DoesNotContain(Ui.Messages, m => m.Contains("PST Saved to disk"));
+            Assert.NotEmpty(Ui.Messages);
+        }
+
+        [Fact]
         public void NotesDatabaseGetsADocumentAMessage()
         {
             string[] files = Run(13, out _);
