@@ -27,16 +27,19 @@ namespace QuadeRio
                 // General
                 char dq  = '"';
                 char c   = ',';
+                // A quote inside a value is doubled (RFC 4180), so quotes and line breaks stay in
+                // their quoted field.
+                Func<string, string> q = v => (v ?? "").Replace("\"", "\"\"");
                 // If NameInfo is null, the reads throw and the catch writes the same five columns
                 // as empty quoted fields. A null ThisContact is handled the same way in every
                 // group, giving a row of blanks.
                 try
                 {
-                    returner += dq + ThisContact.NameInfo.DisplayNamePrefix  + dq + c;
-                    returner += dq + ThisContact.NameInfo.GivenName          + dq + c;
-                    returner += dq + ThisContact.NameInfo.MiddleName         + dq + c;
-                    returner += dq + ThisContact.NameInfo.Surname            + dq + c;
-                    returner += dq + ThisContact.NameInfo.Generation         + dq + c;
+                    returner += dq + q(ThisContact.NameInfo.DisplayNamePrefix)  + dq + c;
+                    returner += dq + q(ThisContact.NameInfo.GivenName)          + dq + c;
+                    returner += dq + q(ThisContact.NameInfo.MiddleName)         + dq + c;
+                    returner += dq + q(ThisContact.NameInfo.Surname)            + dq + c;
+                    returner += dq + q(ThisContact.NameInfo.Generation)         + dq + c;
                 }
                 catch
                 {
@@ -50,9 +53,9 @@ namespace QuadeRio
                 }
                 try
                 {
-                    returner += dq + ThisContact.ProfessionalInfo.CompanyName + dq + c;
-                    returner += dq + ThisContact.ProfessionalInfo.DepartmentName + dq + c;
-                    returner += dq + ThisContact.ProfessionalInfo.Title      + dq + c;
+                    returner += dq + q(ThisContact.ProfessionalInfo.CompanyName) + dq + c;
+                    returner += dq + q(ThisContact.ProfessionalInfo.DepartmentName) + dq + c;
+                    returner += dq + q(ThisContact.ProfessionalInfo.Title)      + dq + c;
                 }
                 catch
                 {
@@ -60,17 +63,17 @@ namespace QuadeRio
                     returner += dq.ToString() + dq + c;
                     returner += dq.ToString() + dq + c;
                 }
-                try { returner += dq + ThisContact.PhysicalAddresses.WorkAddress.Street         + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { returner += dq + q(ThisContact.PhysicalAddresses.WorkAddress.Street)         + dq + c; } catch { returner += dq.ToString() + dq + c; }
                     // Two unquoted empty columns follow the work street, keeping the city in its
                     // layout position.
                     returner += c;
                     returner += c;
                 try
                 {
-                    returner += dq + ThisContact.PhysicalAddresses.WorkAddress.City           + dq + c;
-                    returner += dq + ThisContact.PhysicalAddresses.WorkAddress.StateOrProvince + dq + c;
-                    returner += dq + ThisContact.PhysicalAddresses.WorkAddress.PostalCode     + dq + c;
-                    returner += dq + ThisContact.PhysicalAddresses.WorkAddress.Country        + dq + c;
+                    returner += dq + q(ThisContact.PhysicalAddresses.WorkAddress.City)           + dq + c;
+                    returner += dq + q(ThisContact.PhysicalAddresses.WorkAddress.StateOrProvince) + dq + c;
+                    returner += dq + q(ThisContact.PhysicalAddresses.WorkAddress.PostalCode)     + dq + c;
+                    returner += dq + q(ThisContact.PhysicalAddresses.WorkAddress.Country)        + dq + c;
                 }
                 catch
                 {
@@ -79,16 +82,16 @@ namespace QuadeRio
                     returner += dq.ToString() + dq + c;
                     returner += dq.ToString() + dq + c;
                 }
-                try { returner += dq + ThisContact.PhysicalAddresses.HomeAddress.Street          + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { returner += dq + q(ThisContact.PhysicalAddresses.HomeAddress.Street)          + dq + c; } catch { returner += dq.ToString() + dq + c; }
                     // The same two empty columns follow the home street.
                     returner += c;
                     returner += c;
                 try
                 {
-                    returner += dq + ThisContact.PhysicalAddresses.HomeAddress.City            + dq + c;
-                    returner += dq + ThisContact.PhysicalAddresses.HomeAddress.StateOrProvince  + dq + c;
-                    returner += dq + ThisContact.PhysicalAddresses.HomeAddress.PostalCode      + dq + c;
-                    returner += dq + ThisContact.PhysicalAddresses.HomeAddress.Country         + dq + c;
+                    returner += dq + q(ThisContact.PhysicalAddresses.HomeAddress.City)            + dq + c;
+                    returner += dq + q(ThisContact.PhysicalAddresses.HomeAddress.StateOrProvince)  + dq + c;
+                    returner += dq + q(ThisContact.PhysicalAddresses.HomeAddress.PostalCode)      + dq + c;
+                    returner += dq + q(ThisContact.PhysicalAddresses.HomeAddress.Country)         + dq + c;
                 }
                 catch
                 {
@@ -106,27 +109,19 @@ namespace QuadeRio
                     returner += c;
                     returner += c;
                     returner += c;
-                try
-                {
-                    // If ElectronicAddresses or BusinessFax is null, the throw also skips the
-                    // business telephone, and the catch writes both columns empty.
-                    returner += dq + ThisContact.ElectronicAddresses.BusinessFax.FaxNumber     + dq + c;
-                    returner += dq + ThisContact.Telephones.BusinessTelephoneNumber            + dq + c;
-                }
-                catch
-                {
-                    returner += dq.ToString() + dq + c;
-                    returner += dq.ToString() + dq + c;
-                }
+                // If ElectronicAddresses or BusinessFax is null, only the fax column is written
+                // empty; the business telephone has its own read.
+                try { returner += dq + q(ThisContact.ElectronicAddresses.BusinessFax.FaxNumber)     + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { returner += dq + q(ThisContact.Telephones.BusinessTelephoneNumber)            + dq + c; } catch { returner += dq.ToString() + dq + c; }
                     returner += c;
                     returner += c;
                     returner += c;
                     returner += c;
                     returner += c;
-                try { returner += dq + ThisContact.Telephones.HomeTelephoneNumber                + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { returner += dq + q(ThisContact.Telephones.HomeTelephoneNumber)                + dq + c; } catch { returner += dq.ToString() + dq + c; }
                     returner += c;
                     returner += c;
-                try { returner += dq + ThisContact.Telephones.MobileTelephoneNumber              + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { returner += dq + q(ThisContact.Telephones.MobileTelephoneNumber)              + dq + c; } catch { returner += dq.ToString() + dq + c; }
                     returner += c;
                     returner += c;
                     returner += c;
@@ -145,7 +140,7 @@ namespace QuadeRio
                     returner += c;
                     returner += c;
                     returner += c;
-                try { returner += dq + ThisContact.ElectronicAddresses.Email1.EmailAddress       + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { returner += dq + q(ThisContact.ElectronicAddresses.Email1.EmailAddress)       + dq + c; } catch { returner += dq.ToString() + dq + c; }
                     // A constant written after the first e-mail address, followed by an empty
                     // quoted field.
                     returner += dq + "SMTP" + dq + c;
@@ -170,7 +165,7 @@ namespace QuadeRio
                     returner += c;
                     returner += c;
                 // Notes is the last column, so the row ends with its trailing comma.
-                try { returner += dq + ThisContact.PersonalInfo.Notes                            + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { returner += dq + q(ThisContact.PersonalInfo.Notes)                            + dq + c; } catch { returner += dq.ToString() + dq + c; }
             }
             catch { }
 
@@ -189,7 +184,8 @@ namespace QuadeRio
             {
                 char dq = '"';
                 char c  = ',';
-                try { returner += dq + ThisCalendar.Subject                 + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                Func<string, string> q = v => (v ?? "").Replace("\"", "\"\"");
+                try { returner += dq + q(ThisCalendar.Subject)                 + dq + c; } catch { returner += dq.ToString() + dq + c; }
                 // Convert.ToDateTime followed by ToString formats the date with the current
                 // culture's default pattern, so the text differs with machine settings.
                 try { DateTime d = Convert.ToDateTime(ThisCalendar.StartDate);
@@ -204,16 +200,16 @@ namespace QuadeRio
                 // The reminder flag becomes Y when set and N otherwise.
                 try { if (ThisCalendar.ReminderSet == true) { returner += dq + "Y" + dq + c; }
                                                        else { returner += dq + "N" + dq + c; } } catch { returner += dq.ToString() + dq + c; }
-                try { string pwd = ThisCalendar.ReminderFileParameter; returner += dq + pwd + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { string pwd = ThisCalendar.ReminderFileParameter; returner += dq + q(pwd) + dq + c; } catch { returner += dq.ToString() + dq + c; }
                     returner += c;
                     returner += c;
-                try { string tmp = ThisCalendar.Billing;               returner += dq + tmp + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { string tmp = ThisCalendar.Billing;               returner += dq + q(tmp) + dq + c; } catch { returner += dq.ToString() + dq + c; }
                 // Only the first category is written. A null or empty array throws here, and the
                 // catch writes an empty field.
-                try { string[] tmp = ThisCalendar.Categories; returner += dq + tmp[0] + dq + c; } catch { returner += dq.ToString() + dq + c; }
-                try { string tmp = ThisCalendar.Location;              returner += dq + tmp + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { string[] tmp = ThisCalendar.Categories; returner += dq + q(tmp[0]) + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { string tmp = ThisCalendar.Location;              returner += dq + q(tmp) + dq + c; } catch { returner += dq.ToString() + dq + c; }
                 // Mileage is the last column, so the row ends with its trailing comma.
-                try { string tmp = ThisCalendar.Mileage;               returner += dq + tmp + dq + c; } catch { returner += dq.ToString() + dq + c; }
+                try { string tmp = ThisCalendar.Mileage;               returner += dq + q(tmp) + dq + c; } catch { returner += dq.ToString() + dq + c; }
             }
             catch { }
 

@@ -218,7 +218,7 @@ namespace QuadeRio.Tests
         {
             string user = Exchange.Mailbox("Inbox", 1, "Receipts", 1, "Contacts", 0, "Calendar", 0);
             string root = Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT"), user);
-            File.WriteAllText(Path.Combine(root, "Contacts", "ann.vcf"), "BEGIN:VCARD\r\nVERSION:3.0\r\nFN:Ann Lee\r\nN:Lee;Ann;;;\r\nEMAIL:ann@example.com\r\nEND:VCARD\r\n");
+            File.WriteAllText(Path.Combine(root, "Contacts", "ann.vcf"), "BEGIN:VCARD\r\nVERSION:3.0\r\nFN:Ann Lee\r\nN:Lee;Ann;;;\r\nEMAIL:ann@example.com\r\nNOTE:Say \"hi\"\\nBye\r\nEND:VCARD\r\n");
             File.WriteAllText(Path.Combine(root, "Calendar", "plan.ics"), "BEGIN:VCALENDAR\r\nBEGIN:VEVENT\r\nSUMMARY:Planning\r\nDTSTART:20260302T100000Z\r\nDTEND:20260302T110000Z\r\nLOCATION:Room 4\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
             using (Wizard wizard = AccountTests.SignIn(41, "127.0.0.1", user, "secret"))
             {
@@ -227,7 +227,7 @@ namespace QuadeRio.Tests
                 string[] files = Directory.GetFiles(Convert(wizard, 1, false), "*", SearchOption.AllDirectories);
                 Assert.True(4 == files.Count(f => f.EndsWith(".msg")), string.Join("|", files.Concat(Ui.Messages)));
                 string rows = Text(files.Where(f => f.EndsWith(".csv")).ToArray());
-                foreach (string field in new[] { "Ann", "Lee", "ann@example.com", "Planning", "Room 4" })
+                foreach (string field in new[] { "Ann", "Lee", "ann@example.com", "Planning", "Room 4", "\"Say \"\"hi\"\"\nBye\"" })
                     Assert.Contains(field, rows);
             }
         }
