@@ -54,7 +54,7 @@ namespace QuadeRio
 
                 try
                 {
-                    EmailAddressExtracted = EmailAddressExtracted + Quote + Message.Subject + Quote + Comma;
+                    EmailAddressExtracted = EmailAddressExtracted + Quote + Message.Subject.Replace("\"", "\"\"") + Quote + Comma;
                 }
                 catch
                 {
@@ -70,6 +70,7 @@ namespace QuadeRio
                     {
                         strBody = strBody.Remove(32500);
                     }
+                    strBody = strBody.Replace("\"", "\"\"");
 
                     EmailAddressExtracted = EmailAddressExtracted + Quote + strBody + Quote + Comma;
                 }
@@ -82,7 +83,7 @@ namespace QuadeRio
                 {
                     String strFrom = Message.SenderEmailAddress;
                     strFrom = strFrom.Replace(",", "");
-                    strFrom = strFrom.Replace(";", "");
+                    strFrom = strFrom.Replace(";", "").Replace("\"", "\"\"");
 
                     EmailAddressExtracted = EmailAddressExtracted + Quote + strFrom + Quote + Comma;
                 }
@@ -97,6 +98,8 @@ namespace QuadeRio
                     try
                     {
                         strSentTo = Mail.To[0].ToString();
+                        for (int j = 1; j < Mail.To.Count; j++)
+                            strSentTo += " " + Mail.To[j].ToString();
                     }
                     catch
                     {
@@ -104,7 +107,7 @@ namespace QuadeRio
                     }
 
                     strSentTo = strSentTo.Replace(",", "");
-                    strSentTo = strSentTo.Replace(";", "");
+                    strSentTo = strSentTo.Replace(";", "").Replace("\"", "\"\"");
                     EmailAddressExtracted = EmailAddressExtracted + Quote + strSentTo + Quote + Comma;
                 }
                 catch
@@ -117,7 +120,7 @@ namespace QuadeRio
 
                     String strSentCC = Message.DisplayCc;
                     strSentCC = strSentCC.Replace(",", "");
-                    strSentCC = strSentCC.Replace(";", "");
+                    strSentCC = strSentCC.Replace(";", "").Replace("\"", "\"\"");
                     EmailAddressExtracted = EmailAddressExtracted + Quote + strSentCC + Quote + Comma;
                 }
                 catch
@@ -192,6 +195,9 @@ namespace QuadeRio
                                     AttBaseFull += System.IO.Path.DirectorySeparatorChar;
                                 }
                                 String AttFileFull = System.IO.Path.GetFullPath(AttYearPathTmp + "\\" + strDisplayFileName);
+                                String AttFileFirst = AttFileFull;
+                                for (int n = 2; System.IO.File.Exists(AttFileFull); n++)
+                                    AttFileFull = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(AttFileFirst), System.IO.Path.GetFileNameWithoutExtension(AttFileFirst) + " (" + n + ")" + System.IO.Path.GetExtension(AttFileFirst));
                                 if (AttFileFull.StartsWith(AttBaseFull, StringComparison.OrdinalIgnoreCase))
                                 {
                                     att.Save(AttFileFull);
@@ -270,7 +276,7 @@ namespace QuadeRio
                                 for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
                                 {
                                     String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                    if (strExisting.IndexOf(strFrom, 0, StringComparison.OrdinalIgnoreCase) != -1)
+                                    if (strExisting.Equals(strFrom, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strFrom + ">", StringComparison.OrdinalIgnoreCase))
                                     {
                                         bAlreadyExists = true;
                                         break;
@@ -328,7 +334,7 @@ namespace QuadeRio
                                         for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
                                         {
                                             String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                            if (strExisting.IndexOf(strTO, 0, StringComparison.OrdinalIgnoreCase) != -1)
+                                            if (strExisting.Equals(strTO, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strTO + ">", StringComparison.OrdinalIgnoreCase))
                                             {
                                                 bAlreadyExists = true;
                                                 break;
@@ -392,7 +398,7 @@ namespace QuadeRio
                                         for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
                                         {
                                             String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                            if (strExisting.IndexOf(strCC, 0, StringComparison.OrdinalIgnoreCase) != -1)
+                                            if (strExisting.Equals(strCC, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strCC + ">", StringComparison.OrdinalIgnoreCase))
                                             {
                                                 bAlreadyExists = true;
                                                 break;
@@ -456,7 +462,7 @@ namespace QuadeRio
                                         for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
                                         {
                                             String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                            if (strExisting.IndexOf(strBCC, 0, StringComparison.OrdinalIgnoreCase) != -1)
+                                            if (strExisting.Equals(strBCC, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strBCC + ">", StringComparison.OrdinalIgnoreCase))
                                             {
                                                 bAlreadyExists = true;
                                                 break;
@@ -524,7 +530,7 @@ namespace QuadeRio
                                             for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
                                             {
                                                 String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                                if (strExisting.IndexOf(strEmail, 0, StringComparison.OrdinalIgnoreCase) != -1)
+                                                if (strExisting.Equals(strEmail, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strEmail + ">", StringComparison.OrdinalIgnoreCase))
                                                 {
                                                     bAlreadyExists = true;
                                                     break;
