@@ -210,10 +210,10 @@ namespace QuadeRio
                     Process.Start(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21553), logFile);
                 }
                 // The output folder is the same text-box path that was processed. It is opened
-                // with the same looked-up program as the log.
+                // in Explorer, as the summaries do.
                 if (Directory.Exists(outputFolder))
                 {
-                    Process.Start(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21553), outputFolder);
+                    Process.Start("explorer.exe", "\"" + outputFolder + "\"");
                 }
             }
             catch (Exception exMainWizardWorker)
@@ -401,7 +401,7 @@ namespace QuadeRio
                 }
                 if (Directory.Exists(outputFolder))
                 {
-                    Process.Start(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21553), outputFolder);
+                    Process.Start("explorer.exe", "\"" + outputFolder + "\"");
                 }
             }
             catch (Exception exMainWizardWorker)
