@@ -81,9 +81,9 @@ namespace QuadeRio
                         imap.Ssl = true;
                         imap.Port = c65e7556ab1dc57714b79eea07cc05f65;
 
-                        // If Connect or Login returns false, the folder work, the copy and the
-                        // disconnect are all skipped, and control falls through to the summary as
-                        // if the copy had run.
+                        // If Connect or Login returns false, Chilkat's error text is thrown to the
+                        // error dialog below, and the folder work, the copy and the summary are
+                        // skipped.
                         bool success2 = imap.Connect(c3f3130de8bee91a0147df6e04e7cfa45);
                         if (success2 == true)
                         {
@@ -179,7 +179,9 @@ namespace QuadeRio
                                 }
                                 catch { }
                             }
+                            else throw new Exception(imap.LastErrorText);
                         }
+                        else throw new Exception(imap.LastErrorText);
                         #endregion chilkat
                     }
                     else
@@ -201,8 +203,8 @@ namespace QuadeRio
                             imapClient.Timeout = 400 * 1000; // 400 sec
                             imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.Auto;
 
-                            // Any exception in folder preparation is swallowed, so the copy still
-                            // runs into whatever path copia_carpetaImap holds at that moment.
+                            // An exception in folder preparation goes on to the error dialog
+                            // below, so no copy runs into a folder that was not made.
                             if (!c02b8d315426f243417147bc91326e8dd.Checked && !c6af07d23fee7d18aeeaa8ec2b33c3447.Checked)
                             {
                                 try
@@ -249,7 +251,7 @@ namespace QuadeRio
                                         copia_carpetaImap = string.Empty;
                                     }
                                 }
-                                catch { }
+                                catch { throw; }
                             }
                             else if (c6af07d23fee7d18aeeaa8ec2b33c3447.Checked == true && c6af07d23fee7d18aeeaa8ec2b33c3447.Visible == true)
                             {
@@ -266,8 +268,8 @@ namespace QuadeRio
                         else
                         {
                             #region mailbee
-                            // Connect and login failures, and any exception, are swallowed here.
-                            // In that case the path stays the plain folder text.
+                            // Any exception here goes on to the error dialog below, so no copy
+                            // runs with an unconnected client.
                             try
                             {
                                 // Replaces the instance created above with a fresh one before
@@ -336,7 +338,7 @@ namespace QuadeRio
                                     }
                                 }
                             }
-                            catch { }
+                            catch { throw; }
                             #endregion mailbee
                         }
 

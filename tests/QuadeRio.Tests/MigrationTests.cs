@@ -182,6 +182,29 @@ namespace QuadeRio.Tests
             }
         }
 
+        /// <summary>The copy itself (Generar) through Chilkat and through MailBee, with the values the target
+        /// check keeps, when the target refuses the sign-in: the failure is shown, not the summary.</summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ACopyWhoseSignInFailsShowsNoSummary(bool chilkat)
+        {
+            string target = MailServer.Account("other");
+            using (Wizard wizard = Ui.Start())
+            {
+                Target(wizard, target, "wrong", "Backup");
+                Members.Get<CheckBox>(wizard, "c6059f0004d57ee5c7ddca74c7d5895e7").Checked = chilkat;
+                Members.Set(wizard, "cfb83e87dec28e03437260f2ff64fe251", 1);
+                Members.Set(wizard, "c3f3130de8bee91a0147df6e04e7cfa45", "127.0.0.1");
+                Members.Set(wizard, "c65e7556ab1dc57714b79eea07cc05f65", 993);
+                Members.Set(wizard, "cd390ff1dfc18d69b4cead2f2a96a2cce", target);
+                Members.Set(wizard, "c045b9010106071e3052506d73c4f15e0", "wrong");
+                Members.Call(wizard, "Generar");
+                Assert.NotEmpty(Ui.Messages);
+                Assert.DoesNotContain(Ui.Messages, text => text.Contains("$String:20934") || text.Contains("$String:20895"));
+            }
+        }
+
         // The MailBee check (ConnectRetryPOP) begins behind the removal of entries 24 to 31: codes
         // 28 and 29 are set as the output list would set them.
         [Fact]
