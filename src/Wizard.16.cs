@@ -205,10 +205,10 @@ namespace QuadeRio
                                 fc = test.DownloadFolders(false, null, strIMAPFolder);
                                 if (fc.Count == 0)
                                 {
-                                    // A last attempt prepends "[Google Mail]/", and popError is
-                                    // cleared only if the created folder then shows up in a fresh
-                                    // lookup.
-                                    strIMAPFolder = "[Google Mail]/" + strIMAPFolder;
+                                    // A last attempt puts "[Google Mail]/" before the name as
+                                    // typed, and popError is cleared only if the created folder
+                                    // then shows up in a fresh lookup.
+                                    strIMAPFolder = "[Google Mail]/" + c8bb38e82e4758936870a1f185aa23ac8.Text;
                                     if (test.CreateFolder(strIMAPFolder))
                                     {
                                         fc = test.DownloadFolders(false, null, strIMAPFolder);
@@ -233,6 +233,8 @@ namespace QuadeRio
                     // The session is closed after both a successful and a rejected login.
                     bool disc = test.Disconnect();
                 }
+                else
+                    popError = true;
             }
             catch (Exception ex)
             {
@@ -249,6 +251,8 @@ namespace QuadeRio
                         c0fe9c554ee70f4c113a72164e3fb96af = true;
                     }
                 }
+                try { test.Disconnect(); }
+                catch { }
             }
 
             // Second pass: AOL and Yahoo switch host before reconnecting, while other modes retry
@@ -317,12 +321,16 @@ namespace QuadeRio
                         // Closes the retry session whatever the login result.
                         bool disc = test.Disconnect();
                     }
+                    else
+                        popError = true;
                 }
                 catch
                 {
                     // Any exception in the second pass leaves it failed, which lets the Yahoo pass
                     // below run.
                     popError = true;
+                    try { test.Disconnect(); }
+                    catch { }
                 }
             }
             //ALTRO PROVIDER
@@ -378,11 +386,15 @@ namespace QuadeRio
 
                         bool disc = test.Disconnect();
                     }
+                    else
+                        popError = true;
                 }
                 catch
                 {
                     // An exception here makes the method return false.
                     popError = true;
+                    try { test.Disconnect(); }
+                    catch { }
                 }
             }
 
