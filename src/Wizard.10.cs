@@ -138,7 +138,7 @@ namespace QuadeRio
                                             {
                                             }
                                         }
-                                        if (strExchOutlookSMTPMailBox != " ")
+                                        if (strExchOutlookSMTPMailBox != String.Empty)
                                         {
                                             try
                                             {
@@ -604,15 +604,12 @@ namespace QuadeRio
                                         folderPath = folderPath + '\\' + strTemp + Constants.cn_MBOX_FILENAME;
                                         DirectoryInfo StopbitsDirectory = Directory.CreateDirectory(folderPath);
                                         strFileName_to_check = strTemp_ful;
-                                        if (System.IO.File.Exists(strFileName_to_check) != true)
+                                        if (mbox_writer_single_MBOX != null)
                                         {
-                                            if (mbox_writer_single_MBOX != null)
-                                            {
-                                                mbox_writer_single_MBOX.Dispose();
-                                                mbox_writer_single_MBOX = null;
-                                            }
-                                            mbox_writer_single_MBOX = new MboxrdStorageWriter(strFileName_to_check, false);
+                                            mbox_writer_single_MBOX.Dispose();
+                                            mbox_writer_single_MBOX = null;
                                         }
+                                        mbox_writer_single_MBOX = new MboxrdStorageWriter(strFileName_to_check, false);
                                         break;
                                     }
                                 }
@@ -686,15 +683,12 @@ namespace QuadeRio
                             if (iPosX != -1)
                                 strFolderNew = folderPath.Substring(iPosX + 1);
                             string strFolderNewX = folderPath + '\\' + strFolderNew + Constants.cn_MBOX_File_Extention;
-                            if (System.IO.File.Exists(strFolderNewX) != true)
+                            if (mbox_writer_single_MBOX != null)
                             {
-                                if (mbox_writer_single_MBOX != null)
-                                {
-                                    mbox_writer_single_MBOX.Dispose();
-                                    mbox_writer_single_MBOX = null;
-                                }
-                                mbox_writer_single_MBOX = new MboxrdStorageWriter(strFolderNewX, false);
+                                mbox_writer_single_MBOX.Dispose();
+                                mbox_writer_single_MBOX = null;
                             }
+                            mbox_writer_single_MBOX = new MboxrdStorageWriter(strFolderNewX, false);
                         }
 
                         // Begin to fetch single messages
@@ -1496,7 +1490,6 @@ namespace QuadeRio
                                                                     catch
                                                                     {
                                                                     }
-                                                                    break;
                                                                 }
                                                             }
                                                             DialogResult resultAppend = TopMostMessageBox.Show(Constants.cn_Append_Failed_Message, cnWizardAppName, MessageBoxButtons.AbortRetryIgnore);
