@@ -371,6 +371,9 @@ namespace QuadeRio
                         // Endpoints are tried in list order and the first one whose GetEWSClient
                         // call does not throw is kept. For example, if the first throws and the
                         // second succeeds, the loop stops at index 1 and the rest are never tried.
+                        // A session from an earlier search is dropped first, so it is never used
+                        // with these credentials.
+                        Client = null;
                         for (int i = 0; i < urls.Count; ++i)
                         {
                             try
@@ -394,8 +397,8 @@ namespace QuadeRio
                         }
 
                         // On this path the method returns after loading the mailbox list without
-                        // starting a thread. If GetMailboxes or CreateImapFolder throws, the empty
-                        // catch lets control fall through to ThreadWorkerSetIP.
+                        // starting a thread. If GetMailboxes throws, the failure is shown and the
+                        // form is reset.
                         if (DateChkBox.Checked && DateChkBox.Visible)
                         {
                             try
@@ -405,27 +408,28 @@ namespace QuadeRio
                                 SetControlPropertyValueFolderStatus(1);
                                 return;
                             }
-                            catch { }
+                            catch
+                            {
+                                string message = "Search Failed";
+                                MessageBoxButtons buttons = MessageBoxButtons.OK;
+                                DialogResult result = MessageBox.Show(message, mailboxHQInformationDescription, buttons, MessageBoxIcon.Warning);
+                                UpdateWizardStatus();
+                                return;
+                            }
                         }
                         else
                             ExchangeServerSource = false;
                     }
                     catch
                     {
-                        // After a failed sign-in with Client null, the user is warned and the form
-                        // is reset. With a Client still set, the exception is dropped and the
-                        // worker thread is started anyway.
-                        if (Client == null)
-                        {
-                            string message = "Please provide correct Server name, Login Id or Password";
-                            MessageBoxButtons buttons = MessageBoxButtons.OK;
-                            DialogResult result = MessageBox.Show(message, mailboxHQInformationDescription, buttons, MessageBoxIcon.Warning);
-                            UpdateWizardStatus();
-                            return;
-                        }
+                        // After a failed sign-in the user is warned and the form is reset.
+                        string message = "Please provide correct Server name, Login Id or Password";
+                        MessageBoxButtons buttons = MessageBoxButtons.OK;
+                        DialogResult result = MessageBox.Show(message, mailboxHQInformationDescription, buttons, MessageBoxIcon.Warning);
+                        UpdateWizardStatus();
+                        return;
                     }
-                    // Reached after a login that did not take the mailbox-list return, and also
-                    // after an exception while Client was non-null.
+                    // Reached after a login that did not take the mailbox-list return.
                     ThreadWorkerSetIP();
                 }
                 else
@@ -533,8 +537,8 @@ namespace QuadeRio
                         }
 
                         // Same as the Office365 path: after a successful mailbox-list load the
-                        // method returns without starting a thread. A failure there falls through
-                        // to ThreadWorkerExchange.
+                        // method returns without starting a thread. A failure there is shown and
+                        // the form is reset.
                         if (DateChkBox.Checked && DateChkBox.Visible)
                         {
                             try
@@ -544,23 +548,26 @@ namespace QuadeRio
                                 SetControlPropertyValueFolderStatus(1);
                                 return;
                             }
-                            catch { }
+                            catch
+                            {
+                                string message = "Search Failed";
+                                MessageBoxButtons buttons = MessageBoxButtons.OK;
+                                DialogResult result = MessageBox.Show(message, mailboxHQInformationDescription, buttons, MessageBoxIcon.Warning);
+                                UpdateWizardStatus();
+                                return;
+                            }
                         }
                         else
                             ExchangeServerSource = false;
                     }
                     catch (System.Exception)
                     {
-                        // Only a null Client ends the method here. Otherwise the exception is
-                        // ignored and extraction still starts.
-                        if (Client == null)
-                        {
-                            string message = "Please provide correct Server name, Login Id or Password";
-                            MessageBoxButtons buttons = MessageBoxButtons.OK;
-                            DialogResult result = MessageBox.Show(message, mailboxHQInformationDescription, buttons, MessageBoxIcon.Warning);
-                            UpdateWizardStatus();
-                            return;
-                        }
+                        // A failed sign-in ends the method here, with a warning and a reset.
+                        string message = "Please provide correct Server name, Login Id or Password";
+                        MessageBoxButtons buttons = MessageBoxButtons.OK;
+                        DialogResult result = MessageBox.Show(message, mailboxHQInformationDescription, buttons, MessageBoxIcon.Warning);
+                        UpdateWizardStatus();
+                        return;
                     }
                     ThreadWorkerExchange();
                 }

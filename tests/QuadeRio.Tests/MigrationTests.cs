@@ -110,6 +110,10 @@ namespace QuadeRio.Tests
             string mailbox = Exchange.Mailbox("Inbox", 0);
             using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 19))
             {
+                // The busy bar's window is made on the form's thread, as on .NET; Mono would make it
+                // on the worker that first shows it, and a later search would then recurse in
+                // ShowHidePictureExpressVersion.
+                Assert.NotEqual(IntPtr.Zero, Members.Get<ProgressBar>(wizard, "prgSearch").Handle);
                 Code(wizard, code);
                 Target(wizard, mailbox, "secret", "Backup");
                 Members.Get<TextBox>(wizard, "txtpt").Text = "127.0.0.1";
@@ -121,6 +125,18 @@ namespace QuadeRio.Tests
                 Assert.True(Ui.Until(() => subjects().Length == 2, 60), string.Join("|", Ui.Messages));
                 Assert.Equal(new[] { "one", "two" }, subjects());
                 Assert.True(CopyEnds(wizard));
+
+                // A second search with another mailbox's wrong password signs in anew: it fails
+                // and copies nothing, with the earlier session or the new one.
+                string other = Exchange.Mailbox("Inbox", 0);
+                File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT"), other, ".password"), "secret");
+                Target(wizard, other, "wrong", "Backup");
+                Members.Get<Button>(wizard, "cmdSearch").PerformClick();
+                Assert.True(Ui.Until(() => !Members.Get<System.ComponentModel.BackgroundWorker>(wizard, "exportBackgroundWorker").IsBusy, 60));
+                Assert.True(CopyEnds(wizard));
+                Assert.Contains(Ui.Messages, text => text.Contains("Please provide correct Server name, Login Id or Password"));
+                Assert.Equal(2, subjects().Length);
+                Assert.False(Directory.Exists(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT"), other, "Backup")));
             }
         }
 
