@@ -91,7 +91,7 @@ namespace QuadeRio
                     DialogResult result_OK = MessageBox.Show(str_FinalMessage, cdb4201e4b5f8066b5152548c4841d363, button_Ok, MessageBoxIcon.Exclamation);
                     // Unchecking the box and calling c2cf44088921dfecad6307ab3c72354b3 is the
                     // cleanup that every failure path in this method repeats before returning.
-                    c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
+                    this.Invoke(new MethodInvoker(() => c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false));
                     c2cf44088921dfecad6307ab3c72354b3();
                     return;
                 }
@@ -191,7 +191,7 @@ namespace QuadeRio
                             MessageBoxButtons button_Ok = MessageBoxButtons.OK;
 
                             MessageBox.Show(str_FinalMessage, cdb4201e4b5f8066b5152548c4841d363, button_Ok, MessageBoxIcon.Exclamation);
-                            c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
+                            this.Invoke(new MethodInvoker(() => c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false));
                             c2cf44088921dfecad6307ab3c72354b3();
                             return;
                         }
@@ -224,6 +224,7 @@ namespace QuadeRio
                     {
                         imapClient = new ImapClient(c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65, TargetPath1 + port, c045b9010106071e3052506d73c4f15e0);
                         TargetPath1 = TargetPath1 + port;
+                        cd390ff1dfc18d69b4cead2f2a96a2cce = TargetPath1;
 
                     }
                     // Timeout is in milliseconds, so each IMAP operation waits up to 15 seconds.
@@ -263,9 +264,8 @@ namespace QuadeRio
                     #endregion
 
                     imapClient.Dispose();
-                    // The login with its suffix is stored only after full success. If anything
-                    // above fails, cd390ff1dfc18d69b4cead2f2a96a2cce still holds the name as
-                    // typed, and the retries below log in with that.
+                    // The login with its suffix is stored as soon as it is built, so the retries
+                    // below log in with it too.
                     cd390ff1dfc18d69b4cead2f2a96a2cce = TargetPath1;
                 }
 
@@ -348,7 +348,8 @@ namespace QuadeRio
                             {
                                 DialogResult result_OK = MessageBox.Show(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(42460), cdb4201e4b5f8066b5152548c4841d363, button_Ok, MessageBoxIcon.Exclamation);
                             }
-                            c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
+                            imapClient.Dispose();
+                            this.Invoke(new MethodInvoker(() => c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false));
                             c2cf44088921dfecad6307ab3c72354b3();
                             return;
                         }
@@ -400,7 +401,8 @@ namespace QuadeRio
                                 // A third failure for code 28 gets the same message as the other
                                 // providers without a fixed host.
                                 DialogResult result_OK = MessageBox.Show(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(42460), cdb4201e4b5f8066b5152548c4841d363, button_Ok, MessageBoxIcon.Exclamation);
-                                c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
+                                imapClient.Dispose();
+                                this.Invoke(new MethodInvoker(() => c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false));
                                 c2cf44088921dfecad6307ab3c72354b3();
                                 return;
                             }
@@ -432,7 +434,7 @@ namespace QuadeRio
                 string str_FinalMessage = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(42830);
                 MessageBoxButtons button_Ok = MessageBoxButtons.OK;
                 DialogResult result_OK = MessageBox.Show(str_FinalMessage, cdb4201e4b5f8066b5152548c4841d363, button_Ok, MessageBoxIcon.Exclamation);
-                c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
+                this.Invoke(new MethodInvoker(() => c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false));
                 c2cf44088921dfecad6307ab3c72354b3();
             }
 
