@@ -266,6 +266,7 @@ namespace QuadeRio
                         }
                         catch
                         {
+                            imapClient.Dispose();
                             // When all three IMAP hosts fail under the Exchange 2010 guess,
                             // control goes back to the Office 365 EWS path by setting pass_index
                             // to 5 and calling this method again. That call either succeeds and
@@ -530,16 +531,15 @@ namespace QuadeRio
                                         }
                                         if (success)
                                         {
-                                            // Uses the same username rule as the first login.
-                                            // originalusername may already carry the appended
-                                            // domain from the first try, so this can append it a
-                                            // second time.
+                                            // Uses the same username rule as the first login,
+                                            // built from emailusername, so a domain appended in the
+                                            // first try is not appended again.
                                             if (emailusername.ToLower().Trim().Contains("@" + imaphost))
                                                 loginresult = imap.Login(emailusername, emailpass);
                                             else
                                             {
-                                                loginresult = imap.Login(originalusername + "@" + imaphost, emailpass);
-                                                originalusername = originalusername + "@" + imaphost;
+                                                loginresult = imap.Login(emailusername + "@" + imaphost, emailpass);
+                                                originalusername = emailusername + "@" + imaphost;
                                             }
 
                                             // A failed login in round 1 is final: it reports the
