@@ -61,6 +61,8 @@ namespace QuadeRio
             appPasswordLabel.Visible = false;
             nextButton.Enabled = true;
             extraTextBox.Visible = false;
+            extraHintLabel.Visible = false;
+            browseButton.Visible = false;
             warningLabel.Visible = false;
             browseButton.Text = StringPool.Table.Get(9604);
             serverTextBox.Text = string.Empty;

@@ -169,6 +169,7 @@ namespace QuadeRio
                     catch
                     {
                     }
+                    key.Close();
                 }
             }
             catch
