@@ -21,7 +21,7 @@ namespace QuadeRio
         {
             try
             {
-                if (prgSearch.InvokeRequired)
+                if (this.InvokeRequired)
                 {
                     this.Invoke(new SetControlValueCallback(ShowHidePictureExpressVersion), new object[] { value });
                     return;

@@ -110,10 +110,6 @@ namespace QuadeRio.Tests
             string mailbox = Exchange.Mailbox("Inbox", 0);
             using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 19))
             {
-                // The busy bar's window is made on the form's thread, as on .NET; Mono would make it
-                // on the worker that first shows it, and a later search would then recurse in
-                // ShowHidePictureExpressVersion.
-                Assert.NotEqual(IntPtr.Zero, Members.Get<ProgressBar>(wizard, "prgSearch").Handle);
                 Code(wizard, code);
                 Target(wizard, mailbox, "secret", "Backup");
                 Members.Get<TextBox>(wizard, "txtpt").Text = "127.0.0.1";
