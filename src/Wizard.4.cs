@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.Net;
 using System.Collections.Concurrent;
 using Aspose.Email;
 using Aspose.Email.Mapi;
@@ -31,7 +32,7 @@ namespace QuadeRio {
                     }
 
                     foreach (MapiAttachment att in captureMAPIMessage.Attachments) {
-                        if (captureMAPIMessage.BodyHtml.Contains(att.DisplayName)) {
+                        if ((captureMAPIMessage.BodyHtml != null) && (att.DisplayName != null) && captureMAPIMessage.BodyHtml.Contains(att.DisplayName)) {
                             try {
                                 string cidval = string.Empty;
                                 try {
@@ -64,7 +65,7 @@ namespace QuadeRio {
                                             extType = lfn.Substring(fenindx + 1);
                                     }
 
-                                    attCIDBlock += "" + "\"" + extType + "\"" + "#";
+                                    attCIDBlock += "" + "\"" + WebUtility.HtmlEncode(extType) + "\"" + "#";
                                     string fmt = "N0";
                                     string fs = fi.ToString(fmt);
                                     attCIDBlock += "" + "\"" + fs + "\"" + "#";
@@ -72,12 +73,12 @@ namespace QuadeRio {
                                         attCIDBlock += "" + "\"" + cidval + "\"" + "#";
                                     }
                                     attCIDBlock += "" + "\"" + att.MimeTag.ToString() + "\"" + "#";
-                                    attCIDBlock += "" + "\"" + lfn + "\"" + "#";
+                                    attCIDBlock += "" + "\"" + WebUtility.HtmlEncode(lfn) + "\"" + "#";
                                     string relPath = string.Empty;
                                     string fullPath = attfn;
                                     relPath = fullPath.Remove(0, textBoxFP.Text.ToString().Length + 1);
                                     relPath = relPath.Replace("\\", @"/");
-                                    attCIDBlock += "" + "\"" + relPath + "\"";
+                                    attCIDBlock += "" + "\"" + WebUtility.HtmlEncode(relPath) + "\"";
 
                                     attCIDBlock += "</div>";
 
@@ -101,18 +102,18 @@ namespace QuadeRio {
                                 int fenindx = att.Name.LastIndexOf(".");
                                 if (fenindx != -1)
                                     extType = att.Name.Substring(fenindx + 1);
-                                attCIDBlock += "" + "\"" + extType + "\"" + "#";
+                                attCIDBlock += "" + "\"" + WebUtility.HtmlEncode(extType) + "\"" + "#";
                                 string fmt = "N0";
                                 string fs = fi.ToString(fmt);
                                 attCIDBlock += "" + "\"" + fs + "\"" + "#";
 
                                 attCIDBlock += "" + "\"" + att.ContentType.MediaType.ToString() + "\"" + "#";
-                                attCIDBlock += "" + "\"" + att.Name + "\"" + "#";
+                                attCIDBlock += "" + "\"" + WebUtility.HtmlEncode(att.Name) + "\"" + "#";
                                 string relPath = string.Empty;
                                 string fullPath = attfn;
                                 relPath = fullPath.Remove(0, textBoxFP.Text.ToString().Length + 1);
                                 relPath = relPath.Replace("\\", @"/");
-                                attCIDBlock += "" + "\"" + relPath + "\"";
+                                attCIDBlock += "" + "\"" + WebUtility.HtmlEncode(relPath) + "\"";
 
                                 attCIDBlock += "</div>";
                                 {
@@ -167,11 +168,11 @@ namespace QuadeRio {
                         cctxt = "\"cc\": [";
                     }
                     for (int i = 0; i < cap_MailMessage.CC.Count; i++) {
-                        cctxt += "{";
+                        cctxt += (i > 0) ? ",{" : "{";
                         string mladdr = cap_MailMessage.CC[i].Address;
-                        cctxt += "\"" + "addr" + "\"" + ":" + "\"" + mladdr + "\"" + ",";
+                        cctxt += "\"" + "addr" + "\"" + ":" + "\"" + WebUtility.HtmlEncode(mladdr) + "\"" + ",";
                         string mlname = cap_MailMessage.CC[i].User;
-                        cctxt += "\"" + "name" + "\"" + ":" + "\"" + mlname + "\"" + ",";
+                        cctxt += "\"" + "name" + "\"" + ":" + "\"" + WebUtility.HtmlEncode(mlname) + "\"" + ",";
                         cctxt += "\"" + "correct" + "\"" + ":" + "\"" + "true" + "\"" + ",";
                         cctxt += "\"" + "type" + "\"" + ":" + "\"" + "EmailEntry" + "\"";
                         cctxt += "}";
@@ -182,7 +183,7 @@ namespace QuadeRio {
                     if ((cap_MailMessage.CC.Count > 0) && (cctxt.Length > 0)) {
                         string cctoIndict = "\"cc\":[]";
                         int iindx = sb.IndexOf(cctoIndict, 0);
-                        sb = sb.Insert(iindx, cctxt);
+                        sb = sb.Remove(iindx, cctoIndict.Length).Insert(iindx, cctxt);
                     }
                 } catch { }
 
@@ -200,11 +201,11 @@ namespace QuadeRio {
 
                     string fromtxt = "\"from\": [";
                     for (int i = 0; i < cap_MailMessage.From.Count; i++) {
-                        fromtxt += "{";
+                        fromtxt += (i > 0) ? ",{" : "{";
                         string mladdr = cap_MailMessage.From[i].Address;
-                        fromtxt += "\"" + "addr" + "\"" + ":" + "\"" + mladdr + "\"" + ",";
+                        fromtxt += "\"" + "addr" + "\"" + ":" + "\"" + WebUtility.HtmlEncode(mladdr) + "\"" + ",";
                         string mlname = cap_MailMessage.From[i].User;
-                        fromtxt += "\"" + "name" + "\"" + ":" + "\"" + mlname + "\"" + ",";
+                        fromtxt += "\"" + "name" + "\"" + ":" + "\"" + WebUtility.HtmlEncode(mlname) + "\"" + ",";
                         fromtxt += "\"" + "correct" + "\"" + ":" + "\"" + "true" + "\"" + ",";
                         fromtxt += "\"" + "type" + "\"" + ":" + "\"" + "EmailEntry" + "\"";
                         fromtxt += "}";
@@ -216,7 +217,7 @@ namespace QuadeRio {
                 //to
                 try {
                     //replace to body
-                    string replvarfrom = "\"cc\": [";
+                    string replvarfrom = "\"to\":[";
                     string replvarto = "\"addressee\"";
                     int ix = sb.IndexOf(replvarfrom, 0);
                     int iy = sb.IndexOf(replvarto, ix);
@@ -225,16 +226,16 @@ namespace QuadeRio {
 
                     string fromtxt = "\"to\": [";
                     for (int i = 0; i < cap_MailMessage.To.Count; i++) {
-                        fromtxt += "{";
+                        fromtxt += (i > 0) ? ",{" : "{";
                         string mladdr = cap_MailMessage.To[i].Address;
-                        fromtxt += "\"" + "addr" + "\"" + ":" + "\"" + mladdr + "\"" + ",";
+                        fromtxt += "\"" + "addr" + "\"" + ":" + "\"" + WebUtility.HtmlEncode(mladdr) + "\"" + ",";
                         string mlname = cap_MailMessage.To[i].User;
-                        fromtxt += "\"" + "name" + "\"" + ":" + "\"" + mlname + "\"" + ",";
+                        fromtxt += "\"" + "name" + "\"" + ":" + "\"" + WebUtility.HtmlEncode(mlname) + "\"" + ",";
                         fromtxt += "\"" + "correct" + "\"" + ":" + "\"" + "true" + "\"" + ",";
                         fromtxt += "\"" + "type" + "\"" + ":" + "\"" + "EmailEntry" + "\"";
                         fromtxt += "}";
                     }
-                    fromtxt += "\"addressee\"";
+                    fromtxt += "]," + "\"addressee\"";
                     sb = sb.Insert(ix, fromtxt);
                 } catch { }
 
@@ -249,7 +250,7 @@ namespace QuadeRio {
                     iy += replvarto.Length;
                     sb = sb.Remove(ix, iy - ix);
                     string bodytext = string.Empty;
-                    bodytext = replvarfrom + ":" + captureMAPIMessage.Subject + replvarto;
+                    bodytext = replvarfrom + ":" + WebUtility.HtmlEncode(captureMAPIMessage.Subject) + replvarto;
                     sb = sb.Insert(ix, bodytext);
                 } catch { }
                 //local date

@@ -9,17 +9,18 @@
 "TextfieldGmt</a\u003e"
 "TextfieldUtc</a\u003e"
 "from":[]
-"cc": [] "addressee"
+"to":[],"addressee"
 "cc":[]
 <div><ATTACHS><BODYLHS></BODYLHS>
 <BODYRHS></BODYRHS>
 </script>
 <script>
 var d = document.getElementById('data').textContent;
+function plain(s) { var t = document.createElement('textarea'); t.innerHTML = s; return t.value; }
 function field(re) { var m = d.match(re); return m ? m[1] : ''; }
 function people(re) {
   var s = field(re), r = /"addr":"([^"]*)","name":"([^"]*)"/g, m, out = [];
-  while ((m = r.exec(s))) out.push(m[2] ? m[2] + ' <' + m[1] + '>' : m[1]);
+  while ((m = r.exec(s))) out.push(m[2] ? plain(m[2]) + ' <' + plain(m[1]) + '>' : plain(m[1]));
   return out.join('; ');
 }
 function row(name, value) {
@@ -28,16 +29,16 @@ function row(name, value) {
   th.textContent = name; tr.appendChild(th); tr.insertCell().textContent = value;
 }
 function decode(s) { return s.split('>>NL>').join('>').split('<NL><*<').join('<'); }
-row('Subject', field(/"TextfieldSub:([\s\S]*?)<\/a\\u003e"/));
+row('Subject', plain(field(/"TextfieldSub:([\s\S]*?)<\/a\\u003e"/)));
 row('Date', field(/"TextfieldLDt:([\s\S]*?)<\/a\\u003e"/));
 row('From', people(/"from": \[([\s\S]*?)\]/));
-row('To', people(/"to": \[([\s\S]*?)"addressee"/));
-row('CC', people(/"cc": \[([\s\S]*?)\]"cc":\[\]/));
+row('To', people(/"to": \[([\s\S]*?)\]/));
+row('CC', people(/"cc": \[([\s\S]*?)\]/));
 var a = /<div id="raserAttach">#([\s\S]*?)<\/div>/g, m;
 while ((m = a.exec(d))) {
-  var f = m[1].split('#'), path = f[f.length - 1].replace(/"/g, ''), li = document.createElement('li'), link = document.createElement('a');
+  var f = m[1].match(/"[^"]*"/g), path = plain(f[f.length - 1].replace(/"/g, '')), li = document.createElement('li'), link = document.createElement('a');
   link.href = 'attachments/' + encodeURIComponent(path.substring(path.lastIndexOf('/') + 1));
-  link.textContent = f[f.length - 2].replace(/"/g, '');
+  link.textContent = plain(f[f.length - 2].replace(/"/g, ''));
   li.appendChild(link); document.getElementById('atts').appendChild(li);
 }
 var html = d.match(/<BODYRHS>#([\s\S]*)<\/BODYRHS>/), text = d.match(/<ATTACHS>#([\s\S]*?)<BODYLHS>/), body = document.getElementById('body');

@@ -358,6 +358,38 @@ namespace QuadeRio.Tests
             }
         }
 
+        /// <summary>Output 26 (behind the removal of entries 24 to 31), run on the ticked folders as btnConvert_Click leaves
+        /// them: a message's page holds its text fields encoded, the recipients as closed arrays and every attachment.</summary>
+        [Fact]
+        public void MessageFolderPageHoldsTheFieldsAndAttachments()
+        {
+            string user = MailServer.Account("secret");
+            MailServer.Put(user, "INBOX", "Use \"<br>\" here", "body", null, "\"Q&A <1>.txt\"");
+            string file = Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_MAIL_DIR"), "mail", user, "new")).Single();
+            string text = File.ReadAllText(file), end = "--" + text.Substring(text.IndexOf("boundary=") + 9, 33) + "--";
+            File.WriteAllText(file, text.Replace("To: Bob <bob@example.com>", "To: Bob <bob@example.com>, \"Al Lee\"@example.com\r\nCc: Dee <dee@example.com>")
+                .Replace(end, end.Substring(0, end.Length - 2) + "\r\nContent-Type: application/octet-stream\r\nContent-Disposition: attachment\r\n\r\nraw\r\n" + end));
+            using (Wizard wizard = AccountTests.SignIn(12, "127.0.0.1", user, "secret"))
+            {
+                AccountTests.Tree(wizard);
+                string dir = Convert(wizard, 2);
+                Directory.Delete(dir, true);
+                Directory.CreateDirectory(dir);
+                Members.Set(wizard, "SelectedSource", 26);
+                Members.Set(wizard, "appFolder", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'));
+                Members.Call(wizard, "WorkerlvThreadHTML");
+                string page = File.ReadAllText(Assert.Single(Directory.GetFiles(dir, "Message_*", SearchOption.AllDirectories)));
+                Assert.Contains("TextfieldSub:Use &quot;&lt;br&gt;&quot; here<", page);
+                Assert.Contains("\"to\": [{\"addr\":\"bob@example.com\",\"name\":\"bob\",\"correct\":\"true\",\"type\":\"EmailEntry\"},{\"addr\":\"&quot;Al Lee&quot;@example.com\",", page);
+                Assert.Contains("\"EmailEntry\"}],\"addressee\"", page);
+                Assert.Contains("\"cc\": [{\"addr\":\"dee@example.com\"", page);
+                Assert.DoesNotContain("\"cc\":[]", page);
+                Assert.Contains("#\"Q&amp;A &lt;1&gt;.txt\"#", page);
+                Assert.Contains("TextfieldUtc:2026-3-2 10:0:0<", page);
+                Assert.Contains("TextfieldGmt:2026-3-2 10:0:0<", page);
+            }
+        }
+
         /// <summary>The ten layouts of namingComboBox: which of sender (A), subject (P) and year (Y) each name holds, in order.</summary>
         [Fact]
         public void NamingLayoutsOrderSenderSubjectAndDate()
