@@ -283,12 +283,12 @@ namespace QuadeRio {
                     int iy = sb.IndexOf(replvarto, ix);
                     iy += replvarto.Length;
                     sb = sb.Remove(ix, iy - ix);
-                    string strdtlocal = captureMAPIMessage.DeliveryTime.Year.ToString()
-                         + "-" + captureMAPIMessage.DeliveryTime.Month.ToString()
-                       + "-" + captureMAPIMessage.DeliveryTime.Day.ToString()
-                       + " " + captureMAPIMessage.DeliveryTime.Hour.ToString()
-                    + ":" + captureMAPIMessage.DeliveryTime.Minute.ToString()
-                    + ":" + captureMAPIMessage.DeliveryTime.Second.ToString();
+                    string strdtlocal = captureMAPIMessage.DeliveryTime.ToUniversalTime().Year.ToString()
+                         + "-" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Month.ToString()
+                       + "-" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Day.ToString()
+                       + " " + captureMAPIMessage.DeliveryTime.ToUniversalTime().Hour.ToString()
+                    + ":" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Minute.ToString()
+                    + ":" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Second.ToString();
                     string bodytext = string.Empty;
                     bodytext = replvarfrom + ":" + strdtlocal + replvarto;
                     sb = sb.Insert(ix, bodytext);
@@ -303,12 +303,12 @@ namespace QuadeRio {
                     int iy = sb.IndexOf(replvarto, ix);
                     iy += replvarto.Length;
                     sb = sb.Remove(ix, iy - ix);
-                    string strdtlocal = captureMAPIMessage.DeliveryTime.Year.ToString()
-                         + "-" + captureMAPIMessage.DeliveryTime.Month.ToString()
-                       + "-" + captureMAPIMessage.DeliveryTime.Day.ToString()
-                       + " " + captureMAPIMessage.DeliveryTime.Hour.ToString()
-                    + ":" + captureMAPIMessage.DeliveryTime.Minute.ToString()
-                    + ":" + captureMAPIMessage.DeliveryTime.Second.ToString();
+                    string strdtlocal = captureMAPIMessage.DeliveryTime.ToUniversalTime().Year.ToString()
+                         + "-" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Month.ToString()
+                       + "-" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Day.ToString()
+                       + " " + captureMAPIMessage.DeliveryTime.ToUniversalTime().Hour.ToString()
+                    + ":" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Minute.ToString()
+                    + ":" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Second.ToString();
                     string bodytext = string.Empty;
                     bodytext = replvarfrom + ":" + strdtlocal + replvarto;
                     sb = sb.Insert(ix, bodytext);
