@@ -68,7 +68,7 @@ namespace QuadeRio
                     DialogResult result = MessageBox.Show(stErrorMsg, cdb4201e4b5f8066b5152548c4841d363,
                                                             MessageBoxButtons.OK,
                                                             MessageBoxIcon.Exclamation);
-                    c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
+                    this.Invoke(new MethodInvoker(() => c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false));
                     c2cf44088921dfecad6307ab3c72354b3();
                     return;
                 }
@@ -162,7 +162,7 @@ namespace QuadeRio
                             DialogResult result = MessageBox.Show(stErrorMsg, cdb4201e4b5f8066b5152548c4841d363,
                                                  MessageBoxButtons.OK,
                                                  MessageBoxIcon.Exclamation);
-                            c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
+                            this.Invoke(new MethodInvoker(() => c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false));
                             c2cf44088921dfecad6307ab3c72354b3();
                             return;
                         }
@@ -305,7 +305,7 @@ namespace QuadeRio
                                                                     MessageBoxButtons.OK,
                                                                     MessageBoxIcon.Exclamation);
                         }
-                        c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
+                        this.Invoke(new MethodInvoker(() => c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false));
                         c2cf44088921dfecad6307ab3c72354b3();
                         return;
                     }
@@ -338,7 +338,7 @@ namespace QuadeRio
                                                                 MessageBoxButtons.OK,
                                                                 MessageBoxIcon.Exclamation);
                     }
-                    c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false;
+                    this.Invoke(new MethodInvoker(() => c6af07d23fee7d18aeeaa8ec2b33c3447.Checked = false));
                     c2cf44088921dfecad6307ab3c72354b3();
                     return;
                 }
