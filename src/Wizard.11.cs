@@ -350,16 +350,14 @@ namespace QuadeRio
 
                                                 try
                                                 {
-                                                    // The first ListCIC_Folders entry that begins the
+                                                    // The first ListCIC_Folders entry equal to the
                                                     // lookup name, ignoring case, selects the
-                                                    // ListUserCriteria entry at the same index. An entry
-                                                    // acct matches the name acct1, so shorter entries
-                                                    // listed earlier win over longer ones.
+                                                    // ListUserCriteria entry at the same index.
                                                     for (int CIC_4 = 0; CIC_4 < this.ListCIC_Folders.Count; CIC_4++)
                                                     {
                                                         try
                                                         {
-                                                            if (strCIC_FolderName.IndexOf(this.ListCIC_Folders[CIC_4], 0, strCIC_FolderName.Length, StringComparison.OrdinalIgnoreCase) == 0)
+                                                            if (string.Equals(strCIC_FolderName, this.ListCIC_Folders[CIC_4], StringComparison.OrdinalIgnoreCase))
                                                             {
                                                                 strCIC_ICT_Name = this.ListUserCriteria[CIC_4];
                                                                 break;
@@ -730,7 +728,7 @@ namespace QuadeRio
                             #region Impersonate the mapped Exchange user
 
                             // Impersonation applies only to Exchange types 11 and 23, with the
-                            // checkbox checked and visible. The user is found with the same prefix
+                            // checkbox checked and visible. The user is found with the same name
                             // matching used for IMAP targets. An ImpersonateUser failure is
                             // ignored, but GetMailboxInfo must succeed, because MailboxInfo
                             // supplies the standard folder URIs used below.
@@ -756,7 +754,7 @@ namespace QuadeRio
                                     {
                                         try
                                         {
-                                            if (strMapFolder.IndexOf(this.ListCIC_Folders[intMap], 0, strMapFolder.Length, StringComparison.OrdinalIgnoreCase) == 0)
+                                            if (string.Equals(strMapFolder, this.ListCIC_Folders[intMap], StringComparison.OrdinalIgnoreCase))
                                             {
                                                 strMapUser = this.ListUserCriteria[intMap];
                                                 break;

@@ -252,14 +252,14 @@ namespace QuadeRio
 
         /// <summary>
         /// The copy into Exchange after the mapping page: the target client acts for the mailbox
-        /// mapped to the path's source account (the first mapped account that begins its name, as
+        /// mapped to the path's source account (the mapped account equal to its name, as
         /// ReadFolderStructure matches them), so the folder is made in that mailbox; false, and the
         /// path is skipped, when the account is not mapped.
         /// </summary>
         private bool ImpersonateMappedUser(string strPath)
         {
             string strAccount = loginxp.Checked ? strPath.Split('\\')[1] : username;
-            int index = ListCIC_Folders.FindIndex(folder => strAccount.StartsWith(folder, StringComparison.OrdinalIgnoreCase));
+            int index = ListCIC_Folders.FindIndex(folder => string.Equals(strAccount, folder, StringComparison.OrdinalIgnoreCase));
             if (index == -1)
                 return false;
             try

@@ -140,8 +140,11 @@ namespace QuadeRio.Tests
         [Fact]
         public void MappedSourceMailboxesGoToTheirDestinations()
         {
+            string root = Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT");
             string user = Exchange.Mailbox("Inbox", 1);
-            string other = Exchange.Mailbox("Archive", 2);
+            // The other account's name begins with the first's.
+            string other = user + ".au";
+            Directory.Move(Path.Combine(root, Exchange.Mailbox("Archive", 2)), Path.Combine(root, other));
             string first = Exchange.Mailbox("Inbox", 0);
             string second = Exchange.Mailbox("Inbox", 0);
             System.Action<Form> pick = dialog =>
@@ -169,7 +172,6 @@ namespace QuadeRio.Tests
                     menu.Items.Cast<ToolStripItem>().Single(item => item.Text.Contains(pair.Item2)).PerformClick();
                 }
                 Members.Get<Button>(wizard, "continueButton").PerformClick();
-                string root = Environment.GetEnvironmentVariable("QUADERIO_EWS_ROOT");
                 Func<string, int> count = mailbox => Directory.GetFiles(Path.Combine(root, mailbox), "*.eml", SearchOption.AllDirectories).Length;
                 Assert.True(Ui.Until(() => count(first) == 1 && count(second) == 2, 60), string.Join("|", Ui.Messages));
                 Assert.True(CopyEnds(wizard));
