@@ -357,6 +357,7 @@ namespace QuadeRio
                             }
 
                             int level1 = 0;
+                            folder = null;
 
                             try
                             {

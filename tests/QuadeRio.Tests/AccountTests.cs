@@ -46,11 +46,15 @@ namespace QuadeRio.Tests
             MailServer.Put(user, "INBOX", "one", "first");
             MailServer.Put(user, "INBOX", "two", "second");
             MailServer.Put(user, "Work", "three", "third");
+            MailServer.Put(user, "Work/A", "four", "fourth");
+            // Work/N holds only a folder: the server lists it, after Work/A, but gives it no count.
+            MailServer.Put(user, "Work/N/C", "five", "fifth");
             using (Wizard wizard = SignIn(12, "127.0.0.1", user, "secret"))
             {
                 string[] tree = Tree(wizard);
                 Assert.Contains(tree, text => text.StartsWith("INBOX") && text.Contains("2"));
                 Assert.Contains(tree, text => text.StartsWith("Work") && text.Contains("1"));
+                Assert.Contains("N. 0", tree);
                 Assert.Equal("127.0.0.1", Members.Get<string>(wizard, "imapserveraddr"));
                 Assert.Equal(user, Members.Get<string>(wizard, "strAccount"));
             }
