@@ -757,7 +757,7 @@ namespace QuadeRio
                                     }
                                     // With separator "." a mailbox named "INBOX.Sent" splits into
                                     // "INBOX" and "Sent" and is joined as "INBOX / Sent".
-                                    // SelectMailbox below receives this joined name.
+                                    // SelectMailbox below receives the mailbox's own name.
                                     String[] mailbox_name = mailbox1.GetName(i0).Split(delimiters);
                                     String name = mailbox_name[0];
                                     for (int i = 1; i < mailbox_name.Length; i++)
@@ -769,7 +769,7 @@ namespace QuadeRio
                                         // Selecting the mailbox makes NumMessages report its
                                         // count. A mailbox that cannot be selected gets no node at
                                         // all.
-                                        bool success2 = imap.SelectMailbox(name);
+                                        bool success2 = imap.SelectMailbox(mailbox1.GetName(i0));
 
 
                                         if (success2 == true)

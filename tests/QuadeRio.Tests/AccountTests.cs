@@ -157,6 +157,25 @@ namespace QuadeRio.Tests
             }
         }
 
+        /// <summary>The Chilkat fill (mailtype 19) begins behind the licence check that stops its sign-in:
+        /// the session is set here as button41_Click sets it after that check.</summary>
+        [Fact]
+        public void ChilkatTreeShowsNestedMailboxesWithTheirCounts()
+        {
+            string user = MailServer.Account("secret");
+            MailServer.Put(user, "Work/Sub", "one", "first");
+            using (Wizard wizard = SignIn(12, "127.0.0.1", user, "secret"))
+            {
+                Tree(wizard);
+                Members.Get<TreeView>(wizard, "treeView1").Nodes.Clear();
+                Members.Set(wizard, "providerIndex", 19);
+                Members.Set(wizard, "imapClient", new Chilkat.Imap { Ssl = true, Port = 993 });
+                Members.Set(wizard, "imapaddrFull", "127.0.0.1");
+                Members.Get<System.ComponentModel.BackgroundWorker>(wizard, "loadBackgroundWorker").RunWorkerAsync();
+                Assert.Contains(Tree(wizard), text => text.Contains("Sub") && text.Contains("1 Mails"));
+            }
+        }
+
         [Fact]
         public void ChilkatSignInStopsAtItsLicenceCheck()
         {
