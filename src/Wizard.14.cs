@@ -230,12 +230,11 @@ namespace QuadeRio
                     {
                         IEWSClient client = EWSClient.GetEWSClient(this.ewsserver, this.username, this.password, this.domain);
 
-                        // No address is given, unlike the impersonation path, so this reads the
-                        // info of the account the client logged in with.
-                        ExchangeMailboxInfo client_mailboxinfo = client.GetMailboxInfo();
-
                         try
                         {
+                            // No address is given, unlike the impersonation path, so this reads the
+                            // info of the account the client logged in with.
+                            ExchangeMailboxInfo client_mailboxinfo = client.GetMailboxInfo();
                             treeView1.Invoke(new Add(Add1), new Object[] { null, "<<Select Folder>>", 0, 0 });
                             // father starts as the root node and is later moved to the public
                             // folders node.
@@ -344,8 +343,8 @@ namespace QuadeRio
                             }
 
                             // This call is inside the try, so on success it runs here once. If the
-                            // root node cannot be added, the catch below shows a warning and calls
-                            // it instead.
+                            // mailbox info cannot be read or the root node cannot be added, the
+                            // catch below shows a warning and calls it instead.
                             loadmailfolders();
                         }
                         catch
@@ -362,8 +361,8 @@ namespace QuadeRio
                     }
                     catch
                     {
-                        // Reached when client creation or GetMailboxInfo fails. Nothing has been
-                        // added to the tree by this call at that point.
+                        // Reached when client creation fails. Nothing has been added to the tree
+                        // by this call at that point.
                         MessageBoxButtons messageBoxButtons = MessageBoxButtons.OK;
                         DialogResult asaasd = MessageBox.Show("An error cccured while Loading Imap --EWS-- Emails" + Environment.NewLine + "Please Make Sure of your Internet Connection or try again later", maincaption, messageBoxButtons, MessageBoxIcon.Warning);
                         loadmailfolders();
@@ -532,10 +531,9 @@ namespace QuadeRio
                         // loginxp, with no domain argument.
                         IEWSClient client = EWSClient.GetEWSClient(this.ewsserver2007, this.username, this.password);
 
-                        ExchangeMailboxInfo client_mailboxinfo = client.GetMailboxInfo();
-
                         try
                         {
+                            ExchangeMailboxInfo client_mailboxinfo = client.GetMailboxInfo();
                             // father starts as null and is always set in one of the two branches
                             // below, before any folder is added.
                             TreeNode father = null;
