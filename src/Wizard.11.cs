@@ -2171,11 +2171,12 @@ namespace QuadeRio
 
                                             int ssa = 0;
 
-                                            if (IntValsX.Count > 0)
+                                            // A stop or a No to the reconnect prompt (IsFlagError)
+                                            // skips the retry pass.
+                                            if (IntValsX.Count > 0 && IsFlagError == false)
                                             {
-                                                // IsFlagError is cleared before the retry pass, and
-                                                // the number of messages to retry is written to the
-                                                // file log.
+                                                // IsFlagError is clear here, and the number of
+                                                // messages to retry is written to the file log.
                                                 IsFlagError = false;
 
                                                 string txsa = StringTable.Get(36485) + IntValsX.Count.ToString();
