@@ -2477,21 +2477,25 @@ namespace QuadeRio
                                                 {
                                                     // The new connection must resume where the old one
                                                     // stopped. Listing with page size 1 and stepping
-                                                    // NextPage intCountConverted times lands on the page
-                                                    // after the last converted message. With 7
-                                                    // converted, the eighth message's page becomes
-                                                    // messagesX. If NextPage runs out first, messagesX
-                                                    // keeps its old page and nextDownloadError stays
-                                                    // set.
+                                                    // NextPage once per message seen and still in the
+                                                    // folder lands on the page after the failed one.
+                                                    // With the seventh message failing, the eighth
+                                                    // message's page becomes messagesX. If NextPage runs
+                                                    // out first, no message follows the failed one and
+                                                    // the folder is done.
                                                     clientImap.SelectFolder(tt1234);
                                                     int intLastExceedCount = 0;
                                                     pageInfo = clientImap.ListMessagesByPage(1, settings);
 
                                                     while (true)
                                                     {
-                                                        if (pageInfo.NextPage == null)
+                                                        if (pageInfo.NextPage == null && intLastExceedCount < intMessageIndex - iCountDelete)
+                                                        {
+                                                            nextDownloadError = false;
+                                                            messagesX = new Aspose.Email.Clients.Imap.ImapMessageInfoCollection();
                                                             break;
-                                                        if (intLastExceedCount >= intCountConverted)
+                                                        }
+                                                        if (intLastExceedCount >= intMessageIndex - iCountDelete)
                                                         {
                                                             nextDownloadError = false;
                                                             messagesX = pageInfo.Items;
