@@ -618,6 +618,7 @@ namespace QuadeRio
                                         MBOX_Path = txtFolderPath.Text.Trim() + '\\' + strFileName;
 
                                         System.IO.FileStream fm = System.IO.File.Create(MBOX_Path);
+                                        fm.Close();
                                         MBOX_Path = txtFolderPath.Text.Trim() + '\\' + strFileName + StringTable.Get(33468);
 
                                         if (!Directory.Exists(MBOX_Path))
