@@ -24,9 +24,9 @@ namespace QuadeRio
         /// folder and its messages are walked. folderInfo_Write, folderPath and strCurrentFolder
         /// are overwritten as working variables, so the caller's values only seed the first
         /// account. The three target clients are value parameters, so reconnects made here replace
-        /// only these local copies. Any exception not caught inside ends the method silently
-        /// through the outer empty catch, and IsFlagError, once set, stops the loop before the next
-        /// path.
+        /// only these local copies. Any exception not caught inside ends the method through the
+        /// outer catch, which sets IsFlagError and shows the error text, and IsFlagError, once set,
+        /// stops the loop before the next path.
         /// </summary>
         public void ReadFolderStructure(int iSavingType, Aspose.Email.Storage.Mbox.MboxrdStorageReader objMStorageReader, Aspose.Email.Storage.Pst.FolderInfo folderInfo_Write, string folderPath, string strTreePath, string strCurrentFolder, Aspose.Email.Clients.Imap.ImapClient clientImapTarget, Chilkat.Imap clientImapTargetChilkat, MailBee.ImapMail.Imap clientImapTargetX)
         {
@@ -2588,8 +2588,10 @@ namespace QuadeRio
                 {
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                IsFlagError = true;
+                Wizard.TopMostMessageBox.Show(ex.Message, Msg_AppName, MessageBoxButtons.OK);
             }
         }
 
