@@ -283,12 +283,13 @@ namespace QuadeRio {
                     int iy = sb.IndexOf(replvarto, ix);
                     iy += replvarto.Length;
                     sb = sb.Remove(ix, iy - ix);
-                    string strdtlocal = captureMAPIMessage.DeliveryTime.ToUniversalTime().Year.ToString()
-                         + "-" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Month.ToString()
-                       + "-" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Day.ToString()
-                       + " " + captureMAPIMessage.DeliveryTime.ToUniversalTime().Hour.ToString()
-                    + ":" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Minute.ToString()
-                    + ":" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Second.ToString();
+                    DateTime dtutc = captureMAPIMessage.DeliveryTime.ToUniversalTime();
+                    string strdtlocal = dtutc.Year.ToString()
+                         + "-" + dtutc.Month.ToString()
+                       + "-" + dtutc.Day.ToString()
+                       + " " + dtutc.Hour.ToString()
+                    + ":" + dtutc.Minute.ToString()
+                    + ":" + dtutc.Second.ToString();
                     string bodytext = string.Empty;
                     bodytext = replvarfrom + ":" + strdtlocal + replvarto;
                     sb = sb.Insert(ix, bodytext);
@@ -303,12 +304,13 @@ namespace QuadeRio {
                     int iy = sb.IndexOf(replvarto, ix);
                     iy += replvarto.Length;
                     sb = sb.Remove(ix, iy - ix);
-                    string strdtlocal = captureMAPIMessage.DeliveryTime.ToUniversalTime().Year.ToString()
-                         + "-" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Month.ToString()
-                       + "-" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Day.ToString()
-                       + " " + captureMAPIMessage.DeliveryTime.ToUniversalTime().Hour.ToString()
-                    + ":" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Minute.ToString()
-                    + ":" + captureMAPIMessage.DeliveryTime.ToUniversalTime().Second.ToString();
+                    DateTime dtutc = captureMAPIMessage.DeliveryTime.ToUniversalTime();
+                    string strdtlocal = dtutc.Year.ToString()
+                         + "-" + dtutc.Month.ToString()
+                       + "-" + dtutc.Day.ToString()
+                       + " " + dtutc.Hour.ToString()
+                    + ":" + dtutc.Minute.ToString()
+                    + ":" + dtutc.Second.ToString();
                     string bodytext = string.Empty;
                     bodytext = replvarfrom + ":" + strdtlocal + replvarto;
                     sb = sb.Insert(ix, bodytext);
