@@ -2,7 +2,7 @@ namespace QuadeRio
 {
     public static class AccountConfiguration
     {
-        // The same output-list codes under Wizard.16's names, matched by the message ids used.
+        // The same output-list codes under Wizard.ConnectRetryPop's names, matched by the message ids used.
         public enum strAccountMode
         {
             GMAIL_API = 18,

@@ -2,12 +2,12 @@ using System;
 
 namespace QuadeRio
 {
-    // Fixed names and texts of the message writer (Wizard.10). Values that play the same role as a
-    // string-table entry in Wizard.11's twin code read that entry.
+    // Fixed names and texts of the message writer (Wizard.MessageWriter). Values that play the same role as a
+    // string-table entry in Wizard.ImapFolderReader's twin code read that entry.
     public static class Constants
     {
         // IMAP/EWS folder separator and the characters a flattened folder name may not keep
-        // (Wizard.11: GetTargetFolderPart, ChilkatMailboxListed and the ten-entry replace list).
+        // (Wizard.ImapFolderReader: GetTargetFolderPart, ChilkatMailboxListed and the ten-entry replace list).
         public static readonly string cn_TRENNZEICHEN = StringTable.Get(21650);
         public static readonly string TextToFind1 = StringTable.Get(17579);
         public static readonly string TextToFind2 = StringTable.Get(18751);

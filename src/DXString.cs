@@ -1,6 +1,6 @@
 namespace QuadeRio
 {
-    // Texts and names of the conversion report (Wizard.12). Wizard.5 and Wizard.6 run the same
+    // Texts and names of the conversion report (Wizard.Conversions). Wizard.HtmlAndNotesExport and Wizard.ServerCopy run the same
     // report with string-table entries; those entries are used here. The PST and PDF variants have
     // no such twin.
     public static class DXString

@@ -1,6 +1,6 @@
 namespace QuadeRio
 {
-    // The saving types of ReadFolderStructure that Wizard.12's conversions ask for; passes as the
+    // The saving types of ReadFolderStructure that Wizard.Conversions's conversions ask for; passes as the
     // int type number.
     public struct ExportType
     {

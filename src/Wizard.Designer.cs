@@ -1,582 +1,663 @@
-using System;
+using System.Drawing;
+using System.Windows.Forms;
+using BrightIdeasSoftware;
+
 namespace QuadeRio
 {
     public partial class Wizard
     {
-        //this function appends a line of text to the txt log file in the save folder
-        private void WriteToLogFile(String LogText)
+        Label labelTitle;
+        Label labelSubTitle;
+        Label labelSubTitle2;
+        Label labelDescription;
+        Panel panelLogo;
+        TabPage tabPageExtra1;
+        TabPage tabPageExtra2;
+        TabPage tabPageExtra3;
+        TabPage advancedTabPage;
+        TabPage outputTabPage;
+        Panel panelProductList;
+        Panel panelProductSingle;
+        Panel advancedPanel;
+        ObjectListView olvProducts;
+        OLVColumn olvColumnProductName;
+        OLVColumn olvColumnProductGroup;
+        ObjectListView olvFunctions;
+        OLVColumn olvColumnFunctionName;
+        ImageList imageListProducts;
+        ImageList imageListFunctions;
+        RadioButton radioButtonFirstOption;
+        RadioButton radioButtonSecondOption;
+        DataGridView dataGridViewFields;
+        DataGridViewTextBoxColumn columnFieldName;
+        DataGridViewTextBoxColumn columnFieldType;
+        DataGridViewTextBoxColumn columnFieldValue;
+        Label userLabel;
+        Label passwordLabel;
+        Label extraFieldLabel;
+        TextBox extraTextBox;
+        Label extraHintLabel;
+        Label optionsLabel;
+        CheckBox firstOptionCheckBox;
+        Label firstOptionLabel;
+        CheckBox secondOptionCheckBox;
+        CheckBox appPasswordCheckBox;
+        Label appPasswordLabel;
+        LinkLabel appPasswordLink;
+        Label infoLabel;
+        Label noteLabel;
+        Label warningLabel;
+        LinkLabel helpLink;
+        LinkLabel websiteLink;
+        LinkLabel supportLink;
+        LinkLabel lnkSupport;
+        LinkLabel homeLink;
+        Button restartButton;
+        Button newConversionButton;
+        Button btnclear;
+        Button btnShowConvertOptions;
+        ToolStripButton toolStripButton3;
+        PictureBox picLogo;
+        Label headerLabel;
+        ObjectListView resultsListView;
+        System.ComponentModel.BackgroundWorker bgwOffice365;
+
+        // Names the code gives to controls created below.
+        TabControl tabControlMain => wizardTabControl;
+        TabControl mainTabControl => wizardTabControl;
+        ObjectListView providerComboBox => olvProducts;
+        ObjectListView outputFormatComboBox => olvFunctions;
+        CheckBox checkBoxSecondOption => checkBox5;
+        Button actionButton => convertButton;
+        RadioButton advancedCheckBox => radioButtonFirstOption;
+        System.ComponentModel.BackgroundWorker bgwLoadFolders => loadBackgroundWorker;
+        Button btnBack => backButton;
+        Button btnBrowse => destinationBrowseButton;
+        Button btnConvert => convertButton;
+        Button btnMapAccountsNext => continueButton;
+        Button btnNext => nextButton;
+        SaveFileDialog c52da58294d695818536a3270b28de4eb => destinationSaveFileDialog;
+        ComboBox cac10386b2efa055ee10c9a9515ea12a5 => namingComboBox;
+        TreeView cc_TreeView => treeView1;
+        BrightIdeasSoftware.ObjectListView cff7dc640ce94afed873199e8bf29d750 => olvFunctions;
+        RadioButton chkGoDaddyOffice => radioButtonFirstOption;
+        CheckBox chkPublicFolder => checkBox5;
+        BrightIdeasSoftware.ObjectListView cmbconvertas => olvFunctions;
+        ContextMenuStrip cmsDestinationAccounts => contextMenuStrip1;
+        DataGridView dgvAccountMapping => exchangeFolderListGrid;
+        CheckBox filterCheckBox => checkBox5;
+        CheckBox folderModeCheckBox => chkMarkMovedMail;
+        FolderBrowserDialog folderbrowsedlgwithnewbutton => destinationFolderBrowserDialog;
+        DataGridView foldersGridView => exchangeFolderListGrid;
+        TabPage foldersTabPage => pgeMarkMailAsRead;
+        ComboBox formatListBox => formatComboBox;
+        DateTimePicker fromDatePicker => startDateTimePicker;
+        CheckBox mergeCheckBox => chkMerge;
+        ComboBox namingOptionComboBox => namingComboBox;
+        CheckBox optionCheckBox => appPasswordCheckBox;
+        Label optionLabel => appPasswordLabel;
+        LinkLabel optionTextBox => appPasswordLink;
+        TextBox outputPathTextBox => destinationTextBox;
+        ProgressBar progressBar1 => progressBar;
+        RadioButton radioButton1 => radioButtonFirstOption;
+        ContextMenuStrip rowContextMenu => contextMenuStrip1;
+        SaveFileDialog saveFileDg => destinationSaveFileDialog;
+        TabControl tabControl1 => wizardTabControl;
+        TabControl tabWiz => wizardTabControl;
+        TextBox tbPassword => passwordTextBox;
+        TextBox tbUsername => userNameTextBox;
+        DateTimePicker toDatePicker => endDateTimePicker;
+        TabPage tpAccountMapping => pgeMarkMailAsRead;
+        TextBox txtdestination => destinationTextBox;
+        CheckBox cb_Advanced_Filter => cb_Filter;
+        // The conversion click's names for the engine's filters. No line ties chkFilter2 to 4 to a text
+        // filter; they take the engine's order: subject, sender, recipient.
+        CheckBox chkApplyFilter => cb_Filter;
+        CheckBox chkFilter1 => c4fddbffdbc503409449115a4bc5af973;
+        DateTimePicker filterOption1 => c02e922942fcc222f1a71902016ce6200;
+        DateTimePicker filterOption2 => c2dd07eabd31c88dc441296261733733d;
+        CheckBox chkFilter2 => c1211eaeb8b4dc133e426ea1ce0166256;
+        TextBox txtFilter2 => c7cbf1a1e3ad55bb971760959a5b87a6f;
+        CheckBox chkFilter3 => c47617c9346c09a1373b2d287a0659f26;
+        TextBox txtFilter3 => c18cdaadc792b7e4b345dd69278ba0b0e;
+        CheckBox chkFilter4 => c6afbd233beaac16d9ba0c2ba18582083;
+        TextBox txtFilter4 => cec4b873b9fee3a190e64ff10620703e7;
+        CheckBox cb_CreateIcTop => DateChkBox;
+        CheckBox c6af07d23fee7d18aeeaa8ec2b33c3447 => DateChkBox;
+        CheckBox cb_Destination_Write_Multilpe_MBOX_Folders => cb_CreateSubFolders;
+        CheckBox cb_Destination_Write_Multiple_Outlook_using_SMTP => cb_ImpersonateUsers;
+        CheckBox cb_EWS_MailBoxEWS => c3012c0744a8b9ea72b6e2973c85a5373;
+        CheckBox cb_MapFoldersToExchange => cb_TranslateFolders;
+        CheckBox cb_RootFolder => c02b8d315426f243417147bc91326e8dd;
+        CheckBox cb_SkipUserFolder => ccb64b70cfb6a1c7466653a7c4e3f2afc;
+        CheckBox cb_UseChilkat => c6059f0004d57ee5c7ddca74c7d5895e7;
+        CheckBox cb_UseMailboxRoot => c3012c0744a8b9ea72b6e2973c85a5373;
+        CheckBox chProxy => chkuseproxy;
+        CheckBox chsetMessageDate => c4fddbffdbc503409449115a4bc5af973;
+        SaveFileDialog dlgSourceFile => destinationSaveFileDialog;
+        DateTimePicker dtp_MsgEndDate => c2dd07eabd31c88dc441296261733733d;
+        DateTimePicker dtp_MsgStartDate => c02e922942fcc222f1a71902016ce6200;
+        CheckBox rb_Destination_Classic_ANSI_Old_Chilkat => c6059f0004d57ee5c7ddca74c7d5895e7;
+        TextBox textBoxFP => destinationTextBox;
+        TextBox txtFolderPath => destinationTextBox;
+        TextBox c8bb38e82e4758936870a1f185aa23ac8 => destinationTextBox;
+        TextBox c116ae4bf3baa65cae3346ba457ebe904 => txtUn;
+        TextBox c4f05f0e76aaf75238ee232c601ac49f1 => txtpt;
+        TextBox c7da46b0cbc478b851fb7abfe4c038e5f => txtPd;
+        TextBox c8e5dafd46994aa7a58038c4e97db0bc0 => txtTeamSecKey;
+        CheckBox chkEnableMailboxSearch => chkMailBoxBackup;
+        CheckBox chkboxProxy => chkuseproxy;
+        TextBox imapaddr => serverTextBox;
+        CheckBox loginxp => chkMailBoxBackup;
+        CheckBox sslcheck => chkuseproxy;
+        TreeView tvFolder => treeView1;
+
+        Button GetSourceFolders;
+        CheckBox attachmentsCheckBox;
+        Button btGetMails;
+        Button btLoadSearchMails;
+        Button btSearchMail;
+        Button btStart;
+        Button btnClose;
+        Button btnValidateGet;
+        Button btn_EmailAccounts;
+        Button buyButton;
+        LinkLabel buyLink;
+        ComboBox c19a8011b71586e7be21278f99dee6ad0;
+        CheckBox c1ff12bf0f06f9f61aaad0d918869a7d0;
+        Label c2fa75e66f679dc2eb5e1adfc0a03c31b;
+        Label c318611afc7a7fdf91e0c517983018119;
+        TextBox c31b45d91d3e1f6887459c9c2c8ea447f;
+        RadioButton c4020641059fe2d320dd2cdbf52b18ad6;
+        ComboBox c9a55469fabfe6db2efecd9507d86a533;
+        ComboBox cb_VolumeAction;
+        Label cc3ca75fe4cba463891470b0b73efe74c;
+        ComboBox ccAccountType;
+        RadioButton ce9177e063e42f01554f921e2306c8720;
+        Label cec89925a7f630147a23745081bb79377;
+        CheckBox cfa1cd47a590acb30349bc52663e8c5dd;
+        CheckBox chkAlternateLink;
+        CheckBox chkFilter5;
+        CheckBox chkMailBoxBackup;
+        CheckBox chkOption1;
+        CheckBox chkOption2;
+        CheckBox chkOption3;
+        CheckBox chkOption4;
+        CheckBox chkOption5;
+        CheckBox chkOption6;
+        CheckBox chkOption7;
+        CheckBox chkOption8;
+        CheckBox chkOption9;
+        CheckBox chkUnreadMails;
+        Button continueButton;
+        CheckBox dateFilterCheckBox;
+        Label doneLabel;
+        CheckBox embedImagesCheckBox;
+        Button exportButton;
+        Label formatLabel;
+        CheckBox headerCheckBox;
+        PictureBox imgloading1;
+        Label lbAccountMappingInfo;
+        Label lbFolderLoading;
+        Label lbFolderProgress;
+        Label lbProgressDisplay;
+        Label lblFilter;
+        Label lblFilter2;
+        Label lblFilter3;
+        Label namingLabel;
+        Button openFolderButton;
+        LinkLabel partnerLinkLabel;
+        ProgressBar pbFolderProgress;
+        PictureBox pbGifPatience;
+        PictureBox ptbOrgLogo;
+        RadioButton rtbFolderSelection;
+        RadioButton rtbGMail;
+        RadioButton rtbHotMail;
+        RadioButton rtbOffice365;
+        RadioButton rtbOtherEmail;
+        RadioButton rtbRediffMail;
+        RadioButton rtbYahoo;
+        ComboBox splitComboBox;
+        Label splitLabel;
+        TextBox tbAccName;
+        Label trialLabel;
+        TreeView tvComputer;
+        TextBox txtFilter5;
+        TextBox txtsource;
+        Button ucMoreServers;
+        CheckBox c02b8d315426f243417147bc91326e8dd;
+        DateTimePicker c02e922942fcc222f1a71902016ce6200;
+        CheckBox c0a9482ac73708ed1c59c79704031faca;
+        DateTimePicker c2dd07eabd31c88dc441296261733733d;
+        CheckBox c3012c0744a8b9ea72b6e2973c85a5373;
+        CheckBox c3f36feecf45c869a3727dedade8c4d7f;
+        CheckBox c4fddbffdbc503409449115a4bc5af973;
+        CheckBox c6059f0004d57ee5c7ddca74c7d5895e7;
+        CheckBox c92fc862d3d4ae108be77f39d2ccb99bb;
+        CheckBox ca3654702cf839f7247509946fb38ffb8;
+        CheckBox cb_All_Categories;
+        CheckBox cb_Attachment_Filter;
+        CheckBox cb_Attachment_Filter_Extensions;
+        CheckBox cb_Both_IMAP_Mdaemon;
+        CheckBox cb_CreateSubFolders;
+        CheckBox cb_Destination_Rename_Corrupt_Folders;
+        CheckBox cb_Filter;
+        CheckBox cb_FolderFilter;
+        CheckBox cb_ImpersonateUsers;
+        CheckBox cb_SentOnly;
+        CheckBox cb_Source_Email_IMAP_Headers_Only;
+        CheckBox cb_TranslateFolders;
+        CheckBox cc30b6353e3a17c27250bd26c96729676;
+        CheckBox ccb64b70cfb6a1c7466653a7c4e3f2afc;
+        CheckBox ccfd99f6571eb116258cee6f4a4c7b54c;
+        CheckBox cd2ab824ebe1f78a53a4066ad9e9dc50c;
+        TextBox txt_Attachment_Filter_Extensions;
+        Label Details;
+        Control c01ad30a675552cc2b6207b036b22065c;
+        Button c05dd0168b07c0106967136b61d5dd369;
+        CheckBox c1211eaeb8b4dc133e426ea1ce0166256;
+        TextBox c18cdaadc792b7e4b345dd69278ba0b0e;
+        Control c26ad13b3b95dccaa02dec0260506be0e;
+        Control c2736574a1a6a910dc942295054c75031;
+        CheckBox c47617c9346c09a1373b2d287a0659f26;
+        Control c4decab0aa10501130aa9cccfdcc38ef0;
+        CheckBox c6afbd233beaac16d9ba0c2ba18582083;
+        TextBox c7cbf1a1e3ad55bb971760959a5b87a6f;
+        Button c99b1e0d07521ad2e1ab9742da40da311;
+        Control cc3c5995b612de4db461d45134c8034ad;
+        Control cd545e8ede21e3335b89623ef942e775a;
+        TextBox cec4b873b9fee3a190e64ff10620703e7;
+        CheckBox chkuseproxy;
+        CheckBox isgetfolders;
+        RadioButton rbtnAllfolders;
+        RadioButton rbtnInbox;
+        TreeView treeView1;
+
+        /// <summary>
+        /// Creates the wizard's controls. Each page lays its controls out top to bottom; a control
+        /// that the code knows under several names is created once and every name reads it.
+        /// </summary>
+        private void InitializeComponent()
         {
-            try
+            components = new System.ComponentModel.Container();
+            SuspendLayout();
+            Text = "QuadeRio";
+            ClientSize = new Size(1320, 680);
+            StartPosition = FormStartPosition.CenterScreen;
+
+            labelTitle = Place(this, new Label { Location = new Point(12, 8), Font = new Font(Font.FontFamily, 16f, FontStyle.Bold) });
+            labelSubTitle = Place(this, new Label { Location = new Point(12, 44) });
+            labelSubTitle2 = Place(this, new Label { Location = new Point(12, 64) });
+            labelDescription = Place(this, new Label { Location = new Point(12, 84) });
+            panelLogo = Place(this, new Panel { Size = new Size(100, 80) });
+            statusStrip = Place(this, new StatusStrip());
+            statusLabel = new ToolStripStatusLabel();
+            statusStrip.Items.Add(statusLabel);
+
+            wizardTabControl = Place(this, new TabControl { Size = new Size(1300, 535) });
+            sourceTabPage = Page("Source");
+            tabPageExtra1 = Page("Fields");
+            tabPageExtra2 = Page("Extra 2");
+            tabPageExtra3 = Page("Extra 3");
+            accountTabPage = Page("Account");
+            destinationTabPage = Page("Destination");
+            filesTabPage = Page("Files");
+            filterTabPage = Page("Filter");
+            advancedTabPage = Page("Advanced");
+            outputTabPage = Page("Output");
+
+            // Source: the products (sources) and functions (outputs).
+            imageListProducts = new ImageList(components) { ImageSize = new Size(16, 16) };
+            imageListFunctions = new ImageList(components) { ImageSize = new Size(16, 16) };
+            panelProductList = Place(sourceTabPage, new Panel { Size = new Size(620, 440) });
+            panelProductSingle = Place(sourceTabPage, new Panel { Size = new Size(620, 60), Visible = false });
+            olvColumnProductName = new OLVColumn { AspectName = "Name", Text = "Source", Width = 380 };
+            olvColumnProductGroup = new OLVColumn { AspectName = "Group", Text = "Group", Width = 200 };
+            olvProducts = Place(panelProductList, new ObjectListView { Dock = DockStyle.Fill, SmallImageList = imageListProducts });
+            olvProducts.Columns.AddRange(new ColumnHeader[] { olvColumnProductName, olvColumnProductGroup });
+            olvProducts.SelectedIndexChanged += ApplyProviderSettings;
+            olvProducts.ColumnClick += olvProducts_ColumnClick;
+            olvColumnFunctionName = new OLVColumn { AspectName = "Name", Text = "Output", Width = 380 };
+            olvFunctions = Place(sourceTabPage, new ObjectListView { Size = new Size(420, 440), SmallImageList = imageListFunctions });
+            olvFunctions.Columns.Add(olvColumnFunctionName);
+            radioButtonFirstOption = Place(sourceTabPage, new RadioButton { Text = "Convert" });
+            radioButtonSecondOption = Place(sourceTabPage, new RadioButton { Text = "Migrate", Checked = true });
+            checkBox5 = Place(sourceTabPage, new CheckBox { Text = "Options" });
+
+            dataGridViewFields = Place(tabPageExtra1, new DataGridView { Size = new Size(600, 300) });
+            columnFieldName = new DataGridViewTextBoxColumn { HeaderText = "Field" };
+            columnFieldType = new DataGridViewTextBoxColumn { HeaderText = "Type" };
+            columnFieldValue = new DataGridViewTextBoxColumn { HeaderText = "Value" };
+
+            // Login: the account's server, user, password and the provider's extra fields.
+            infoLabel = Place(sourceTabPage, new Label());
+            serverTextBox = Place(sourceTabPage, new TextBox { Width = 300 });
+            portTextBox = Place(sourceTabPage, new TextBox { Width = 80 });
+            userLabel = Place(sourceTabPage, new Label());
+            userNameTextBox = Place(sourceTabPage, new TextBox { Width = 300 });
+            passwordLabel = Place(sourceTabPage, new Label());
+            passwordTextBox = Place(sourceTabPage, new TextBox { Width = 300, UseSystemPasswordChar = true });
+            extraFieldLabel = Place(sourceTabPage, new Label());
+            extraTextBox = Place(sourceTabPage, new TextBox { Width = 300, Visible = false });
+            browseButton = Place(sourceTabPage, new Button { AutoSize = true });
+            extraHintLabel = Place(sourceTabPage, new Label());
+            optionsLabel = Place(sourceTabPage, new Label());
+            firstOptionCheckBox = Place(sourceTabPage, new CheckBox());
+            firstOptionLabel = Place(sourceTabPage, new Label());
+            secondOptionCheckBox = Place(sourceTabPage, new CheckBox());
+            appPasswordCheckBox = Place(sourceTabPage, new CheckBox());
+            appPasswordLabel = Place(sourceTabPage, new Label());
+            appPasswordLink = Place(sourceTabPage, new LinkLabel());
+            noteLabel = Place(sourceTabPage, new Label());
+            warningLabel = Place(sourceTabPage, new Label());
+
+            buttonPanel = Place(this, new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36 });
+            backButton = Place(buttonPanel, new Button { Text = "< Back" });
+            nextButton = Place(buttonPanel, new Button { Text = "Next >" });
+            pgeMarkMailAsRead = Page("pgeMarkMailAsRead", false);
+            GetSourceFolders = Place(accountTabPage, new Button() { Text = "GetSourceFolders" });
+            attachmentsCheckBox = Place(destinationTabPage, new CheckBox() { Text = "attachmentsCheckBox" });
+            btGetMails = Place(accountTabPage, new Button() { Text = "btGetMails" });
+            btLoadSearchMails = Place(sourceTabPage, new Button() { Text = "btLoadSearchMails" });
+            btSearchMail = Place(sourceTabPage, new Button() { Text = "btSearchMail" });
+            btStart = Place(destinationTabPage, new Button() { Text = "btStart" });
+            btnClose = Place(buttonPanel, new Button() { Text = "btnClose" });
+            btnValidateGet = Place(sourceTabPage, new Button() { Text = "btnValidateGet" });
+            btn_EmailAccounts = Place(sourceTabPage, new Button() { Text = "btn_EmailAccounts" });
+            buyButton = Place(buttonPanel, new Button() { Text = "buyButton" });
+            buyLink = Place(buttonPanel, new LinkLabel() { Text = "buyLink" });
+            c19a8011b71586e7be21278f99dee6ad0 = Place(destinationTabPage, new ComboBox() { Width = 300 });
+            c1ff12bf0f06f9f61aaad0d918869a7d0 = Place(destinationTabPage, new CheckBox() { Text = "c1ff12bf0f06f9f61aaad0d918869a7d0" });
+            c2fa75e66f679dc2eb5e1adfc0a03c31b = Place(destinationTabPage, new Label() { Text = "c2fa75e66f679dc2eb5e1adfc0a03c31b" });
+            c318611afc7a7fdf91e0c517983018119 = Place(destinationTabPage, new Label() { Text = "c318611afc7a7fdf91e0c517983018119" });
+            c31b45d91d3e1f6887459c9c2c8ea447f = Place(destinationTabPage, new TextBox() { Width = 300 });
+            c4020641059fe2d320dd2cdbf52b18ad6 = Place(destinationTabPage, new RadioButton() { Text = "c4020641059fe2d320dd2cdbf52b18ad6" });
+            c9a55469fabfe6db2efecd9507d86a533 = Place(destinationTabPage, new ComboBox() { Width = 300 });
+            cb_VolumeAction = Place(sourceTabPage, new ComboBox() { Width = 300 });
+            cc3ca75fe4cba463891470b0b73efe74c = Place(sourceTabPage, new Label() { Text = "cc3ca75fe4cba463891470b0b73efe74c" });
+            ccAccountType = Place(sourceTabPage, new ComboBox() { Width = 300 });
+            ce9177e063e42f01554f921e2306c8720 = Place(destinationTabPage, new RadioButton() { Text = "ce9177e063e42f01554f921e2306c8720" });
+            cec89925a7f630147a23745081bb79377 = Place(destinationTabPage, new Label() { Text = "cec89925a7f630147a23745081bb79377" });
+            cfa1cd47a590acb30349bc52663e8c5dd = Place(destinationTabPage, new CheckBox() { Text = "cfa1cd47a590acb30349bc52663e8c5dd" });
+            chkAlternateLink = Place(sourceTabPage, new CheckBox() { Text = "chkAlternateLink" });
+            chkFilter5 = Place(destinationTabPage, new CheckBox() { Text = "chkFilter5" });
+            chkMailBoxBackup = Place(sourceTabPage, new CheckBox() { Text = "chkMailBoxBackup" });
+            chkOption1 = Place(destinationTabPage, new CheckBox() { Text = "chkOption1" });
+            chkOption2 = Place(destinationTabPage, new CheckBox() { Text = "chkOption2" });
+            chkOption3 = Place(destinationTabPage, new CheckBox() { Text = "chkOption3" });
+            chkOption4 = Place(destinationTabPage, new CheckBox() { Text = "chkOption4" });
+            chkOption5 = Place(destinationTabPage, new CheckBox() { Text = "chkOption5" });
+            chkOption6 = Place(destinationTabPage, new CheckBox() { Text = "chkOption6" });
+            chkOption7 = Place(destinationTabPage, new CheckBox() { Text = "chkOption7" });
+            chkOption8 = Place(destinationTabPage, new CheckBox() { Text = "chkOption8" });
+            chkOption9 = Place(destinationTabPage, new CheckBox() { Text = "chkOption9" });
+            chkUnreadMails = Place(sourceTabPage, new CheckBox() { Text = "chkUnreadMails" });
+            continueButton = Place(pgeMarkMailAsRead, new Button() { Text = "continueButton" });
+            dateFilterCheckBox = Place(destinationTabPage, new CheckBox() { Text = "dateFilterCheckBox" });
+            doneLabel = Place(destinationTabPage, new Label() { Text = "doneLabel" });
+            embedImagesCheckBox = Place(destinationTabPage, new CheckBox() { Text = "embedImagesCheckBox" });
+            exportButton = Place(destinationTabPage, new Button() { Text = "exportButton" });
+            formatLabel = Place(destinationTabPage, new Label() { Text = "formatLabel" });
+            headerCheckBox = Place(destinationTabPage, new CheckBox() { Text = "headerCheckBox" });
+            imgloading1 = Place(accountTabPage, new PictureBox());
+            lbAccountMappingInfo = Place(pgeMarkMailAsRead, new Label() { Text = "lbAccountMappingInfo" });
+            lbFolderLoading = Place(accountTabPage, new Label() { Text = "lbFolderLoading" });
+            lbFolderProgress = Place(sourceTabPage, new Label() { Text = "lbFolderProgress" });
+            lbProgressDisplay = Place(sourceTabPage, new Label() { Text = "lbProgressDisplay" });
+            lblFilter = Place(destinationTabPage, new Label() { Text = "lblFilter" });
+            lblFilter2 = Place(destinationTabPage, new Label() { Text = "lblFilter2" });
+            lblFilter3 = Place(destinationTabPage, new Label() { Text = "lblFilter3" });
+            namingLabel = Place(destinationTabPage, new Label() { Text = "namingLabel" });
+            openFolderButton = Place(destinationTabPage, new Button() { Text = "openFolderButton" });
+            partnerLinkLabel = Place(buttonPanel, new LinkLabel() { Text = "partnerLinkLabel" });
+            pbFolderProgress = Place(sourceTabPage, new ProgressBar());
+            pbGifPatience = Place(accountTabPage, new PictureBox());
+            ptbOrgLogo = Place(accountTabPage, new PictureBox());
+            rtbFolderSelection = Place(sourceTabPage, new RadioButton() { Text = "rtbFolderSelection" });
+            rtbGMail = Place(sourceTabPage, new RadioButton() { Text = "rtbGMail" });
+            rtbHotMail = Place(sourceTabPage, new RadioButton() { Text = "rtbHotMail" });
+            rtbOffice365 = Place(sourceTabPage, new RadioButton() { Text = "rtbOffice365" });
+            rtbOtherEmail = Place(sourceTabPage, new RadioButton() { Text = "rtbOtherEmail" });
+            rtbRediffMail = Place(sourceTabPage, new RadioButton() { Text = "rtbRediffMail" });
+            rtbYahoo = Place(sourceTabPage, new RadioButton() { Text = "rtbYahoo" });
+            splitComboBox = Place(destinationTabPage, new ComboBox() { Width = 300 });
+            splitLabel = Place(destinationTabPage, new Label() { Text = "splitLabel" });
+            tbAccName = Place(sourceTabPage, new TextBox() { Width = 300 });
+            trialLabel = Place(buttonPanel, new Label() { Text = "trialLabel" });
+            tvComputer = Place(destinationTabPage, new TreeView() { Size = new Size(600, 380) });
+            txtFilter5 = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtsource = Place(destinationTabPage, new TextBox() { Width = 300 });
+            ucMoreServers = Place(sourceTabPage, new Button() { Text = "ucMoreServers" });
+            c02b8d315426f243417147bc91326e8dd = Place(destinationTabPage, new CheckBox() { Text = "c02b8d315426f243417147bc91326e8dd" });
+            c02e922942fcc222f1a71902016ce6200 = Place(destinationTabPage, new DateTimePicker());
+            c0a9482ac73708ed1c59c79704031faca = Place(destinationTabPage, new CheckBox() { Text = "c0a9482ac73708ed1c59c79704031faca" });
+            c2dd07eabd31c88dc441296261733733d = Place(destinationTabPage, new DateTimePicker());
+            c3012c0744a8b9ea72b6e2973c85a5373 = Place(destinationTabPage, new CheckBox() { Text = "c3012c0744a8b9ea72b6e2973c85a5373" });
+            c3f36feecf45c869a3727dedade8c4d7f = Place(destinationTabPage, new CheckBox() { Text = "c3f36feecf45c869a3727dedade8c4d7f" });
+            c4fddbffdbc503409449115a4bc5af973 = Place(destinationTabPage, new CheckBox() { Text = "c4fddbffdbc503409449115a4bc5af973" });
+            c6059f0004d57ee5c7ddca74c7d5895e7 = Place(destinationTabPage, new CheckBox() { Text = "c6059f0004d57ee5c7ddca74c7d5895e7" });
+            c92fc862d3d4ae108be77f39d2ccb99bb = Place(destinationTabPage, new CheckBox() { Text = "c92fc862d3d4ae108be77f39d2ccb99bb" });
+            ca3654702cf839f7247509946fb38ffb8 = Place(destinationTabPage, new CheckBox() { Text = "ca3654702cf839f7247509946fb38ffb8" });
+            cb_All_Categories = Place(destinationTabPage, new CheckBox() { Text = "cb_All_Categories" });
+            cb_Attachment_Filter = Place(destinationTabPage, new CheckBox() { Text = "cb_Attachment_Filter" });
+            cb_Attachment_Filter_Extensions = Place(destinationTabPage, new CheckBox() { Text = "cb_Attachment_Filter_Extensions" });
+            cb_Both_IMAP_Mdaemon = Place(destinationTabPage, new CheckBox() { Text = "cb_Both_IMAP_Mdaemon" });
+            cb_CreateSubFolders = Place(destinationTabPage, new CheckBox() { Text = "cb_CreateSubFolders" });
+            cb_Destination_Rename_Corrupt_Folders = Place(destinationTabPage, new CheckBox() { Text = "cb_Destination_Rename_Corrupt_Folders" });
+            cb_Filter = Place(destinationTabPage, new CheckBox() { Text = "cb_Filter" });
+            cb_FolderFilter = Place(destinationTabPage, new CheckBox() { Text = "cb_FolderFilter" });
+            cb_ImpersonateUsers = Place(destinationTabPage, new CheckBox() { Text = "cb_ImpersonateUsers" });
+            cb_SentOnly = Place(destinationTabPage, new CheckBox() { Text = "cb_SentOnly" });
+            cb_Source_Email_IMAP_Headers_Only = Place(destinationTabPage, new CheckBox() { Text = "cb_Source_Email_IMAP_Headers_Only" });
+            cb_TranslateFolders = Place(destinationTabPage, new CheckBox() { Text = "cb_TranslateFolders" });
+            cc30b6353e3a17c27250bd26c96729676 = Place(destinationTabPage, new CheckBox() { Text = "cc30b6353e3a17c27250bd26c96729676" });
+            ccb64b70cfb6a1c7466653a7c4e3f2afc = Place(destinationTabPage, new CheckBox() { Text = "ccb64b70cfb6a1c7466653a7c4e3f2afc" });
+            ccfd99f6571eb116258cee6f4a4c7b54c = Place(destinationTabPage, new CheckBox() { Text = "ccfd99f6571eb116258cee6f4a4c7b54c" });
+            cd2ab824ebe1f78a53a4066ad9e9dc50c = Place(destinationTabPage, new CheckBox() { Text = "cd2ab824ebe1f78a53a4066ad9e9dc50c" });
+            txt_Attachment_Filter_Extensions = Place(destinationTabPage, new TextBox() { Width = 300 });
+            Details = Place(accountTabPage, new Label() { Text = "Details" });
+            c01ad30a675552cc2b6207b036b22065c = Place(destinationTabPage, new Control());
+            c05dd0168b07c0106967136b61d5dd369 = Place(destinationTabPage, new Button() { Text = "c05dd0168b07c0106967136b61d5dd369" });
+            c1211eaeb8b4dc133e426ea1ce0166256 = Place(destinationTabPage, new CheckBox() { Text = "c1211eaeb8b4dc133e426ea1ce0166256" });
+            c18cdaadc792b7e4b345dd69278ba0b0e = Place(destinationTabPage, new TextBox() { Width = 300 });
+            c26ad13b3b95dccaa02dec0260506be0e = Place(destinationTabPage, new Control());
+            c2736574a1a6a910dc942295054c75031 = Place(destinationTabPage, new Control());
+            c47617c9346c09a1373b2d287a0659f26 = Place(destinationTabPage, new CheckBox() { Text = "c47617c9346c09a1373b2d287a0659f26" });
+            c4decab0aa10501130aa9cccfdcc38ef0 = Place(destinationTabPage, new Control());
+            c6afbd233beaac16d9ba0c2ba18582083 = Place(destinationTabPage, new CheckBox() { Text = "c6afbd233beaac16d9ba0c2ba18582083" });
+            c7cbf1a1e3ad55bb971760959a5b87a6f = Place(destinationTabPage, new TextBox() { Width = 300 });
+            c99b1e0d07521ad2e1ab9742da40da311 = Place(destinationTabPage, new Button() { Text = "c99b1e0d07521ad2e1ab9742da40da311" });
+            cc3c5995b612de4db461d45134c8034ad = Place(destinationTabPage, new Control());
+            cd545e8ede21e3335b89623ef942e775a = Place(destinationTabPage, new Control());
+            cec4b873b9fee3a190e64ff10620703e7 = Place(destinationTabPage, new TextBox() { Width = 300 });
+            chkuseproxy = Place(sourceTabPage, new CheckBox() { Text = "chkuseproxy" });
+            isgetfolders = Place(accountTabPage, new CheckBox() { Text = "isgetfolders" });
+            rbtnAllfolders = Place(accountTabPage, new RadioButton() { Text = "rbtnAllfolders" });
+            rbtnInbox = Place(accountTabPage, new RadioButton() { Text = "rbtnInbox" });
+            treeView1 = Place(accountTabPage, new TreeView() { Size = new Size(600, 380), CheckBoxes = true });
+            DateChkBox = Place(destinationTabPage, new CheckBox() { Text = "DateChkBox" });
+            btnselectFolder = Place(destinationTabPage, new Button() { Text = "btnselectFolder" });
+            cancelButton = Place(destinationTabPage, new Button() { Text = "cancelButton" });
+            checkBox9 = Place(destinationTabPage, new CheckBox() { Text = "checkBox9" });
+            chkArchiveFolders = Place(destinationTabPage, new CheckBox() { Text = "chkArchiveFolders" });
+            chkArchiveMailbox = Place(destinationTabPage, new CheckBox() { Text = "chkArchiveMailbox" });
+            chkCrossItems = Place(destinationTabPage, new CheckBox() { Text = "chkCrossItems" });
+            chkEnableDelegateMailboxExtraction = Place(destinationTabPage, new CheckBox() { Text = "chkEnableDelegateMailboxExtraction" });
+            chkIncludeSubFolders = Place(destinationTabPage, new CheckBox() { Text = "chkIncludeSubFolders" });
+            chkMarkMovedMail = Place(pgeMarkMailAsRead, new CheckBox() { Text = "chkMarkMovedMail" });
+            chkMerge = Place(pgeMarkMailAsRead, new CheckBox() { Text = "chkMerge" });
+            chkSentItems = Place(destinationTabPage, new CheckBox() { Text = "chkSentItems" });
+            chkUseArchiveMailbox = Place(destinationTabPage, new CheckBox() { Text = "chkUseArchiveMailbox" });
+            chkUseJournalMailbox = Place(destinationTabPage, new CheckBox() { Text = "chkUseJournalMailbox" });
+            cmbMailboxSource = Place(destinationTabPage, new ComboBox() { Width = 300 });
+            cmbProtocol = Place(destinationTabPage, new ComboBox() { Width = 300 });
+            cmdCancel = Place(destinationTabPage, new Button() { Text = "cmdCancel" });
+            cmdSearch = Place(destinationTabPage, new Button() { Text = "cmdSearch" });
+            cmdSelectPST = Place(destinationTabPage, new Button() { Text = "cmdSelectPST" });
+            contextMenuStrip1 = new ContextMenuStrip(components);
+            convertButton = Place(destinationTabPage, new Button() { Text = "convertButton" });
+            destinationBrowseButton = Place(destinationTabPage, new Button() { Text = "destinationBrowseButton" });
+            destinationFolderBrowserDialog = new FolderBrowserDialog();
+            destinationSaveFileDialog = new SaveFileDialog();
+            destinationTextBox = Place(destinationTabPage, new TextBox() { Width = 300 });
+            dtpEndDate = Place(destinationTabPage, new DateTimePicker());
+            dtpStartDate = Place(destinationTabPage, new DateTimePicker());
+            endDateTimePicker = Place(destinationTabPage, new DateTimePicker());
+            exchangeFolderListGrid = Place(pgeMarkMailAsRead, new DataGridView() { Size = new Size(600, 380), AllowUserToAddRows = false });
+            sourceColumn = new DataGridViewTextBoxColumn { HeaderText = "Source" };
+            targetColumn = new DataGridViewTextBoxColumn { HeaderText = "Destination" };
+            mapButtonColumn = new DataGridViewButtonColumn { HeaderText = "Status" };
+            exchangeFolderListGrid.Columns.AddRange(new DataGridViewColumn[] { sourceColumn, targetColumn, mapButtonColumn });
+            formatComboBox = Place(destinationTabPage, new ComboBox() { Width = 300 });
+            grpDailyBackup = Place(destinationTabPage, new GroupBox());
+            grpMailboxesAndFolders = Place(destinationTabPage, new GroupBox());
+            grpSavedSearch = Place(destinationTabPage, new GroupBox());
+            label1 = Place(destinationTabPage, new Label() { Text = "label1" });
+            lblAccount = Place(destinationTabPage, new Label() { Text = "lblAccount" });
+            lblAdminSecretKey = Place(destinationTabPage, new Label() { Text = "lblAdminSecretKey" });
+            lblPd = Place(destinationTabPage, new Label() { Text = "lblPd" });
+            lblProtocol = Place(destinationTabPage, new Label() { Text = "lblProtocol" });
+            lblQCSecretKey = Place(destinationTabPage, new Label() { Text = "lblQCSecretKey" });
+            lblStatus = Place(destinationTabPage, new Label() { Text = "lblStatus" });
+            lblUn = Place(destinationTabPage, new Label() { Text = "lblUn" });
+            lblpercent = Place(destinationTabPage, new Label() { Text = "lblpercent" });
+            lblpt = Place(destinationTabPage, new Label() { Text = "lblpt" });
+            lblsrh = Place(destinationTabPage, new Label() { Text = "lblsrh" });
+            loadBackgroundWorker = new System.ComponentModel.BackgroundWorker();
+            namingComboBox = Place(destinationTabPage, new ComboBox() { Width = 300 });
+            notifyContextMenuStrip = new ContextMenuStrip(components);
+            picExchangeMailbox = Place(destinationTabPage, new Button() { Text = "picExchangeMailbox" });
+            prgSearch = Place(destinationTabPage, new ProgressBar());
+            progressBar = Place(destinationTabPage, new ProgressBar());
+            startDateTimePicker = Place(destinationTabPage, new DateTimePicker());
+            textBox2 = Place(destinationTabPage, new TextBox() { Width = 300 });
+            textBox3 = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtDelegateMailbox = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtJournalMailbox = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtKeywords = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtPST = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtPd = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtQcKey = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtQcSecKey = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtTeamSecKey = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtUn = Place(destinationTabPage, new TextBox() { Width = 300 });
+            txtpt = Place(destinationTabPage, new TextBox() { Width = 300 });
+
+            helpLink = Place(buttonPanel, new LinkLabel { Text = "Help" });
+            websiteLink = Place(buttonPanel, new LinkLabel { Text = "Website" });
+            supportLink = Place(buttonPanel, new LinkLabel { Text = "Support" });
+            lnkSupport = Place(buttonPanel, new LinkLabel { Text = "Contact support" });
+            homeLink = Place(buttonPanel, new LinkLabel { Text = "Home" });
+            websiteLinkLabel = Place(buttonPanel, new LinkLabel { Text = "Web" });
+            linkLabel1 = Place(buttonPanel, new LinkLabel { Text = "Reset" });
+            linkLabel2 = Place(buttonPanel, new LinkLabel { Text = "Web site" });
+            linkLabel3 = Place(buttonPanel, new LinkLabel { Text = "Buy" });
+            restartButton = Place(buttonPanel, new Button { Text = "Restart" });
+            newConversionButton = Place(buttonPanel, new Button { Text = "New conversion" });
+            picLogo = Place(panelLogo, new PictureBox { Dock = DockStyle.Fill });
+            headerLabel = Place(panelLogo, new Label());
+            logoPictureBox = Place(panelLogo, new PictureBox());
+            btnShowConvertOptions = Place(destinationTabPage, new Button { Text = "Output formats" });
+            btnclear = Place(destinationTabPage, new Button { Text = "Clear" });
+            mainToolStrip = Place(destinationTabPage, new ToolStrip());
+            toolStripButton3 = new ToolStripButton("Add more");
+            mainToolStrip.Items.Add(toolStripButton3);
+            resultsListView = Place(destinationTabPage, new ObjectListView { Size = new Size(600, 120) });
+            bgwOffice365 = new System.ComponentModel.BackgroundWorker();
+            exportBackgroundWorker = new System.ComponentModel.BackgroundWorker();
+
+            // The ten file-name layouts of createFileName_cust_MapiMessage, in its order.
+            namingComboBox.Items.AddRange(new object[] { "Subject, day-month-year", "Sender, subject, year-month-day",
+                "Sender, subject, day-month-year", "Day-month-year, sender, subject", "Year-month-day, time, sender, subject",
+                "Year-month-day, time", "Sender, year-month-day, time", "Month-day-year, subject, sender",
+                "Year-month-day, sender, subject", "Message number" });
+            // startProcedureC selects the first entry of these two lists.
+            c19a8011b71586e7be21278f99dee6ad0.Items.Add("Default");
+            c9a55469fabfe6db2efecd9507d86a533.Items.Add("Default");
+
+            // Handlers.
+            Load += Wizard_Load;
+            Load += (sender, e) => startProcedureC();
+            KeyDown += Wizard_KeyDown;
+            btStart.Click += btStart_Click;
+            btnValidateGet.Click += (sender, e) =>
             {
-                System.IO.StreamWriter writer;
-                System.IO.FileStream fsLog = null;
-                System.IO.FileInfo objLog;
-                string logFilePath = cdce41fa6748da4ea557b1d785873f156 + "\\" + SyveTra.Properties.Resources.LogFileName;
-                objLog = new System.IO.FileInfo(logFilePath);
+                emailusername = userNameTextBox.Text;
+                emailpass = passwordTextBox.Text;
+                button41_Click();
+            };
+            loadBackgroundWorker.DoWork += BG1_Doworkevent;
+            loadBackgroundWorker.RunWorkerCompleted += BG1_RunWorkerCompleted;
+            bgwOffice365.DoWork += bgwOffice365_DoWork;
+            exportBackgroundWorker.DoWork += BackgroundWorker_DoWork;
+            cmdSearch.Click += cmdSearch_Click;
+            btnclear.Click += btnclear_Click;
+            toolStripButton3.Click += toolStripButton3_Click;
+            convertButton.Click += btnConvert_Click;
+            btnShowConvertOptions.Click += btnShowConvertOptions_Click;
+            destinationBrowseButton.Click += browsebtn_Click;
+            txtsource.KeyDown += txtsource_KeyDown;
+            chkApplyFilter.CheckedChanged += chkApplyFilter_CheckedChanged;
+            lnkSupport.Click += lnkSupport_Click;
+            helpLink.Click += helpLink_Click;
+            websiteLink.Click += websiteLink_Click;
+            websiteLinkLabel.Click += WebsiteLink_Click;
+            supportLink.Click += supportLink_Click;
+            homeLink.Click += homeLink_Click;
+            backButton.Click += (sender, e) => PreviousPage();
+            nextButton.Click += (sender, e) => wizardTabControl.SelectedIndex = System.Math.Min(wizardTabControl.SelectedIndex + 1, wizardTabControl.TabCount - 1);
+            buyLink.Click += buyLink_Click;
+            buyButton.Click += purchaseButton_Click;
+            linkLabel1.LinkClicked += linkLabel3_LinkClicked1_RESET;
+            linkLabel2.LinkClicked += linkLabel3_LinkClicked_WEB;
+            linkLabel3.LinkClicked += linkLabel3_LinkClicked_BUY;
+            advancedCheckBox.CheckedChanged += advancedCheckBox_CheckedChanged;
+            restartButton.Click += restartButton_Click;
+            newConversionButton.Click += newConversionButton_Click;
+            continueButton.Click += continueButton_Click;
+            optionCheckBox.CheckedChanged += optionCheckBox_CheckedChanged;
+            namingComboBox.SelectedIndexChanged += namingOptionComboBox_SelectedIndexChanged;
+            namingComboBox.SelectedIndexChanged += ComboBox_SelectedIndexChanged;
+            formatComboBox.SelectedIndexChanged += formatList_Changed;
+            formatComboBox.Click += formatListBox_Click;
+            formatComboBox.MouseEnter += formatListBox_MouseEnter;
+            olvFunctions.ColumnClick += formatList_Changed;
+            olvFunctions.SelectedIndexChanged += mailfilter_comBo_SelectedIndexChanged;
+            resultsListView.CellClick += resultsListView_CellClick;
+            exchangeFolderListGrid.CellClick += foldersGridView_CellClick;
+            lblStatus.Click += lblStatus_Click;
+            picLogo.Click += picLogo_Click;
+            headerLabel.Click += headerLabel_Click;
+            logoPictureBox.Click += logoPictureBox_Click;
+            wizardTabControl.MouseDown += wizardTabControl_MouseDown;
+            wizardTabControl.MouseUp += wizardTabControl_MouseUp;
+            trialLabel.Click += trial_link_lbl_LinkClicked_FolderBr;
+            exportBackgroundWorker.RunWorkerCompleted += extract_backgroundWorker_RunWorkerCompleted_rea;
 
-                if (!objLog.Exists)
-                {
-                    fsLog = objLog.Create();
-                }
-                else
-                {
-                    fsLog = new System.IO.FileStream(logFilePath, System.IO.FileMode.Append);
-                }
+            filterPanel = Place(filterTabPage, new Panel { Size = new Size(600, 300) });
+            advancedPanel = Place(advancedTabPage, new Panel { Size = new Size(600, 300) });
 
-
-                writer = new System.IO.StreamWriter(fsLog);
-                writer.WriteLine(LogText);
-                writer.Close();
-            }
-            catch
-            {
-                //do nothing        
-            }
+            ResumeLayout(false);
         }
-        //this function builds one CSV row from the message fields and saves the message attachments
-        private string ExtractEmailAddress(Aspose.Email.Mapi.MapiMessage Message, Aspose.Email.MailMessage Mail, String exportPath)
+
+        /// <summary>Makes a page whose controls flow top to bottom, shown on the wizard's tab control unless the code inserts it later.</summary>
+        TabPage Page(string text, bool shown = true)
         {
-            String EmailAddressExtracted = String.Empty;
-            char Quote = (char)34;
-            char Comma = (char)44;
-            try
-            {
-                try
-                {
-                    DateTime dtDate = Message.DeliveryTime;
-                    EmailAddressExtracted = EmailAddressExtracted + Quote + dtDate + Quote + Comma;
-                }
-                catch
-                {
-                    EmailAddressExtracted = EmailAddressExtracted + (Quote).ToString() + (Quote).ToString() + (Comma).ToString();
-                }
-
-
-                try
-                {
-                    EmailAddressExtracted = EmailAddressExtracted + Quote + Message.Subject.Replace("\"", "\"\"") + Quote + Comma;
-                }
-                catch
-                {
-                    EmailAddressExtracted = EmailAddressExtracted + (Quote).ToString() + (Quote).ToString() + (Comma).ToString();
-                }
-
-                try
-                {
-                    String strBody = Message.Body;
-                    strBody = strBody.Replace(",", "");
-
-                    if (strBody.Length > 32500)
-                    {
-                        strBody = strBody.Remove(32500);
-                    }
-                    strBody = strBody.Replace("\"", "\"\"");
-
-                    EmailAddressExtracted = EmailAddressExtracted + Quote + strBody + Quote + Comma;
-                }
-                catch
-                {
-                    EmailAddressExtracted = EmailAddressExtracted + (Quote).ToString() + (Quote).ToString() + (Comma).ToString();
-                }
-
-                try
-                {
-                    String strFrom = Message.SenderEmailAddress;
-                    strFrom = strFrom.Replace(",", "");
-                    strFrom = strFrom.Replace(";", "").Replace("\"", "\"\"");
-
-                    EmailAddressExtracted = EmailAddressExtracted + Quote + strFrom + Quote + Comma;
-                }
-                catch
-                {
-                    EmailAddressExtracted = EmailAddressExtracted + (Quote).ToString() + (Quote).ToString() + (Comma).ToString();
-                }
-
-                try
-                {
-                    String strSentTo = string.Empty;
-                    try
-                    {
-                        strSentTo = Mail.To[0].ToString();
-                        for (int j = 1; j < Mail.To.Count; j++)
-                            strSentTo += " " + Mail.To[j].ToString();
-                    }
-                    catch
-                    {
-                        strSentTo = Message.DisplayTo;
-                    }
-
-                    strSentTo = strSentTo.Replace(",", "");
-                    strSentTo = strSentTo.Replace(";", "").Replace("\"", "\"\"");
-                    EmailAddressExtracted = EmailAddressExtracted + Quote + strSentTo + Quote + Comma;
-                }
-                catch
-                {
-                    EmailAddressExtracted = EmailAddressExtracted + (Quote).ToString() + (Quote).ToString() + (Comma).ToString();
-                }
-
-                try
-                {
-
-                    String strSentCC = Message.DisplayCc;
-                    strSentCC = strSentCC.Replace(",", "");
-                    strSentCC = strSentCC.Replace(";", "").Replace("\"", "\"\"");
-                    EmailAddressExtracted = EmailAddressExtracted + Quote + strSentCC + Quote + Comma;
-                }
-                catch
-                {
-                    EmailAddressExtracted = EmailAddressExtracted + (Quote).ToString() + (Quote).ToString() + (Comma).ToString();
-                }
-
-                try
-                {
-                    String strAttachments = string.Empty;
-                    foreach (Aspose.Email.Mapi.MapiAttachment att in Message.Attachments)
-                    {
-                        String strDisplayFileName = string.Empty;
-                        if (att.LongFileName != null)
-                        {
-                            strDisplayFileName = att.LongFileName;
-                        }
-                        else if (att.DisplayName != null)
-                        {
-                            strDisplayFileName = att.DisplayName;
-                        }
-                        else if (att.FileName != null)
-                        {
-                            strDisplayFileName = att.FileName;
-                        }
-                        if (strDisplayFileName.Length > 0)
-                        {
-                            strAttachments += strDisplayFileName;
-                            strAttachments += ";";
-                        }
-                    }
-                    EmailAddressExtracted = EmailAddressExtracted + Quote + strAttachments + Quote + Comma;
-                }
-                catch
-                {
-                    EmailAddressExtracted = EmailAddressExtracted + (Quote).ToString() + (Quote).ToString() + (Comma).ToString();
-                }
-
-                try
-                {
-                    //save the messages attachment                
-                    String strSaveMsg = string.Empty;
-                    foreach (Aspose.Email.Mapi.MapiAttachment att in Message.Attachments)
-                    {
-
-                        String strDisplayFileName = string.Empty;
-                        if (att.LongFileName != null)
-                        {
-                            strDisplayFileName = att.LongFileName;
-                        }
-                        else if (att.DisplayName != null)
-                        {
-                            strDisplayFileName = att.DisplayName;
-                        }
-                        else if (att.FileName != null)
-                        {
-                            strDisplayFileName = att.FileName;
-                        }
-
-                        try
-                        {
-                            if (strDisplayFileName != null)
-                            {
-                                String AttYearPathTmp = exportPath + SyveTra.Properties.Resources.AttachmentPath;
-                                if (!System.IO.Directory.Exists(AttYearPathTmp))
-                                {
-                                    System.IO.Directory.CreateDirectory(AttYearPathTmp);
-                                }
-                                String AttBaseFull = System.IO.Path.GetFullPath(AttYearPathTmp);
-                                if (!AttBaseFull.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
-                                {
-                                    AttBaseFull += System.IO.Path.DirectorySeparatorChar;
-                                }
-                                String AttFileFull = System.IO.Path.GetFullPath(AttYearPathTmp + "\\" + strDisplayFileName);
-                                String AttFileFirst = AttFileFull;
-                                for (int n = 2; System.IO.File.Exists(AttFileFull); n++)
-                                    AttFileFull = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(AttFileFirst), System.IO.Path.GetFileNameWithoutExtension(AttFileFirst) + " (" + n + ")" + System.IO.Path.GetExtension(AttFileFirst));
-                                if (AttFileFull.StartsWith(AttBaseFull, StringComparison.OrdinalIgnoreCase))
-                                {
-                                    att.Save(AttFileFull);
-                                    strSaveMsg = AttYearPathTmp;
-                                }
-                            }
-                        }
-                        catch { }
-                    }
-                    EmailAddressExtracted = EmailAddressExtracted + Quote + strSaveMsg + Quote + Comma;
-                }
-                catch
-                {
-                    EmailAddressExtracted = EmailAddressExtracted + (Quote).ToString() + (Quote).ToString() + (Comma).ToString();
-                }
-
-
-
-            }
-            catch
-            {
-                //do nothing
-            }
-
-            return EmailAddressExtracted;
+            TabPage page = new TabPage(text) { Name = text };
+            page.Controls.Add(new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, AutoScroll = true });
+            if (shown)
+                wizardTabControl.TabPages.Add(page);
+            return page;
         }
 
-        public System.Collections.Generic.List<string> ExtractEmails(string textToScrape)
+        /// <summary>Puts a control on a page's flow, or on any other container as it is.</summary>
+        static T Place<T>(Control parent, T control) where T : Control
         {
-            System.Text.RegularExpressions.Regex emailSelectionRegex = new System.Text.RegularExpressions.Regex(SyveTra.Properties.Resources.cEmailRegax, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            System.Text.RegularExpressions.Match match = emailSelectionRegex.Match(textToScrape);
-            System.Collections.Generic.List<string> emailsList = new System.Collections.Generic.List<string>();
-            while (match.Success)
-            {
-                if (!emailsList.Contains(match.Value))
-                {
-                    emailsList.Add(match.Value);
-                }
-                match = match.NextMatch();
-            }
-            return emailsList;
-        }
-
-        // this function is to split the address and push it into the list on the fly
-        private string ExtractEmailAddressOnTheFly(Aspose.Email.Mapi.MapiMessage Message, Aspose.Email.MailMessage Mail, String exportPath)
-        {
-            String EmailAddressExtracted = string.Empty;
-            String AddNewItem = "\r\n";
-            try
-            {
-                if (c3f36feecf45c869a3727dedade8c4d7f.Checked) // to check if this option is enabled
-                {
-                    //From
-                    try
-                    {
-                        if (c92fc862d3d4ae108be77f39d2ccb99bb.Checked)
-                        {
-                            String strFrom = Message.SenderEmailAddress;
-                            strFrom = strFrom.Replace(",", "");
-
-                            if (strFrom.Length > 0)
-                            {
-                                String strFromUserName = string.Empty;
-                                Int32 indexOfUserName = strFrom.IndexOf(' ');
-                                if (indexOfUserName != -1)
-                                {
-                                    strFromUserName = strFrom.Substring(0, indexOfUserName);
-                                    String strRegexHolder = "^[\\w \\-_.]+@";
-                                    if (strFrom.IndexOf(strRegexHolder, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                    {
-                                        strFrom = strFrom.Replace(strRegexHolder, "");
-                                    }
-                                }
-
-                                bool bAlreadyExists = false;
-                                for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
-                                {
-                                    String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                    if (strExisting.Equals(strFrom, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strFrom + ">", StringComparison.OrdinalIgnoreCase))
-                                    {
-                                        bAlreadyExists = true;
-                                        break;
-                                    }
-                                    else if (strFromUserName.Length > 0)
-                                    {
-                                        if (strExisting.IndexOf(strFromUserName, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                        {
-                                            bAlreadyExists = true;
-                                            break;
-                                        }
-                                    }
-                                }
-
-                                if (bAlreadyExists == false)
-                                {
-                                    c2dba500905b518c5b0be3c0862706b68.Add(strFrom);
-                                    EmailAddressExtracted = EmailAddressExtracted + strFrom + AddNewItem;
-                                }
-                            }
-                        }
-                    }
-                    catch
-                    {
-                        //do nothing
-                    }
-
-                    //To
-                    try
-                    {
-                        if (ccfd99f6571eb116258cee6f4a4c7b54c.Checked)
-                        {
-                            String strTO = string.Empty;
-                            for (int j = 0; j < Mail.To.Count; j++)
-                            {
-                                try
-                                {
-                                    strTO = Mail.To[j].ToString();
-                                    strTO = strTO.Replace(",", "");
-                                    if (strTO.Length > 0)
-                                    {
-                                        String strTOUserName = string.Empty;
-                                        Int32 indexOfUserName = strTO.IndexOf(' ');
-                                        if (indexOfUserName != -1)
-                                        {
-                                            strTOUserName = strTO.Substring(0, indexOfUserName);
-                                            String strRegexHolder = "^[\\w \\-_.]+@";
-                                            if (strTO.IndexOf(strRegexHolder, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                            {
-                                                strTO = strTO.Replace(strRegexHolder, "");
-                                            }
-                                        }
-
-                                        bool bAlreadyExists = false;
-                                        for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
-                                        {
-                                            String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                            if (strExisting.Equals(strTO, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strTO + ">", StringComparison.OrdinalIgnoreCase))
-                                            {
-                                                bAlreadyExists = true;
-                                                break;
-                                            }
-                                            else if (strTOUserName.Length > 0)
-                                            {
-                                                if (strExisting.IndexOf(strTOUserName, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                                {
-                                                    bAlreadyExists = true;
-                                                    break;
-                                                }
-                                            }
-                                        }
-
-                                        if (bAlreadyExists == false)
-                                        {
-                                            c2dba500905b518c5b0be3c0862706b68.Add(strTO);
-                                            EmailAddressExtracted = EmailAddressExtracted + strTO + AddNewItem;
-                                        }
-                                    }
-                                }
-                                catch
-                                {
-                                    //do nothing
-                                }
-                            }
-                        }
-                    }
-                    catch
-                    {
-                        //do nothing
-                    }
-
-                    //CC
-                    try
-                    {
-                        if (cd2ab824ebe1f78a53a4066ad9e9dc50c.Checked)
-                        {
-                            String strCC = string.Empty;
-                            for (int j = 0; j < Mail.CC.Count; j++)
-                            {
-                                try
-                                {
-                                    strCC = Mail.CC[j].ToString();
-                                    strCC = strCC.Replace(",", "");
-                                    if (strCC.Length > 0)
-                                    {
-                                        String strCCUserName = string.Empty;
-                                        Int32 indexOfUserName = strCC.IndexOf(' ');
-                                        if (indexOfUserName != -1)
-                                        {
-                                            strCCUserName = strCC.Substring(0, indexOfUserName);
-                                            String strRegexHolder = "^[\\w \\-_.]+@";
-                                            if (strCC.IndexOf(strRegexHolder, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                            {
-                                                strCC = strCC.Replace(strRegexHolder, "");
-                                            }
-                                        }
-
-                                        bool bAlreadyExists = false;
-                                        for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
-                                        {
-                                            String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                            if (strExisting.Equals(strCC, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strCC + ">", StringComparison.OrdinalIgnoreCase))
-                                            {
-                                                bAlreadyExists = true;
-                                                break;
-                                            }
-                                            else if (strCCUserName.Length > 0)
-                                            {
-                                                if (strExisting.IndexOf(strCCUserName, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                                {
-                                                    bAlreadyExists = true;
-                                                    break;
-                                                }
-                                            }
-                                        }
-
-                                        if (bAlreadyExists == false)
-                                        {
-                                            c2dba500905b518c5b0be3c0862706b68.Add(strCC);
-                                            EmailAddressExtracted = EmailAddressExtracted + strCC + AddNewItem;
-                                        }
-                                    }
-                                }
-                                catch
-                                {
-                                    //do nothing
-                                }
-                            }
-                        }
-                    }
-                    catch
-                    {
-                        //do nothing
-                    }
-
-                    //BCC
-                    try
-                    {
-                        if (ca3654702cf839f7247509946fb38ffb8.Checked)
-                        {
-                            String strBCC = string.Empty;
-                            for (int j = 0; j < Mail.Bcc.Count; j++)
-                            {
-                                try
-                                {
-                                    strBCC = Mail.Bcc[j].ToString();
-                                    strBCC = strBCC.Replace(",", "");
-                                    if (strBCC.Length > 0)
-                                    {
-                                        String strBCCUserName = string.Empty;
-                                        Int32 indexOfUserName = strBCC.IndexOf(' ');
-                                        if (indexOfUserName != -1)
-                                        {
-                                            strBCCUserName = strBCC.Substring(0, indexOfUserName);
-                                            String strRegexHolder = "^[\\w \\-_.]+@";
-                                            if (strBCC.IndexOf(strRegexHolder, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                            {
-                                                strBCC = strBCC.Replace(strRegexHolder, "");
-                                            }
-                                        }
-
-                                        bool bAlreadyExists = false;
-                                        for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
-                                        {
-                                            String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                            if (strExisting.Equals(strBCC, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strBCC + ">", StringComparison.OrdinalIgnoreCase))
-                                            {
-                                                bAlreadyExists = true;
-                                                break;
-                                            }
-                                            else if (strBCCUserName.Length > 0)
-                                            {
-                                                if (strExisting.IndexOf(strBCCUserName, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                                {
-                                                    bAlreadyExists = true;
-                                                    break;
-                                                }
-                                            }
-                                        }
-
-                                        if (bAlreadyExists == false)
-                                        {
-                                            c2dba500905b518c5b0be3c0862706b68.Add(strBCC);
-                                            EmailAddressExtracted = EmailAddressExtracted + strBCC + AddNewItem;
-                                        }
-                                    }
-                                }
-                                catch
-                                {
-                                    //do nothing
-                                }
-                            }
-                        }
-                    }
-                    catch
-                    {
-                        //do nothing
-                    }
-
-                    //Scrape Email Addresses from Content
-                    try
-                    {
-                        if (c0a9482ac73708ed1c59c79704031faca.Checked)
-                        {
-                            String strContent = Message.Body;
-                            strContent = strContent.Replace(",", "");
-                            try
-                            {
-                                System.Collections.Generic.List<string> lstContentAddress = ExtractEmails(strContent);
-                                for (int j = 0; j < lstContentAddress.Count; j++)
-                                {
-                                    try
-                                    {
-                                        String strEmail = lstContentAddress[j].ToString();
-                                        strEmail = strEmail.Replace(",", "");
-                                        if (strEmail.Length > 0)
-                                        {
-                                            String strEmailUserName = string.Empty;
-                                            Int32 indexOfUserName = strEmail.IndexOf(' ');
-                                            if (indexOfUserName != -1)
-                                            {
-                                                strEmailUserName = strEmail.Substring(0, indexOfUserName);
-                                                String strRegexHolder = "^[\\w \\-_.]+@";
-                                                if (strEmail.IndexOf(strRegexHolder, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                                {
-                                                    strEmail = strEmail.Replace(strRegexHolder, "");
-                                                }
-                                            }
-
-                                            bool bAlreadyExists = false;
-                                            for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
-                                            {
-                                                String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
-                                                if (strExisting.Equals(strEmail, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strEmail + ">", StringComparison.OrdinalIgnoreCase))
-                                                {
-                                                    bAlreadyExists = true;
-                                                    break;
-                                                }
-                                                else if (strEmailUserName.Length > 0)
-                                                {
-                                                    if (strExisting.IndexOf(strEmailUserName, 0, StringComparison.OrdinalIgnoreCase) != -1)
-                                                    {
-                                                        bAlreadyExists = true;
-                                                        break;
-                                                    }
-                                                }
-                                            }
-
-                                            if (bAlreadyExists == false)
-                                            {
-                                                c2dba500905b518c5b0be3c0862706b68.Add(strEmail);
-                                                EmailAddressExtracted = EmailAddressExtracted + strEmail + AddNewItem;
-                                            }
-                                        }
-                                    }
-                                    catch
-                                    {
-                                        //do nothing
-                                    }
-                                }
-                            }
-                            catch
-                            {
-                                //do nothing
-                            }
-                        }
-                    }
-                    catch
-                    {
-                        //do nothing
-                    }
-                }
-
-            }
-            catch
-            {
-                //do nothing
-            }
-
-            return EmailAddressExtracted;
+            if (control is Label || control is CheckBox || control is RadioButton)
+                control.AutoSize = true;
+            Control target = parent is TabPage ? parent.Controls[0] : parent;
+            target.Controls.Add(control);
+            return control;
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * The conversion run: ConvertMails starts the routine of the chosen output; the POP3 and Exchange
  * source engines (ReadFolderStructure hands those sources to them); the per-folder walk they share,
- * which writes each message through WriteMessageToTarget (Wizard.10); the filters, folder names,
+ * which writes each message through WriteMessageToTarget (Wizard.MessageWriter); the filters, folder names,
  * progress, status, archive and tree helpers the engines and routines call.
  */
 using System;
@@ -101,7 +101,7 @@ namespace QuadeRio
 
         /// <summary>
         /// The Exchange / Office 365 source over EWS, with ReadFolderStructure's arguments; each
-        /// selected folder is read through its tree tag (the folder URI, Wizard.14). Mail passes the
+        /// selected folder is read through its tree tag (the folder URI, Wizard.FillTree). Mail passes the
         /// IMAP filters, tasks and calendar items the date range; contacts and calendar items also
         /// get a CSV row in the folder's target directory.
         /// </summary>
@@ -500,7 +500,7 @@ namespace QuadeRio
         }
 
         /// <summary>
-        /// Phase of the archive step after a run (Wizard.3, Wizard.5): -1 archiving (busy bar),
+        /// Phase of the archive step after a run (Wizard.FiltersAndArchive, Wizard.HtmlAndNotesExport): -1 archiving (busy bar),
         /// -2 written (full bar); other values set the bar.
         /// </summary>
         private void SetCounterFileProcessed(int iValue)
