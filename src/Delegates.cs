@@ -10,6 +10,6 @@ namespace QuadeRio
     public delegate void UpdateStatusCallback();
     public delegate void ThreadWorkerQouta();
     public delegate void ThreadWorkerServer();
-    public delegate void cc90d6d2dad48c213f0d8baeecd07863c();
-    public delegate void c973464de09a08812d950dcacbb3dd418(string value);
+    public delegate void StartMigrationCallback();
+    public delegate void SetTargetPathCallback(string value);
 }

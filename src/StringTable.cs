@@ -21,17 +21,6 @@ namespace QuadeRio
         }
     }
 
-    public static class A
-    {
-        public static class cef143d516eb5fb58f11bf6b3c2a27c29
-        {
-            public static string c397d73c92a4fbfc66000efed40f1686d(int id)
-            {
-                return StringTable.Get(id);
-            }
-        }
-    }
-
     public static class MailSoftServerResource
     {
         public static class MailServerResource

@@ -15,7 +15,7 @@ namespace QuadeRio
     {
         /// <summary>
         /// Busy display of a sign-in or copy: -1 shows it, 0 and up put the bar at that percentage
-        /// (0 on a retry). c2cf44088921dfecad6307ab3c72354b3 and UpdateWizardStatus hide it again.
+        /// (0 on a retry). ResetAfterSignInOrCopy and UpdateWizardStatus hide it again.
         /// </summary>
         private void ShowHidePictureExpressVersion(int value)
         {
@@ -43,28 +43,28 @@ namespace QuadeRio
         /// back the inputs that StartMigration, RetrieveIMAPEmails, ThreadWorkerSetIP and
         /// ThreadWorkerExchange locked.
         /// </summary>
-        private void c2cf44088921dfecad6307ab3c72354b3()
+        private void ResetAfterSignInOrCopy()
         {
             try
             {
-                if (cd545e8ede21e3335b89623ef942e775a.InvokeRequired)
+                if (ctlCopyLockedInput2.InvokeRequired)
                 {
-                    this.Invoke(new MethodInvoker(c2cf44088921dfecad6307ab3c72354b3));
+                    this.Invoke(new MethodInvoker(ResetAfterSignInOrCopy));
                     return;
                 }
                 prgSearch.Visible = false;
                 lblsrh.Visible = false;
                 lblpercent.Visible = false;
-                c05dd0168b07c0106967136b61d5dd369.Enabled = false;
-                c99b1e0d07521ad2e1ab9742da40da311.Text = StringTable.Get(56672);
+                btnEnabledDuringCopy.Enabled = false;
+                btnStartStopCopy.Text = StringTable.Get(56672);
                 cmdSearch.Text = "Search";
-                foreach (Control control in new Control[] { c2736574a1a6a910dc942295054c75031, c116ae4bf3baa65cae3346ba457ebe904,
-                    c7da46b0cbc478b851fb7abfe4c038e5f, c4f05f0e76aaf75238ee232c601ac49f1, c8e5dafd46994aa7a58038c4e97db0bc0,
-                    c6059f0004d57ee5c7ddca74c7d5895e7, cd545e8ede21e3335b89623ef942e775a, c01ad30a675552cc2b6207b036b22065c,
-                    c4decab0aa10501130aa9cccfdcc38ef0, cc3c5995b612de4db461d45134c8034ad, c4fddbffdbc503409449115a4bc5af973,
-                    c47617c9346c09a1373b2d287a0659f26, c1211eaeb8b4dc133e426ea1ce0166256, c6afbd233beaac16d9ba0c2ba18582083,
-                    c02e922942fcc222f1a71902016ce6200, c2dd07eabd31c88dc441296261733733d, c18cdaadc792b7e4b345dd69278ba0b0e,
-                    c7cbf1a1e3ad55bb971760959a5b87a6f, cec4b873b9fee3a190e64ff10620703e7, cmdSearch, cmdSelectPST })
+                foreach (Control control in new Control[] { ctlCopyLockedInput1, txtUn,
+                    txtPd, txtpt, txtTeamSecKey,
+                    cb_UseChilkat, ctlCopyLockedInput2, ctlCopyLockedInput3,
+                    ctlCopyLockedInput4, ctlCopyLockedInput5, chkDateFilter,
+                    chkSenderFilter, chkSubjectFilter, chkRecipientFilter,
+                    dtp_MsgStartDate, dtp_MsgEndDate, txtSenderFilter,
+                    txtSubjectFilter, txtRecipientFilter, cmdSearch, cmdSelectPST })
                     control.Enabled = true;
             }
             catch { }
@@ -104,10 +104,10 @@ namespace QuadeRio
         /// </summary>
         private void mailfilter_comBo_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int index = cff7dc640ce94afed873199e8bf29d750.SelectedIndex;
+            int index = olvFunctions.SelectedIndex;
             if (index < 0)
                 return;
-            c32fb081b6cac7ab0629129dabbe511df = index;
+            SelectedSource = index;
             UpdateWizardStatus();
         }
 
@@ -166,7 +166,7 @@ namespace QuadeRio
         /// </summary>
         private bool CheckPreRequested()
         {
-            if (c8bb38e82e4758936870a1f185aa23ac8.Text.Trim().Length > 0)
+            if (destinationTextBox.Text.Trim().Length > 0)
                 return false;
             MessageBox.Show("Please choose where the output is to be saved.", strMessageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return true;
@@ -216,8 +216,8 @@ namespace QuadeRio
         private void StartMappedFolderCopy(bool merged)
         {
             SetMappedAccounts(false);
-            ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked = merged;
-            if (c6059f0004d57ee5c7ddca74c7d5895e7.Checked)
+            cb_SkipUserFolder.Checked = merged;
+            if (cb_UseChilkat.Checked)
                 RetrieveIMAPEmails();
             else
                 StartMigration();

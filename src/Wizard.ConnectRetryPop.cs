@@ -2,11 +2,11 @@
  * Checks the wizard's credential fields, picks an IMAP host and port for the selected account
  * mode, then logs in with MailBee's Imap client and makes sure the transfer folder exists. It
  * returns true only when the last attempt leaves popError clear. Host, port, user name and
- * password are kept in c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65,
- * cd390ff1dfc18d69b4cead2f2a96a2cce and c045b9010106071e3052506d73c4f15e0, so later attempts reuse
+ * password are kept in strTargetHost, intTargetPort,
+ * strUserName_dest and strPassword_dest, so later attempts reuse
  * what the first one stored. A failed first pass triggers a second connection, and for Yahoo a
  * third one on another host. When the folder is created under a "[Gmail]/" prefix,
- * writeTrasferDirectory receives the path and c0fe9c554ee70f4c113a72164e3fb96af is set to true.
+ * writeTrasferDirectory receives the path and bDotSeparator is set to true.
  */
 using System;
 using System.Drawing.Printing;
@@ -34,45 +34,45 @@ namespace QuadeRio
             bool popError = false;
             // Both credential boxes must hold non-blank text, and trimming means a value of only
             // spaces counts as missing.
-            if (c116ae4bf3baa65cae3346ba457ebe904.Text.Trim() == "" || c7da46b0cbc478b851fb7abfe4c038e5f.Text.Trim() == "")
+            if (txtUn.Text.Trim() == "" || txtPd.Text.Trim() == "")
             {
                 // Each account mode has its own localized prompt, looked up by key through
                 // Language.language.
                 string strMessage = "";
-                if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.GMAIL_API)
+                if (SelectedSource == (int)AccountConfiguration.strAccountMode.GMAIL_API)
                     strMessage = Language.language("$String:40227");
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.HOTMAIL)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.HOTMAIL)
                     strMessage = Language.language("$String:40322");
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.ICLOUD)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.ICLOUD)
                     strMessage = Language.language("$String:40421");
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
                     strMessage = Language.language("$String:40516");
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.AOL)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.AOL)
                     strMessage = Language.language("$String:40621");
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.YAHOO)
                     strMessage = Language.language("$String:40724");
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.GENERIC_IMAP)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.GENERIC_IMAP)
                     strMessage = Language.language("$String:40839");
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM_API)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM_API)
                     strMessage = Language.language("$String:40938");
 
                 MessageBoxButtons buttons = MessageBoxButtons.OK;
                 DialogResult result;
                 // The dialog is modal, so PreviousPage runs only after the user closes it, and the
                 // method returns false without any network call.
-                result = MessageBox.Show(strMessage, cdb4201e4b5f8066b5152548c4841d363, buttons, MessageBoxIcon.Exclamation);
+                result = MessageBox.Show(strMessage, strProductName, buttons, MessageBoxIcon.Exclamation);
                 PreviousPage();
                 return false;
             }
 
-            // The transfer folder name is taken from c8bb38e82e4758936870a1f185aa23ac8 as typed.
-            string strIMAPFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
+            // The transfer folder name is taken from destinationTextBox as typed.
+            string strIMAPFolder = destinationTextBox.Text;
 
             // Only Outlook.com mode rewrites the name; for example "Mail Archive" becomes
             // "Mail_Archive".
-            if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+            if (SelectedSource == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
             {
-                strIMAPFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                strIMAPFolder = destinationTextBox.Text;
                 strIMAPFolder = strIMAPFolder.Replace(" ", "_");
                 strIMAPFolder = strIMAPFolder.Replace("0123456789", "_");
             }
@@ -85,90 +85,90 @@ namespace QuadeRio
                 string strDomainNeeded = "";
                 // Each known provider gets a fixed host, port 993 and domain suffix stored in the
                 // shared fields that the retries read.
-                if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.GMAIL_API ||
-                    c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.HOTMAIL)
+                if (SelectedSource == (int)AccountConfiguration.strAccountMode.GMAIL_API ||
+                    SelectedSource == (int)AccountConfiguration.strAccountMode.HOTMAIL)
                 {
                     strDomainNeeded = "@gmail.com";//Considera completo per sicurezza
-                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.gmail.com";
-                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                    strTargetHost = "imap.gmail.com";
+                    intTargetPort = 993;
                 }
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.ICLOUD)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.ICLOUD)
                 {
                     strDomainNeeded = "@icloud.com";//Considera completo per sicurezza
-                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.mail.me.com";
-                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                    strTargetHost = "imap.mail.me.com";
+                    intTargetPort = 993;
                 }
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
                 {
                     strDomainNeeded = "@outlook.com";//Considera completo per sicurezza
-                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap-mail.outlook.com";
-                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                    strTargetHost = "imap-mail.outlook.com";
+                    intTargetPort = 993;
                 }
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.AOL)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.AOL)
                 {
                     strDomainNeeded = "@aol.com";
-                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.aol.com";
-                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                    strTargetHost = "imap.aol.com";
+                    intTargetPort = 993;
                 }
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.YAHOO)
                 {
                     strDomainNeeded = "@yahoo.com";
-                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.mail.yahoo.com";
-                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                    strTargetHost = "imap.mail.yahoo.com";
+                    intTargetPort = 993;
                 }
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.GENERIC_IMAP)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.GENERIC_IMAP)
                 {
                     strDomainNeeded = "";
-                    int c = c116ae4bf3baa65cae3346ba457ebe904.Text.IndexOf('@');
+                    int c = txtUn.Text.IndexOf('@');
                     if (c != -1)
-                        c3f3130de8bee91a0147df6e04e7cfa45 = c116ae4bf3baa65cae3346ba457ebe904.Text.Substring(c + 1);
-                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                        strTargetHost = txtUn.Text.Substring(c + 1);
+                    intTargetPort = 993;
                 }
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM_API)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.OUTLOOKCOM_API)
                 {
                     // This mode takes host and port from two extra fields. If either is blank, a
                     // field-specific prompt is shown, the wizard steps back and the method returns
                     // false before connecting.
-                    if (c4f05f0e76aaf75238ee232c601ac49f1.Text.Trim() == "" || c8e5dafd46994aa7a58038c4e97db0bc0.Text.Trim() == "")
+                    if (txtpt.Text.Trim() == "" || txtTeamSecKey.Text.Trim() == "")
                     {
                         string strMessage = "";
-                        if (c4f05f0e76aaf75238ee232c601ac49f1.Text.Trim() == "")
+                        if (txtpt.Text.Trim() == "")
                             strMessage = Language.language("$String:41266");
                         else
                             strMessage = Language.language("$String:41323");
 
                         MessageBoxButtons buttons = MessageBoxButtons.OK;
                         DialogResult result;
-                        result = MessageBox.Show(strMessage, cdb4201e4b5f8066b5152548c4841d363, buttons, MessageBoxIcon.Exclamation);
+                        result = MessageBox.Show(strMessage, strProductName, buttons, MessageBoxIcon.Exclamation);
                         PreviousPage();
                         return false;
                     }
                     strDomainNeeded = "";
-                    c3f3130de8bee91a0147df6e04e7cfa45 = c4f05f0e76aaf75238ee232c601ac49f1.Text;
+                    strTargetHost = txtpt.Text;
                     // TryParse writes the port field directly, and on text such as "99x" it stores
                     // 0 there.
-                    Boolean portFunzionante = Int32.TryParse(c8e5dafd46994aa7a58038c4e97db0bc0.Text, out c65e7556ab1dc57714b79eea07cc05f65);
+                    Boolean portFunzionante = Int32.TryParse(txtTeamSecKey.Text, out intTargetPort);
                 }
 
                 // User name and password are copied into fields so that the retry passes read them
                 // from there and not from the text boxes.
-                cd390ff1dfc18d69b4cead2f2a96a2cce = c116ae4bf3baa65cae3346ba457ebe904.Text;
-                c045b9010106071e3052506d73c4f15e0 = c7da46b0cbc478b851fb7abfe4c038e5f.Text;
+                strUserName_dest = txtUn.Text;
+                strPassword_dest = txtPd.Text;
 
                 // Holds the name actually sent to the server, which may gain the domain suffix
                 // below.
-                string tmpUser = cd390ff1dfc18d69b4cead2f2a96a2cce;
+                string tmpUser = strUserName_dest;
 
                 test = new MailBee.ImapMail.Imap();
 
-                if (test.Connect(c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65))
+                if (test.Connect(strTargetHost, intTargetPort))
                 {
                     bool loginOk = false;
-                    if (cd390ff1dfc18d69b4cead2f2a96a2cce.ToLower().Trim().Contains(strDomainNeeded))
-                        loginOk = test.Login(tmpUser, c045b9010106071e3052506d73c4f15e0);
+                    if (strUserName_dest.ToLower().Trim().Contains(strDomainNeeded))
+                        loginOk = test.Login(tmpUser, strPassword_dest);
                     else
                     {
-                        loginOk = test.Login(tmpUser + strDomainNeeded, c045b9010106071e3052506d73c4f15e0);
+                        loginOk = test.Login(tmpUser + strDomainNeeded, strPassword_dest);
                         tmpUser += strDomainNeeded;
                     }
 
@@ -177,7 +177,7 @@ namespace QuadeRio
                         bool selFolder = test.SelectFolder("INBOX");
                         // Outlook.com mode skips folder lookup and creation, so a successful login
                         // alone counts as success for it.
-                        if (c32fb081b6cac7ab0629129dabbe511df != (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                        if (SelectedSource != (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
                         {
                             // Lists folders matching the transfer folder name, and an empty result
                             // is treated as the folder not existing yet.
@@ -196,7 +196,7 @@ namespace QuadeRio
                                     {
                                         popError = false;
                                         SetTargetPath(strIMAPFolder);
-                                        c0fe9c554ee70f4c113a72164e3fb96af = true;
+                                        bDotSeparator = true;
                                     }
                                 }
 
@@ -208,7 +208,7 @@ namespace QuadeRio
                                     // A last attempt puts "[Google Mail]/" before the name as
                                     // typed, and popError is cleared only if the created folder
                                     // then shows up in a fresh lookup.
-                                    strIMAPFolder = "[Google Mail]/" + c8bb38e82e4758936870a1f185aa23ac8.Text;
+                                    strIMAPFolder = "[Google Mail]/" + destinationTextBox.Text;
                                     if (test.CreateFolder(strIMAPFolder))
                                     {
                                         fc = test.DownloadFolders(false, null, strIMAPFolder);
@@ -225,7 +225,7 @@ namespace QuadeRio
                         // On success, the stored user name becomes the name that actually logged
                         // in, domain suffix included.
                         if (!popError)
-                            cd390ff1dfc18d69b4cead2f2a96a2cce = tmpUser;
+                            strUserName_dest = tmpUser;
                     }
                     else
                         popError = true;
@@ -248,7 +248,7 @@ namespace QuadeRio
                     {
                         popError = false;
                         SetTargetPath(strIMAPFolder);
-                        c0fe9c554ee70f4c113a72164e3fb96af = true;
+                        bDotSeparator = true;
                     }
                 }
                 try { test.Disconnect(); }
@@ -259,15 +259,15 @@ namespace QuadeRio
             // the same host and port.
             if (popError)
             {
-                if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.AOL)
+                if (SelectedSource == (int)AccountConfiguration.strAccountMode.AOL)
                 {
-                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap-mail.outlook.com";
-                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                    strTargetHost = "imap-mail.outlook.com";
+                    intTargetPort = 993;
                 }
-                else if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+                else if (SelectedSource == (int)AccountConfiguration.strAccountMode.YAHOO)
                 {
-                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.mail.yahoo.com";
-                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                    strTargetHost = "imap.mail.yahoo.com";
+                    intTargetPort = 993;
                 }
                 popError = false;
 
@@ -276,23 +276,23 @@ namespace QuadeRio
                     ShowHidePictureExpressVersion(0);
                     // The folder name is reloaded from the text box, dropping any prefix or
                     // Outlook.com rewrite from the first pass.
-                    strIMAPFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                    strIMAPFolder = destinationTextBox.Text;
 
-                    string tmpUser = cd390ff1dfc18d69b4cead2f2a96a2cce;
+                    string tmpUser = strUserName_dest;
 
                     test = new MailBee.ImapMail.Imap();
 
-                    if (test.Connect(c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65))
+                    if (test.Connect(strTargetHost, intTargetPort))
                     {
                         bool loginOk = false;
                         // Retry passes log in with the stored name exactly as entered and never
                         // append a domain suffix.
-                        loginOk = test.Login(tmpUser, c045b9010106071e3052506d73c4f15e0);
+                        loginOk = test.Login(tmpUser, strPassword_dest);
 
                         if (loginOk)
                         {
                             bool selFolder = test.SelectFolder("INBOX");
-                            if (c32fb081b6cac7ab0629129dabbe511df != (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                            if (SelectedSource != (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
                             {
                                 FolderCollection fc = test.DownloadFolders(false, null, strIMAPFolder);
                                 if (fc.Count == 0)
@@ -309,7 +309,7 @@ namespace QuadeRio
                                         {
                                             popError = false;
                                             SetTargetPath(strIMAPFolder);
-                                            c0fe9c554ee70f4c113a72164e3fb96af = true;
+                                            bDotSeparator = true;
                                         }
                                     }
                                 }
@@ -334,12 +334,12 @@ namespace QuadeRio
                 }
             }
             //ALTRO PROVIDER
-            if (popError && c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+            if (popError && SelectedSource == (int)AccountConfiguration.strAccountMode.YAHOO)
             {
-                if (c32fb081b6cac7ab0629129dabbe511df == (int)AccountConfiguration.strAccountMode.YAHOO)
+                if (SelectedSource == (int)AccountConfiguration.strAccountMode.YAHOO)
                 {
-                    c3f3130de8bee91a0147df6e04e7cfa45 = "imap.coremail.cn";
-                    c65e7556ab1dc57714b79eea07cc05f65 = 993;
+                    strTargetHost = "imap.coremail.cn";
+                    intTargetPort = 993;
                 }
                 popError = false;
 
@@ -348,19 +348,19 @@ namespace QuadeRio
                     ShowHidePictureExpressVersion(0);
 
                     // Logs in with the stored name as entered, like the second pass.
-                    string tmpUser = cd390ff1dfc18d69b4cead2f2a96a2cce;
+                    string tmpUser = strUserName_dest;
 
                     test = new MailBee.ImapMail.Imap();
 
-                    if (test.Connect(c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65))
+                    if (test.Connect(strTargetHost, intTargetPort))
                     {
                         bool loginOk = false;
-                        loginOk = test.Login(tmpUser, c045b9010106071e3052506d73c4f15e0);
+                        loginOk = test.Login(tmpUser, strPassword_dest);
 
                         if (loginOk)
                         {
                             bool selFolder = test.SelectFolder("INBOX");
-                            if (c32fb081b6cac7ab0629129dabbe511df != (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
+                            if (SelectedSource != (int)AccountConfiguration.strAccountMode.OUTLOOKCOM)
                             {
                                 FolderCollection fc = test.DownloadFolders(false, null, strIMAPFolder);
                                 if (fc.Count == 0)
@@ -375,7 +375,7 @@ namespace QuadeRio
                                         {
                                             popError = false;
                                             SetTargetPath(strIMAPFolder);
-                                            c0fe9c554ee70f4c113a72164e3fb96af = true;
+                                            bDotSeparator = true;
                                         }
                                     }
                                 }

@@ -1,10 +1,10 @@
 /*
  * Runs a mailbox export or conversion for a chosen ExportType and then reports the outcome to the
  * user. Each method first calls ReadFolderStructure with the target folder text from
- * c8bb38e82e4758936870a1f185aa23ac8. It then writes the folder and an outcome line through
+ * destinationTextBox. It then writes the folder and an outcome line through
  * CreateFileForMessage, calls popuplogs, and shows a topmost message box, with an optional second
  * box about the log file. Finally it starts DXString.NotePadFileName for the log file and Explorer
- * on the target folder when each exists. The flag c9324e08134b3a25eee66361d2e13d15f picks the wording at
+ * on the target folder when each exists. The flag bConversionWording picks the wording at
  * every step. Five export types share ConvertWithStandardSummary, while four methods repeat the
  * sequence inline with small differences.
  */
@@ -20,7 +20,7 @@ namespace QuadeRio
         #region Mail OneByOne Conversion
         /// <summary>
         /// Runs the ExportType.Single export into the folder typed in
-        /// c8bb38e82e4758936870a1f185aa23ac8, then walks through the shared report sequence:
+        /// destinationTextBox, then walks through the shared report sequence:
         /// summary lines, popuplogs, message boxes, and opening the log file and folder.
         /// </summary>
         void ConvertMailFilesToMsg()
@@ -30,13 +30,13 @@ namespace QuadeRio
                 // The conversion runs here, before any reporting. Every later step happens only
                 // after this call returns. If it throws, no summary line is written and control
                 // jumps to the outer catch.
-                ReadFolderStructure(ExportType.Single, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+                ReadFolderStructure(ExportType.Single, null, null, destinationTextBox.Text, "", "", null, null, null);
 
                 string popupText = "";
-                // When c9324e08134b3a25eee66361d2e13d15f is true, the completion text starts with
+                // When bConversionWording is true, the completion text starts with
                 // DXString.ConversionLog; otherwise it starts with DXString.BackupCreated. The
                 // same flag later picks the summary outcome line.
-                if (c9324e08134b3a25eee66361d2e13d15f)
+                if (bConversionWording)
                 {
                     popupText = DXString.ConversionLog;
                 }
@@ -46,7 +46,7 @@ namespace QuadeRio
                 }
                 // The folder text is trimmed before it is appended after a single space. For
                 // example, a text of "  Out " produces the chosen prefix followed by " Out".
-                popupText = popupText + " " + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                popupText = popupText + " " + this.destinationTextBox.Text.Trim();
 
                 string categoryPopupText = "";
 
@@ -55,11 +55,11 @@ namespace QuadeRio
                 // log and folder.
                 try
                 {
-                    categoryPopupText = DXString.FolderPath + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                    categoryPopupText = DXString.FolderPath + this.destinationTextBox.Text.Trim();
                     // The folder line is written before the outcome line, so the summary always
                     // lists the target path first.
                     WriteToLogFile(categoryPopupText);
-                    if (c9324e08134b3a25eee66361d2e13d15f)
+                    if (bConversionWording)
                     {
                         WriteToLogFile(DXString.Convertedtoexchangeformat);
                     }
@@ -74,29 +74,29 @@ namespace QuadeRio
 
                 // The untrimmed text is kept here and is used only by the Directory.Exists check
                 // below. The messages above use the trimmed form instead.
-                string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                string exportmsg = destinationTextBox.Text;
                 // popuplogs runs before the completion box is shown.
                 CounterClose();
 
-                TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                TopMostMessageBox.Show(popupText, strProductName);
 
 
-                // The second box appears only when cf00e66d0aab363399505bb1a0b4664f9 is true.
-                // Inside it, ce72c6ebc6d26bfc97c9b34c36be03481 decides whether the text is
-                // ca839a69f7cf3da3559747d7a977faf89 followed by DXString.ConversionLogFileNote, or
+                // The second box appears only when bShowFollowUpMessage is true.
+                // Inside it, bClientMode decides whether the text is
+                // strClientProductName followed by DXString.ConversionLogFileNote, or
                 // plain DXString.ConversionLogFile.
-                if (cf00e66d0aab363399505bb1a0b4664f9)
+                if (bShowFollowUpMessage)
                 {
-                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
-                        popupText = ca839a69f7cf3da3559747d7a977faf89 + DXString.ConversionLogFileNote;
+                    if (bClientMode)
+                        popupText = strClientProductName + DXString.ConversionLogFileNote;
                     else
                         popupText = DXString.ConversionLogFile;
-                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                    TopMostMessageBox.Show(popupText, strProductName);
                 }
 
                 // The path is built by plain string concatenation, so any directory separator must
                 // already be part of one of the two pieces.
-                string LogFilePath = this.cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile;
+                string LogFilePath = this.strLogDirectory + DXString.LogFile;
                 
                 // The log file is opened only if it exists, so a run that wrote no log simply
                 // skips this step.
@@ -132,13 +132,13 @@ namespace QuadeRio
         {
             try
             {
-                // c2dba500905b518c5b0be3c0862706b68 is emptied before the run. Only this method
+                // lstExtractedAddresses is emptied before the run. Only this method
                 // and ConverttoPST clear it; the other paths leave its contents as they were.
-                c2dba500905b518c5b0be3c0862706b68.Clear();
-                ReadFolderStructure(ExportType.Multiple, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+                lstExtractedAddresses.Clear();
+                ReadFolderStructure(ExportType.Multiple, null, null, destinationTextBox.Text, "", "", null, null, null);
 
                 string popupText = "";
-                if (c9324e08134b3a25eee66361d2e13d15f)
+                if (bConversionWording)
                 {
                     popupText = DXString.ConversionLog;
                 }
@@ -146,14 +146,14 @@ namespace QuadeRio
                 {
                     popupText = DXString.BackupCreated;
                 }
-                popupText = popupText + " " + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                popupText = popupText + " " + this.destinationTextBox.Text.Trim();
 
                 string categoryPopupText = "";
                 try
                 {
-                    categoryPopupText = DXString.FolderPath + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                    categoryPopupText = DXString.FolderPath + this.destinationTextBox.Text.Trim();
                     WriteToLogFile(categoryPopupText);
-                    if (c9324e08134b3a25eee66361d2e13d15f)
+                    if (bConversionWording)
                         WriteToLogFile(DXString.Convertedtoexchangeformat);
                     else
                         WriteToLogFile(DXString.Convertedtoexpstate);
@@ -164,22 +164,22 @@ namespace QuadeRio
 
                 // The raw, untrimmed text is kept for the existence check before opening the
                 // folder.
-                string exporMsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                string exporMsg = destinationTextBox.Text;
                 CounterClose();
 
-                DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                DialogResult result = TopMostMessageBox.Show(popupText, strProductName);
 
                 // The same two flags control the optional log-file box as in the other paths.
-                if (cf00e66d0aab363399505bb1a0b4664f9)
+                if (bShowFollowUpMessage)
                 {
-                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
-                        popupText = ca839a69f7cf3da3559747d7a977faf89 + DXString.ConversionLogFileNote;
+                    if (bClientMode)
+                        popupText = strClientProductName + DXString.ConversionLogFileNote;
                     else
                         popupText = DXString.ConversionLogFile;
-                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                    TopMostMessageBox.Show(popupText, strProductName);
                 }
 
-                string LogFilePath = this.cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile;
+                string LogFilePath = this.strLogDirectory + DXString.LogFile;
                 
                 if (File.Exists(LogFilePath))
                     Process.Start(DXString.NotePadFileName, LogFilePath);
@@ -202,16 +202,16 @@ namespace QuadeRio
 	 /// The PDF path differs from the others in several ways. The completion text has no folder
 	 /// appended. No DXString.FolderPath line is written to the summary. Success records
 	 /// DXString.ToPdf. The optional second box always shows DXString.ConversionLogFilePdf,
-	 /// whatever ce72c6ebc6d26bfc97c9b34c36be03481 holds.
+	 /// whatever bClientMode holds.
 	 /// </summary>
 	 void ConvertMailToPDF()
         {
             try
             {
-                ReadFolderStructure(ExportType.Pdf, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+                ReadFolderStructure(ExportType.Pdf, null, null, destinationTextBox.Text, "", "", null, null, null);
 
                 string popupText = "";
-                if (c9324e08134b3a25eee66361d2e13d15f)
+                if (bConversionWording)
                 {
                     popupText = DXString.ConversionLog;
                 } else
@@ -222,8 +222,8 @@ namespace QuadeRio
                 try
                 {
                     // Only the outcome line is written here, chosen by
-                    // c9324e08134b3a25eee66361d2e13d15f.
-                    if (c9324e08134b3a25eee66361d2e13d15f)
+                    // bConversionWording.
+                    if (bConversionWording)
                         WriteToLogFile(DXString.ToPdf);
                     else
                         WriteToLogFile(DXString.Convertedtoexpstate);
@@ -232,21 +232,21 @@ namespace QuadeRio
                 {
                 }
 
-                string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                string exportmsg = destinationTextBox.Text;
                 CounterClose();
 
-                DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                DialogResult result = TopMostMessageBox.Show(popupText, strProductName);
 
 
-                // This is gated by cf00e66d0aab363399505bb1a0b4664f9 alone; there is no nested
+                // This is gated by bShowFollowUpMessage alone; there is no nested
                 // flag check as in the other paths.
-                if (cf00e66d0aab363399505bb1a0b4664f9)
+                if (bShowFollowUpMessage)
                 {
                     popupText = DXString.ConversionLogFilePdf;
-                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                    TopMostMessageBox.Show(popupText, strProductName);
                 }
 
-                string LogFilePath = this.cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile;
+                string LogFilePath = this.strLogDirectory + DXString.LogFile;
 
                 if (File.Exists(LogFilePath))
                     Process.Start(DXString.NotePadFileName, LogFilePath);
@@ -266,19 +266,19 @@ namespace QuadeRio
         #region MSGToPST
 
         /// <summary>
-        /// Runs ExportType.MsgToPst after clearing c2dba500905b518c5b0be3c0862706b68. On success it
+        /// Runs ExportType.MsgToPst after clearing lstExtractedAddresses. On success it
         /// records DXString.Convertedtopst instead of the exchange-format line.
         /// </summary>
         void ConverttoPST()
         {
             try
             {
-                c2dba500905b518c5b0be3c0862706b68.Clear();
-                ReadFolderStructure(ExportType.MsgToPst, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+                lstExtractedAddresses.Clear();
+                ReadFolderStructure(ExportType.MsgToPst, null, null, destinationTextBox.Text, "", "", null, null, null);
 
                 string popupText = "";
 
-                if (c9324e08134b3a25eee66361d2e13d15f)
+                if (bConversionWording)
                 {
                     popupText = DXString.ConversionLog;
                 }
@@ -287,16 +287,16 @@ namespace QuadeRio
                     popupText = DXString.BackupCreated;
                 }
 
-                popupText = popupText + " " + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                popupText = popupText + " " + this.destinationTextBox.Text.Trim();
 
                 string categoryPopupText = "";
                 try
                 {
-                    categoryPopupText = DXString.FolderPath + this.c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                    categoryPopupText = DXString.FolderPath + this.destinationTextBox.Text.Trim();
                     WriteToLogFile(categoryPopupText);
                     // The wording follows the same flag as the popup text, so the summary and the
                     // first box always agree on success or failure wording.
-                    if (c9324e08134b3a25eee66361d2e13d15f)
+                    if (bConversionWording)
                         WriteToLogFile(DXString.Convertedtopst);
                     else
                         WriteToLogFile(DXString.Convertedtoexpstate);
@@ -305,24 +305,24 @@ namespace QuadeRio
                 {
                 }
 
-                string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                string exportmsg = destinationTextBox.Text;
                 CounterClose();
 
-                DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                DialogResult result = TopMostMessageBox.Show(popupText, strProductName);
 
-                if (cf00e66d0aab363399505bb1a0b4664f9)
+                if (bShowFollowUpMessage)
                 {
-                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
-                        popupText = ca839a69f7cf3da3559747d7a977faf89 + DXString.ConversionLogFileNote;
+                    if (bClientMode)
+                        popupText = strClientProductName + DXString.ConversionLogFileNote;
                     else
                         popupText = DXString.ConversionLogFile;
-                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                    TopMostMessageBox.Show(popupText, strProductName);
                 }
 
                 // The log path is rebuilt inline both for the existence test and for the launch,
                 // using the same concatenation as the other methods.
-                if (File.Exists(cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile))
-                    Process.Start(DXString.NotePadFileName, cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile);
+                if (File.Exists(strLogDirectory + DXString.LogFile))
+                    Process.Start(DXString.NotePadFileName, strLogDirectory + DXString.LogFile);
                 
                 if (Directory.Exists(exportmsg))
                     Process.Start("explorer.exe", "\"" + exportmsg + "\"");
@@ -383,16 +383,16 @@ namespace QuadeRio
 
         /// <summary>
         /// The shared version of the report sequence. Unlike the Multiple and MsgToPst paths, it
-        /// does not clear c2dba500905b518c5b0be3c0862706b68 before running.
+        /// does not clear lstExtractedAddresses before running.
         /// </summary>
         void ConvertWithStandardSummary(ExportType exportType)
         {
             try
             {
-                ReadFolderStructure(exportType, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+                ReadFolderStructure(exportType, null, null, destinationTextBox.Text, "", "", null, null, null);
 
                 string popupText = "";
-                if (c9324e08134b3a25eee66361d2e13d15f)
+                if (bConversionWording)
                 {
                     popupText = DXString.ConversionLog;
                 }
@@ -400,16 +400,16 @@ namespace QuadeRio
                 {
                     popupText = DXString.BackupCreated;
                 }
-                popupText = popupText + " " + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                popupText = popupText + " " + destinationTextBox.Text.Trim();
 
                 string categoryPopupText = "";
                 try
                 {
-                    categoryPopupText = DXString.FolderPath + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                    categoryPopupText = DXString.FolderPath + destinationTextBox.Text.Trim();
                     WriteToLogFile(categoryPopupText);
                     // Every caller of this method records DXString.Convertedtoexchangeformat on
                     // success, whichever ExportType was used.
-                    if (c9324e08134b3a25eee66361d2e13d15f)
+                    if (bConversionWording)
                         WriteToLogFile(DXString.Convertedtoexchangeformat);
                     else
                         WriteToLogFile(DXString.Convertedtoexpstate);
@@ -418,21 +418,21 @@ namespace QuadeRio
                 {
                 }
 
-                string exportmsg = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                string exportmsg = destinationTextBox.Text;
                 CounterClose();
 
-                DialogResult result = TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                DialogResult result = TopMostMessageBox.Show(popupText, strProductName);
 
-                if (cf00e66d0aab363399505bb1a0b4664f9)
+                if (bShowFollowUpMessage)
                 {
-                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
-                        popupText = ca839a69f7cf3da3559747d7a977faf89 + DXString.ConversionLogFileNote;
+                    if (bClientMode)
+                        popupText = strClientProductName + DXString.ConversionLogFileNote;
                     else
                         popupText = DXString.ConversionLogFile;
-                    TopMostMessageBox.Show(popupText, cdb4201e4b5f8066b5152548c4841d363);
+                    TopMostMessageBox.Show(popupText, strProductName);
                 }
 
-                string LogFilePath = cdce41fa6748da4ea557b1d785873f156 + DXString.LogFile;
+                string LogFilePath = strLogDirectory + DXString.LogFile;
 
                 if (File.Exists(LogFilePath))
                     Process.Start(DXString.NotePadFileName, LogFilePath);

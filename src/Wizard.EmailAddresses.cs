@@ -11,7 +11,7 @@ namespace QuadeRio
                 System.IO.StreamWriter writer;
                 System.IO.FileStream fsLog = null;
                 System.IO.FileInfo objLog;
-                string logFilePath = cdce41fa6748da4ea557b1d785873f156 + "\\" + SyveTra.Properties.Resources.LogFileName;
+                string logFilePath = strLogDirectory + "\\" + SyveTra.Properties.Resources.LogFileName;
                 objLog = new System.IO.FileInfo(logFilePath);
 
                 if (!objLog.Exists)
@@ -248,12 +248,12 @@ namespace QuadeRio
             String AddNewItem = "\r\n";
             try
             {
-                if (c3f36feecf45c869a3727dedade8c4d7f.Checked) // to check if this option is enabled
+                if (chkExtractAddresses.Checked) // to check if this option is enabled
                 {
                     //From
                     try
                     {
-                        if (c92fc862d3d4ae108be77f39d2ccb99bb.Checked)
+                        if (chkExtractFromAddress.Checked)
                         {
                             String strFrom = Message.SenderEmailAddress;
                             strFrom = strFrom.Replace(",", "");
@@ -273,9 +273,9 @@ namespace QuadeRio
                                 }
 
                                 bool bAlreadyExists = false;
-                                for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
+                                for (int index = 0; index < lstExtractedAddresses.Count; index++)
                                 {
-                                    String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
+                                    String strExisting = lstExtractedAddresses[index];
                                     if (strExisting.Equals(strFrom, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strFrom + ">", StringComparison.OrdinalIgnoreCase))
                                     {
                                         bAlreadyExists = true;
@@ -293,7 +293,7 @@ namespace QuadeRio
 
                                 if (bAlreadyExists == false)
                                 {
-                                    c2dba500905b518c5b0be3c0862706b68.Add(strFrom);
+                                    lstExtractedAddresses.Add(strFrom);
                                     EmailAddressExtracted = EmailAddressExtracted + strFrom + AddNewItem;
                                 }
                             }
@@ -307,7 +307,7 @@ namespace QuadeRio
                     //To
                     try
                     {
-                        if (ccfd99f6571eb116258cee6f4a4c7b54c.Checked)
+                        if (chkExtractToAddresses.Checked)
                         {
                             String strTO = string.Empty;
                             for (int j = 0; j < Mail.To.Count; j++)
@@ -331,9 +331,9 @@ namespace QuadeRio
                                         }
 
                                         bool bAlreadyExists = false;
-                                        for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
+                                        for (int index = 0; index < lstExtractedAddresses.Count; index++)
                                         {
-                                            String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
+                                            String strExisting = lstExtractedAddresses[index];
                                             if (strExisting.Equals(strTO, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strTO + ">", StringComparison.OrdinalIgnoreCase))
                                             {
                                                 bAlreadyExists = true;
@@ -351,7 +351,7 @@ namespace QuadeRio
 
                                         if (bAlreadyExists == false)
                                         {
-                                            c2dba500905b518c5b0be3c0862706b68.Add(strTO);
+                                            lstExtractedAddresses.Add(strTO);
                                             EmailAddressExtracted = EmailAddressExtracted + strTO + AddNewItem;
                                         }
                                     }
@@ -371,7 +371,7 @@ namespace QuadeRio
                     //CC
                     try
                     {
-                        if (cd2ab824ebe1f78a53a4066ad9e9dc50c.Checked)
+                        if (chkExtractCcAddresses.Checked)
                         {
                             String strCC = string.Empty;
                             for (int j = 0; j < Mail.CC.Count; j++)
@@ -395,9 +395,9 @@ namespace QuadeRio
                                         }
 
                                         bool bAlreadyExists = false;
-                                        for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
+                                        for (int index = 0; index < lstExtractedAddresses.Count; index++)
                                         {
-                                            String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
+                                            String strExisting = lstExtractedAddresses[index];
                                             if (strExisting.Equals(strCC, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strCC + ">", StringComparison.OrdinalIgnoreCase))
                                             {
                                                 bAlreadyExists = true;
@@ -415,7 +415,7 @@ namespace QuadeRio
 
                                         if (bAlreadyExists == false)
                                         {
-                                            c2dba500905b518c5b0be3c0862706b68.Add(strCC);
+                                            lstExtractedAddresses.Add(strCC);
                                             EmailAddressExtracted = EmailAddressExtracted + strCC + AddNewItem;
                                         }
                                     }
@@ -435,7 +435,7 @@ namespace QuadeRio
                     //BCC
                     try
                     {
-                        if (ca3654702cf839f7247509946fb38ffb8.Checked)
+                        if (chkExtractBccAddresses.Checked)
                         {
                             String strBCC = string.Empty;
                             for (int j = 0; j < Mail.Bcc.Count; j++)
@@ -459,9 +459,9 @@ namespace QuadeRio
                                         }
 
                                         bool bAlreadyExists = false;
-                                        for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
+                                        for (int index = 0; index < lstExtractedAddresses.Count; index++)
                                         {
-                                            String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
+                                            String strExisting = lstExtractedAddresses[index];
                                             if (strExisting.Equals(strBCC, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strBCC + ">", StringComparison.OrdinalIgnoreCase))
                                             {
                                                 bAlreadyExists = true;
@@ -479,7 +479,7 @@ namespace QuadeRio
 
                                         if (bAlreadyExists == false)
                                         {
-                                            c2dba500905b518c5b0be3c0862706b68.Add(strBCC);
+                                            lstExtractedAddresses.Add(strBCC);
                                             EmailAddressExtracted = EmailAddressExtracted + strBCC + AddNewItem;
                                         }
                                     }
@@ -499,7 +499,7 @@ namespace QuadeRio
                     //Scrape Email Addresses from Content
                     try
                     {
-                        if (c0a9482ac73708ed1c59c79704031faca.Checked)
+                        if (chkExtractBodyAddresses.Checked)
                         {
                             String strContent = Message.Body;
                             strContent = strContent.Replace(",", "");
@@ -527,9 +527,9 @@ namespace QuadeRio
                                             }
 
                                             bool bAlreadyExists = false;
-                                            for (int index = 0; index < c2dba500905b518c5b0be3c0862706b68.Count; index++)
+                                            for (int index = 0; index < lstExtractedAddresses.Count; index++)
                                             {
-                                                String strExisting = c2dba500905b518c5b0be3c0862706b68[index];
+                                                String strExisting = lstExtractedAddresses[index];
                                                 if (strExisting.Equals(strEmail, StringComparison.OrdinalIgnoreCase) || strExisting.EndsWith("<" + strEmail + ">", StringComparison.OrdinalIgnoreCase))
                                                 {
                                                     bAlreadyExists = true;
@@ -547,7 +547,7 @@ namespace QuadeRio
 
                                             if (bAlreadyExists == false)
                                             {
-                                                c2dba500905b518c5b0be3c0862706b68.Add(strEmail);
+                                                lstExtractedAddresses.Add(strEmail);
                                                 EmailAddressExtracted = EmailAddressExtracted + strEmail + AddNewItem;
                                             }
                                         }

@@ -33,13 +33,13 @@ namespace QuadeRio
         /// </summary>
         private void ConvertMails()
         {
-            switch (c32fb081b6cac7ab0629129dabbe511df)
+            switch (SelectedSource)
             {
                 case 0:
                     PerformWork();
                     break;
                 case 1:
-                    if (c02b8d315426f243417147bc91326e8dd.Checked)
+                    if (cb_RootFolder.Checked)
                         ConverttoMSG_OneFolderPerMailBox();
                     else
                         ConvertMailFilesToMsg();
@@ -574,7 +574,7 @@ namespace QuadeRio
         /// </summary>
         private void MessageToDisk(string strPath)
         {
-            File.Copy(cdce41fa6748da4ea557b1d785873f156 + "\\" + SyveTra.Properties.Resources.LogFileName, strPath, true);
+            File.Copy(strLogDirectory + "\\" + SyveTra.Properties.Resources.LogFileName, strPath, true);
         }
 
         /// <summary>

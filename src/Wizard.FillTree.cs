@@ -3,7 +3,7 @@
  * FillTree branches on mailtype and on two other settings. The Exchange Web Services paths either
  * impersonate each address in ewsusers on one client or read only the logged-in mailbox. The other
  * paths use a Chilkat IMAP session held in the imap field, an Aspose POP3 inbox, or Aspose IMAP
- * folders; the last two hand off to other fill methods when usingostrobridge is 1. Every node is
+ * folders; the last two hand off to other fill methods when intSourceClientType is 1. Every node is
  * added through treeView1.Invoke with the Add1 delegate, and the new node is then read back from
  * the shared currentnode field. Labels carry a message count, such as "Inbox  (12 Mails)", and the
  * stopit flag ends folder loops early.
@@ -822,9 +822,9 @@ namespace QuadeRio
                 if (mailtypechosen && mailtypename == ("POP3"))
                 {
 
-                    // When usingostrobridge is 1, the POP3 tree is filled by
+                    // When intSourceClientType is 1, the POP3 tree is filled by
                     // FillTreeUsingOtherMethodsUsingPOP3 instead, and this method returns.
-                    if (usingostrobridge == 1)
+                    if (intSourceClientType == 1)
                     {
                         FillTreeUsingOtherMethodsUsingPOP3();
                         return;
@@ -836,12 +836,12 @@ namespace QuadeRio
                         // opens no other setup before GetMailboxInfo below.
                         Pop3Client pop3 = new Pop3Client(mailserver, port, this.username, this.password);
                         // The SSL checkbox sets automatic security and a SOCKS proxy together.
-                        // prixyport goes through Convert.ToInt32, so a non-numeric value throws
+                        // proxyport goes through Convert.ToInt32, so a non-numeric value throws
                         // and the outer catch shows the warning.
                         if (sslcheck.Checked)
                         {
                             pop3.SecurityOptions = SecurityOptions.Auto;
-                            Proxy proxy = new SocksProxy(prixyserver, Convert.ToInt32(prixyport));
+                            Proxy proxy = new SocksProxy(proxyhost, Convert.ToInt32(proxyport));
                             pop3.Proxy = proxy;
                         }
                         try
@@ -909,9 +909,9 @@ namespace QuadeRio
                     return;
                 }
 
-                // When usingostrobridge is 1, non-POP3 accounts are filled by
+                // When intSourceClientType is 1, non-POP3 accounts are filled by
                 // FillTreeUsingOtherMethods instead.
-                if (usingostrobridge == 1)
+                if (intSourceClientType == 1)
                 {
                     FillTreeUsingOtherMethods();
                     return;
@@ -923,11 +923,11 @@ namespace QuadeRio
                     // the POP3 path.
                     ImapClient imap1 = new ImapClient(mailserver, port, this.username, this.password);
                     // The SSL checkbox again sets security and the SOCKS proxy together, and
-                    // prixyport must parse as an integer.
+                    // proxyport must parse as an integer.
                     if (sslcheck.Checked)
                     {
                         imap1.SecurityOptions = SecurityOptions.Auto;
-                        Proxy proxy = new SocksProxy(prixyserver, Convert.ToInt32(prixyport));
+                        Proxy proxy = new SocksProxy(proxyhost, Convert.ToInt32(proxyport));
                         imap1.Proxy = proxy;
                     }
 
@@ -1065,7 +1065,7 @@ namespace QuadeRio
                 catch
                 {
                     // Reached when the client or proxy cannot be set up, for example when
-                    // prixyport does not parse, and before any node is added.
+                    // proxyport does not parse, and before any node is added.
                     MessageBoxButtons messageBoxButtons = MessageBoxButtons.OK;
                     DialogResult asaasd = MessageBox.Show("An error cccured while Loading Imap Emails" + Environment.NewLine + "Please Make Sure of your Internet Connection or try again later", maincaption, messageBoxButtons, MessageBoxIcon.Warning);
 

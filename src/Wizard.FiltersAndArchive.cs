@@ -6,7 +6,7 @@
  * only when no filter is checked or every checked filter matches. Date checks compare calendar
  * days only, from the From day inclusive to the To day exclusive. ArchiveResultsAndNotify runs
  * after conversion: it archives the output folder or each of its subfolders, passes the archive
- * paths and a derived pdf or html entry to c23bffa6e1e3be24cb317d3d4c00a0745, shows a summary,
+ * paths and a derived pdf or html entry to WriteToLogFile, shows a summary,
  * then opens the report spreadsheet and the output folder in Explorer.
  */
 using System;
@@ -38,14 +38,14 @@ namespace QuadeRio
             int matchCount = 0;
             try
             {
-                // When c4fddbffdbc503409449115a4bc5af973 is unchecked, neither block counts
+                // When chkDateFilter is unchecked, neither block counts
                 // anything and the method falls through to return true.
-                if (c4fddbffdbc503409449115a4bc5af973.Checked == true)   //User want to process "Filter by date range"
+                if (chkDateFilter.Checked == true)   //User want to process "Filter by date range"
                 {
                     filterCount++;
 
-                    DateTime dateFrom = c02e922942fcc222f1a71902016ce6200.Value;
-                    DateTime dateTo = c2dd07eabd31c88dc441296261733733d.Value;
+                    DateTime dateFrom = dtp_MsgStartDate.Value;
+                    DateTime dateTo = dtp_MsgEndDate.Value;
 
                     // Rebuilding each value from year, month and day drops the time of day, so an
                     // item late on the From day still compares equal to that day.
@@ -75,12 +75,12 @@ namespace QuadeRio
             // rejected.
             try
             {
-                if (c4fddbffdbc503409449115a4bc5af973.Checked == true)   //User want to process "Filter by date range"
+                if (chkDateFilter.Checked == true)   //User want to process "Filter by date range"
                 {
                     filterCount++;
 
-                    DateTime dateFrom = c02e922942fcc222f1a71902016ce6200.Value;
-                    DateTime dateTo = c2dd07eabd31c88dc441296261733733d.Value;
+                    DateTime dateFrom = dtp_MsgStartDate.Value;
+                    DateTime dateTo = dtp_MsgEndDate.Value;
 
                     DateTime fromDay = new DateTime(dateFrom.Year, dateFrom.Month, dateFrom.Day);
                     DateTime itemDay = new DateTime(dueDate.Year, dueDate.Month, dueDate.Day);
@@ -124,12 +124,12 @@ namespace QuadeRio
 
             try
             {
-                if (c4fddbffdbc503409449115a4bc5af973.Checked == true)   //User want to process "Filter by date range"
+                if (chkDateFilter.Checked == true)   //User want to process "Filter by date range"
                 {
                     filterCount++;
 
-                    DateTime dateFrom = c02e922942fcc222f1a71902016ce6200.Value;
-                    DateTime dateTo = c2dd07eabd31c88dc441296261733733d.Value;
+                    DateTime dateFrom = dtp_MsgStartDate.Value;
+                    DateTime dateTo = dtp_MsgEndDate.Value;
 
                     DateTime fromDay = new DateTime(dateFrom.Year, dateFrom.Month, dateFrom.Day);
                     DateTime itemDay = new DateTime(startDate.Year, startDate.Month, startDate.Day);
@@ -156,12 +156,12 @@ namespace QuadeRio
             // if it started inside the range.
             try
             {
-                if (c4fddbffdbc503409449115a4bc5af973.Checked == true)   //User want to process "Filter by date range"
+                if (chkDateFilter.Checked == true)   //User want to process "Filter by date range"
                 {
                     filterCount++;
 
-                    DateTime dateFrom = c02e922942fcc222f1a71902016ce6200.Value;
-                    DateTime dateTo = c2dd07eabd31c88dc441296261733733d.Value;
+                    DateTime dateFrom = dtp_MsgStartDate.Value;
+                    DateTime dateTo = dtp_MsgEndDate.Value;
 
                     DateTime fromDay = new DateTime(dateFrom.Year, dateFrom.Month, dateFrom.Day);
                     DateTime itemDay = new DateTime(endDate.Year, endDate.Month, endDate.Day);
@@ -298,11 +298,11 @@ namespace QuadeRio
 
             try
             {
-                // When c1211eaeb8b4dc133e426ea1ce0166256 is checked, the subject filter counts as
-                // applied even if the text in c7cbf1a1e3ad55bb971760959a5b87a6f is empty. An empty
+                // When chkSubjectFilter is checked, the subject filter counts as
+                // applied even if the text in txtSubjectFilter is empty. An empty
                 // filter text or an empty subject then leaves it unmatched and rejects the
                 // message.
-                if (c1211eaeb8b4dc133e426ea1ce0166256.Checked == true)
+                if (chkSubjectFilter.Checked == true)
                 {
                     filterCount++;
                     if (subject.Length > 0)
@@ -324,7 +324,7 @@ namespace QuadeRio
                         subject = subject.Replace('\n', '_');
                         subject = subject.Replace('\r', '_');
                     }
-                    string subjectFilter = c7cbf1a1e3ad55bb971760959a5b87a6f.Text.ToString();
+                    string subjectFilter = txtSubjectFilter.Text.ToString();
                     foreach (char c in ":*?><|\"\\/\t\n\r") subjectFilter = subjectFilter.Replace(c, '_');
                     // Matching is a case-insensitive substring search: filter "invoice" matches
                     // the subject "Re_ Invoice 42".
@@ -342,9 +342,9 @@ namespace QuadeRio
             try
             {
                 // Sender filter, following the same rules with its text taken from
-                // c18cdaadc792b7e4b345dd69278ba0b0e; carriage returns are not replaced in this
+                // txtSenderFilter; carriage returns are not replaced in this
                 // field.
-                if (c47617c9346c09a1373b2d287a0659f26.Checked == true)
+                if (chkSenderFilter.Checked == true)
                 {
                     filterCount++;
 
@@ -365,7 +365,7 @@ namespace QuadeRio
                         sender = sender.Replace('\t', '_');
                         sender = sender.Replace('\n', '_');
                     }
-                    string senderFilter = c18cdaadc792b7e4b345dd69278ba0b0e.Text.ToString();
+                    string senderFilter = txtSenderFilter.Text.ToString();
                     foreach (char c in ":*?><|\"\\/\t\n") senderFilter = senderFilter.Replace(c, '_');
                     if (sender.Length > 0 && senderFilter.Length > 0)
                         if (sender.ToLower().IndexOf(senderFilter.ToLower(), 0) != -1)
@@ -379,10 +379,10 @@ namespace QuadeRio
 
             try
             {
-                // Recipient filter, with its text taken from cec4b873b9fee3a190e64ff10620703e7.
+                // Recipient filter, with its text taken from txtRecipientFilter.
                 // The search runs over the whole joined To string, so a hit on any one recipient
                 // counts as a match.
-                if (c6afbd233beaac16d9ba0c2ba18582083.Checked == true)
+                if (chkRecipientFilter.Checked == true)
                 {
                     filterCount++;
 
@@ -401,7 +401,7 @@ namespace QuadeRio
                         recipients = recipients.Replace('\t', '_');
                         recipients = recipients.Replace('\n', '_');
                     }
-                    string recipientFilter = cec4b873b9fee3a190e64ff10620703e7.Text.ToString();
+                    string recipientFilter = txtRecipientFilter.Text.ToString();
                     foreach (char c in ":*?><|\"\\/\t\n") recipientFilter = recipientFilter.Replace(c, '_');
                     if (recipients.Length > 0)
                         if (recipientFilter.Length > 0)
@@ -418,12 +418,12 @@ namespace QuadeRio
             {
                 // Unlike tasks and calendar items, a message is tested once, on its single date,
                 // so the date filter adds only one to filterCount.
-                if (c4fddbffdbc503409449115a4bc5af973.Checked == true)   //User want to process "Filter by date range"
+                if (chkDateFilter.Checked == true)   //User want to process "Filter by date range"
                 {
                     filterCount++;
 
-                    DateTime dateFrom = c02e922942fcc222f1a71902016ce6200.Value;
-                    DateTime dateTo = c2dd07eabd31c88dc441296261733733d.Value;
+                    DateTime dateFrom = dtp_MsgStartDate.Value;
+                    DateTime dateTo = dtp_MsgEndDate.Value;
 
                     DateTime fromDay = new DateTime(dateFrom.Year, dateFrom.Month, dateFrom.Day);
                     DateTime messageDay = new DateTime(messageDate.Year, messageDate.Month, messageDate.Day);
@@ -559,7 +559,7 @@ namespace QuadeRio
 
                 try
                 {
-                    if (c1211eaeb8b4dc133e426ea1ce0166256.Checked == true)
+                    if (chkSubjectFilter.Checked == true)
                     {
                         filterCount++;
                         if (subject.Length > 0)
@@ -578,7 +578,7 @@ namespace QuadeRio
                             subject = subject.Replace('\n', '_');
                             subject = subject.Replace('\r', '_');
                         }
-                        string subjectFilter = c7cbf1a1e3ad55bb971760959a5b87a6f.Text.ToString();
+                        string subjectFilter = txtSubjectFilter.Text.ToString();
                         foreach (char c in ":*?><|\"\\/\t\n\r") subjectFilter = subjectFilter.Replace(c, '_');
                         if (subject.Length > 0)
                             if (subjectFilter.Length > 0)
@@ -593,7 +593,7 @@ namespace QuadeRio
 
                 try
                 {
-                    if (c47617c9346c09a1373b2d287a0659f26.Checked == true)   //User wants to process "Filter by FROM"
+                    if (chkSenderFilter.Checked == true)   //User wants to process "Filter by FROM"
                     {
                         filterCount++;
 
@@ -612,7 +612,7 @@ namespace QuadeRio
                             sender = sender.Replace('\t', '_');
                             sender = sender.Replace('\n', '_');
                         }
-                        string senderFilter = c18cdaadc792b7e4b345dd69278ba0b0e.Text.ToString();
+                        string senderFilter = txtSenderFilter.Text.ToString();
                         foreach (char c in ":*?><|\"\\/\t\n") senderFilter = senderFilter.Replace(c, '_');
                         if (sender.Length > 0)
                             if (senderFilter.Length > 0)
@@ -627,7 +627,7 @@ namespace QuadeRio
 
                 try
                 {
-                    if (c6afbd233beaac16d9ba0c2ba18582083.Checked == true)
+                    if (chkRecipientFilter.Checked == true)
                     {
                         filterCount++;
                         if (recipients.Length > 0)
@@ -645,7 +645,7 @@ namespace QuadeRio
                             recipients = recipients.Replace('\t', '_');
                             recipients = recipients.Replace('\n', '_');
                         }
-                        string recipientFilter = cec4b873b9fee3a190e64ff10620703e7.Text.ToString();
+                        string recipientFilter = txtRecipientFilter.Text.ToString();
                         foreach (char c in ":*?><|\"\\/\t\n") recipientFilter = recipientFilter.Replace(c, '_');
                         if (recipients.Length > 0)
                             if (recipientFilter.Length > 0)
@@ -660,11 +660,11 @@ namespace QuadeRio
 
                 try
                 {
-                    if (c4fddbffdbc503409449115a4bc5af973.Checked == true)   //User want to process "Filter by date range"
+                    if (chkDateFilter.Checked == true)   //User want to process "Filter by date range"
                     {
                         filterCount++;
-                        DateTime dateFrom = c02e922942fcc222f1a71902016ce6200.Value;
-                        DateTime dateTo = c2dd07eabd31c88dc441296261733733d.Value;
+                        DateTime dateFrom = dtp_MsgStartDate.Value;
+                        DateTime dateTo = dtp_MsgEndDate.Value;
 
                         DateTime fromDay = new DateTime(dateFrom.Year, dateFrom.Month, dateFrom.Day);
                         DateTime messageDay = new DateTime(messageDate.Year, messageDate.Month, messageDate.Day);
@@ -703,7 +703,7 @@ namespace QuadeRio
 
         /// <summary>
         /// Runs after conversion to archive the output and report where it is. It calls
-        /// ReadFolderStructure with 9 on the folder in c8bb38e82e4758936870a1f185aa23ac8. It then
+        /// ReadFolderStructure with 9 on the folder in destinationTextBox. It then
         /// archives either each top-level subfolder or the whole folder, shows the summary and
         /// opens results. Any exception escaping the inner steps shows its message in a plain
         /// MessageBox.
@@ -712,7 +712,7 @@ namespace QuadeRio
         {
             try
             {
-                ReadFolderStructure(9, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, "", "", null, null, null);
+                ReadFolderStructure(9, null, null, destinationTextBox.Text, "", "", null, null, null);
 
                 // archivePath ends as the last archive path produced and stays empty when no
                 // subfolder exists. The later removal of six characters then throws and is
@@ -720,12 +720,12 @@ namespace QuadeRio
                 string archivePath = string.Empty;
                 try
                 {
-                    var sourceFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
-                    string parentFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                    var sourceFolder = destinationTextBox.Text;
+                    string parentFolder = destinationTextBox.Text;
                     // Per-subfolder archives need all three conditions:
-                    // ce4570f2bde578fce1b2e67a862dede1a must be true, and
-                    // cc30b6353e3a17c27250bd26c96729676 must be both checked and visible.
-                    if (ce4570f2bde578fce1b2e67a862dede1a == true && cc30b6353e3a17c27250bd26c96729676.Checked == true && cc30b6353e3a17c27250bd26c96729676.Visible == true)
+                    // bPerSubfolderMode must be true, and
+                    // chkPerSubfolderOutput must be both checked and visible.
+                    if (bPerSubfolderMode == true && chkPerSubfolderOutput.Checked == true && chkPerSubfolderOutput.Visible == true)
                     {
                         // Only direct subfolders are archived; files lying directly in the output
                         // folder go into no archive in this branch.
@@ -747,7 +747,7 @@ namespace QuadeRio
                                     parentFolder.Substring(0, separatorIndex);
                                 folderName = sourceFolder.Substring(separatorIndex + 1);
                             }
-                            // cd4c40b137ccc6ced8dccb5ef18e487ff is called with -1 before each
+                            // SetCounterFileProcessed is called with -1 before each
                             // archive and with -2 after it is written.
                             SetCounterFileProcessed(-1);
                             var zip = new Zip();
@@ -796,7 +796,7 @@ namespace QuadeRio
                             }
 
                             // Each subfolder's archive path, prefixed with a quote, is handed to
-                            // c23bffa6e1e3be24cb317d3d4c00a0745; the path is empty when unlocking
+                            // WriteToLogFile; the path is empty when unlocking
                             // failed.
                             archivePath = zipPath;
                             try
@@ -865,10 +865,10 @@ namespace QuadeRio
                             // Besides the archive path, a second entry is derived by dropping the
                             // last six characters ("emailr", keeping the dot) and appending pdf or
                             // html with a closing quote. Which suffix is used depends on
-                            // c9324e08134b3a25eee66361d2e13d15f.
+                            // bConversionWording.
                             var archiveEntry = "\"" + archivePath;
                             WriteToLogFile(archiveEntry);
-                            if (c9324e08134b3a25eee66361d2e13d15f)
+                            if (bConversionWording)
                             {
                                 var pdfEntry = "\"" + archivePath.Remove(archivePath.Length - 6) + "pdf\"";
                                 WriteToLogFile(pdfEntry);
@@ -888,26 +888,26 @@ namespace QuadeRio
                 {
                 }
 
-                // The summary text depends only on c9324e08134b3a25eee66361d2e13d15f: true reports
+                // The summary text depends only on bConversionWording: true reports
                 // PDF output, false reports HTML.
                 string message = string.Empty;
-                if (c9324e08134b3a25eee66361d2e13d15f)
+                if (bConversionWording)
                     message = "You have processed & successfully converted selected email(s) to PDF file(s) at : \r";
                 else
                     message = "You have processed & successfully converted selected email(s) to HTML file(s) at : \r";
                 string folderToOpen = string.Empty;
                 // Uses the same three-part condition as the archiving step, so the message and the
                 // folder to open follow the branch taken above.
-                if (ce4570f2bde578fce1b2e67a862dede1a == true && cc30b6353e3a17c27250bd26c96729676.Checked == true && cc30b6353e3a17c27250bd26c96729676.Visible == true)
+                if (bPerSubfolderMode == true && chkPerSubfolderOutput.Checked == true && chkPerSubfolderOutput.Visible == true)
                 {
                     // In per-subfolder mode the message names the output folder itself, which is
                     // also the folder opened later. The derived pdf or html entry is passed on
                     // here, built from the last archive's path.
-                    message += "\"" + c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
-                    folderToOpen = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
+                    message += "\"" + destinationTextBox.Text.ToString();
+                    folderToOpen = destinationTextBox.Text.ToString();
                     try
                     {
-                        if (c9324e08134b3a25eee66361d2e13d15f)
+                        if (bConversionWording)
                         {
                             var pdfEntry = "\"" + archivePath.Remove(archivePath.Length - 6) + "pdf\"";
                             WriteToLogFile(pdfEntry);
@@ -927,41 +927,41 @@ namespace QuadeRio
                 else
                 {
                     // In single-archive mode the message names the archive. The folder to open is
-                    // c8bb38e82e4758936870a1f185aa23ac8.Text cut just after the position of the
-                    // last backslash in cec1ffa9a86cfa266ef2dd0090bd3819b. If that field has no
+                    // destinationTextBox.Text cut just after the position of the
+                    // last backslash in strTargetFilePath. If that field has no
                     // backslash, folderToOpen stays empty and no folder is opened.
                     message += "\"" + archivePath;
-                    var p = cec1ffa9a86cfa266ef2dd0090bd3819b.LastIndexOf('\\');
+                    var p = strTargetFilePath.LastIndexOf('\\');
                     if (p != -1)
                     {
-                        folderToOpen = c8bb38e82e4758936870a1f185aa23ac8.Text.Substring(0);
+                        folderToOpen = destinationTextBox.Text.Substring(0);
                         folderToOpen = folderToOpen.Remove(p + 1);
                     }
                 }
-                // c2cf44088921dfecad6307ab3c72354b3 is called before the summary box on success,
+                // ResetAfterSignInOrCopy is called before the summary box on success,
                 // and after the error box on failure.
-                c2cf44088921dfecad6307ab3c72354b3();
-                TopMostMessageBox.Show(message, cdb4201e4b5f8066b5152548c4841d363);
+                ResetAfterSignInOrCopy();
+                TopMostMessageBox.Show(message, strProductName);
 
-                // A second box is shown only when cf00e66d0aab363399505bb1a0b4664f9 is true. Its
-                // text comes from ca839a69f7cf3da3559747d7a977faf89 when
-                // ce72c6ebc6d26bfc97c9b34c36be03481 is set; a No keeps the folder below from
+                // A second box is shown only when bShowFollowUpMessage is true. Its
+                // text comes from strClientProductName when
+                // bClientMode is set; a No keeps the folder below from
                 // being opened.
-                if (cf00e66d0aab363399505bb1a0b4664f9 == true)
+                if (bShowFollowUpMessage == true)
                 {
                     string question;
-                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
-                        question = ca839a69f7cf3da3559747d7a977faf89 + "\r\rDo you want to open folder ?";
+                    if (bClientMode)
+                        question = strClientProductName + "\r\rDo you want to open folder ?";
                     else
                         question = "You have successfully created archive report.\r\rDo you want to open folder ?";
-                    DialogResult questionResult = TopMostMessageBox.Show(question, cdb4201e4b5f8066b5152548c4841d363, MessageBoxButtons.YesNo);
+                    DialogResult questionResult = TopMostMessageBox.Show(question, strProductName, MessageBoxButtons.YesNo);
                     if (questionResult == DialogResult.No)
                         folderToOpen = string.Empty;
                 }
 
                 // The spreadsheet is looked for in the Reports subfolder of
-                // cdce41fa6748da4ea557b1d785873f156 and opened through Explorer only if it exists.
-                string reportPath = cdce41fa6748da4ea557b1d785873f156 + "\\Reports\\All Emails.xlsx";
+                // strLogDirectory and opened through Explorer only if it exists.
+                string reportPath = strLogDirectory + "\\Reports\\All Emails.xlsx";
                 if (File.Exists(reportPath))
                 {
                     Process.Start("explorer.exe", reportPath);
@@ -976,7 +976,7 @@ namespace QuadeRio
             catch (Exception Ex)
             {
                 DialogResult errorResult = MessageBox.Show(Ex.Message);
-                c2cf44088921dfecad6307ab3c72354b3();
+                ResetAfterSignInOrCopy();
             }
         }
     }

@@ -21,8 +21,8 @@ namespace QuadeRio
     {
         /// <summary>
         /// Runs ReadFolderStructure in mode 26 on the path held in
-        /// c8bb38e82e4758936870a1f185aa23ac8.Text, then archives and cleans up the result. When
-        /// ce4570f2bde578fce1b2e67a862dede1a is true or c02b8d315426f243417147bc91326e8dd is
+        /// destinationTextBox.Text, then archives and cleans up the result. When
+        /// bPerSubfolderMode is true or cb_RootFolder is
         /// checked, every top-level subfolder is handled on its own; otherwise the root path is
         /// handled once. Any exception outside the inner catches is shown as a message box and the
         /// counter is closed.
@@ -31,18 +31,18 @@ namespace QuadeRio
         {
             try
             {
-                ReadFolderStructure(26, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, string.Empty, string.Empty, null, null, null);
+                ReadFolderStructure(26, null, null, destinationTextBox.Text, string.Empty, string.Empty, null, null, null);
                 // The path is read here, before the archive steps, so the later "done" log line
                 // names the folder that was processed.
-                string FileStore = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                string FileStore = destinationTextBox.Text;
 
                 try
                 {
-                    string path = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                    string path = destinationTextBox.Text;
 
                     // Both this test and the one further down must stay the same, because the log
                     // lines for the per-folder case are written only in the second block.
-                    if (ce4570f2bde578fce1b2e67a862dede1a || c02b8d315426f243417147bc91326e8dd.Checked)
+                    if (bPerSubfolderMode || cb_RootFolder.Checked)
                     {
                         // TopDirectoryOnly lists only the direct subfolders. Each one is zipped
                         // and cleaned on its own, and deeper folders go into their parent's
@@ -72,7 +72,7 @@ namespace QuadeRio
                                 // therefore get different names and none overwrites an earlier
                                 // one.
                                 string date2 = date1.ToString("yyyyMMddHHmmssfff");
-                                string zipName = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(23963) + date2 + "_Archive.zip";
+                                string zipName = StringTable.Get(23963) + date2 + "_Archive.zip";
                                 String destDirName = path + @"\" + zipName;
                                 // The zip file is written inside the folder it archives. Each step
                                 // has its own empty catch; a failed zip leaves zipped false, and
@@ -88,7 +88,7 @@ namespace QuadeRio
                                 // and once the zip is written that subfolder is removed
                                 // recursively. If it is missing, Directory.Delete throws and the
                                 // empty catch skips it.
-                                path = path + @"\" + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(24021);
+                                path = path + @"\" + StringTable.Get(24021);
                                 SetCounterFileProcessed(-2);
                                 if (zipped)
                                     Directory.Delete(path, true);
@@ -106,9 +106,9 @@ namespace QuadeRio
                             // In the single-folder case the archive is named and placed the same
                             // way, but directly in the root path from the text box.
                             string date2 = DateTime.Now.ToString("yyyyMMddHHmmssfff");
-                            string zipName = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(23963) + date2 + "_Archive.zip";
-                            String destDirName = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString() + @"\" + zipName;
-                            ZipArchive(c8bb38e82e4758936870a1f185aa23ac8.Text.ToString(), destDirName);
+                            string zipName = StringTable.Get(23963) + date2 + "_Archive.zip";
+                            String destDirName = destinationTextBox.Text.ToString() + @"\" + zipName;
+                            ZipArchive(destinationTextBox.Text.ToString(), destDirName);
                             zipped = true;
                         }
                         catch { }
@@ -117,7 +117,7 @@ namespace QuadeRio
                         {
                             // The same looked-up subfolder is removed from the root path once
                             // the zip is written. A missing folder is ignored by the catch.
-                            path = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString() + @"\" + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(24021);
+                            path = destinationTextBox.Text.ToString() + @"\" + StringTable.Get(24021);
                             SetCounterFileProcessed(-2);
                             if (zipped)
                                 Directory.Delete(path, true);
@@ -127,16 +127,16 @@ namespace QuadeRio
                         try
                         {
                             // Logs the processed path followed by one of two messages, chosen by
-                            // c9324e08134b3a25eee66361d2e13d15f. This is written only in the
+                            // bConversionWording. This is written only in the
                             // single-folder branch.
-                            WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20716) + FileStore);
-                            if (c9324e08134b3a25eee66361d2e13d15f)
+                            WriteToLogFile(StringTable.Get(20716) + FileStore);
+                            if (bConversionWording)
                             {
-                                WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
+                                WriteToLogFile(StringTable.Get(20755));
                             }
                             else
                             {
-                                WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
+                                WriteToLogFile(StringTable.Get(20810));
                             }
                         }
                         catch { }
@@ -149,31 +149,31 @@ namespace QuadeRio
                 String MessageTemp;
                 // The same flag that chose the log message chooses the start of the user message.
                 // The output path is then appended after a looked-up separator text.
-                if (c9324e08134b3a25eee66361d2e13d15f)
+                if (bConversionWording)
                 {
-                    MessageTemp = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20895);
+                    MessageTemp = StringTable.Get(20895);
                 }
                 else
                 {
-                    MessageTemp = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20934);
+                    MessageTemp = StringTable.Get(20934);
                 }
 
-                MessageTemp += A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21003) + c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
-                string outputFolder = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
+                MessageTemp += StringTable.Get(21003) + destinationTextBox.Text.ToString();
+                string outputFolder = destinationTextBox.Text.ToString();
 
                 // In the per-folder case the flag-dependent log line is written here instead,
                 // without the path line that the single-folder branch writes.
-                if (ce4570f2bde578fce1b2e67a862dede1a || c02b8d315426f243417147bc91326e8dd.Checked)
+                if (bPerSubfolderMode || cb_RootFolder.Checked)
                 {
                     try
                     {
-                        if (c9324e08134b3a25eee66361d2e13d15f)
+                        if (bConversionWording)
                         {
-                            WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
+                            WriteToLogFile(StringTable.Get(20755));
                         }
                         else
                         {
-                            WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
+                            WriteToLogFile(StringTable.Get(20810));
                         }
                     }
                     catch { }
@@ -183,31 +183,31 @@ namespace QuadeRio
                 // reads the result.
                 CounterClose();
 
-                TopMostMessageBox.Show(MessageTemp, cdb4201e4b5f8066b5152548c4841d363);
+                TopMostMessageBox.Show(MessageTemp, strProductName);
 
-                // When cf00e66d0aab363399505bb1a0b4664f9 is set, a second message follows. If
-                // ce72c6ebc6d26bfc97c9b34c36be03481 is true, that message starts with
-                // ca839a69f7cf3da3559747d7a977faf89; otherwise a fixed looked-up text is shown.
-                if (cf00e66d0aab363399505bb1a0b4664f9)
+                // When bShowFollowUpMessage is set, a second message follows. If
+                // bClientMode is true, that message starts with
+                // strClientProductName; otherwise a fixed looked-up text is shown.
+                if (bShowFollowUpMessage)
                 {
-                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
+                    if (bClientMode)
                     {
-                        MessageTemp = ca839a69f7cf3da3559747d7a977faf89 + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21070);
+                        MessageTemp = strClientProductName + StringTable.Get(21070);
                     }
                     else
                     {
-                        MessageTemp = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21280);
+                        MessageTemp = StringTable.Get(21280);
                     }
-                    TopMostMessageBox.Show(MessageTemp, cdb4201e4b5f8066b5152548c4841d363);
+                    TopMostMessageBox.Show(MessageTemp, strProductName);
                 }
 
-                // The log file path is the folder in cdce41fa6748da4ea557b1d785873f156 joined with
+                // The log file path is the folder in strLogDirectory joined with
                 // a looked-up file name. It is passed to Process.Start only if the file exists, so
                 // no process is started for a missing log.
-                string logFile = cdce41fa6748da4ea557b1d785873f156 + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21524);
+                string logFile = strLogDirectory + StringTable.Get(21524);
                 if (File.Exists(logFile))
                 {
-                    Process.Start(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21553), logFile);
+                    Process.Start(StringTable.Get(21553), logFile);
                 }
                 // The output folder is the same text-box path that was processed. It is opened
                 // in Explorer, as the summaries do.
@@ -227,7 +227,7 @@ namespace QuadeRio
         }
 
         /// <summary>
-        /// Opens a Lotus Notes session and, unless c02b8d315426f243417147bc91326e8dd is checked,
+        /// Opens a Lotus Notes session and, unless cb_RootFolder is checked,
         /// creates a target database from a version-specific template. It then runs
         /// ReadFolderStructure in mode 10 and reports the result the same way the HTML worker does.
         /// A failed session or failed database creation shows a message, closes the counter and
@@ -240,7 +240,7 @@ namespace QuadeRio
                 #region Code to account Lotus
                 // Cleared first, so if the session fails the version field holds no value left
                 // over from an earlier run.
-                c71b5f8004f3923848abe10c143e78320 = string.Empty;
+                strTemplateName = string.Empty;
 
                 String VersionLotus;
                 try
@@ -249,21 +249,21 @@ namespace QuadeRio
                     // return below calls CounterClose.
                     CounterOpen(-1);
 
-                    c645fd1d7799fffdb72ce850eee072ce5 = new Domino.NotesSessionClass();
+                    notesSession = new Domino.NotesSessionClass();
 
-                    c645fd1d7799fffdb72ce850eee072ce5.Initialize("");
+                    notesSession.Initialize("");
 
                     // The version text is reduced to a short code. For example, "Release 8.5.3"
                     // becomes "8.5.3", Substring(0, 3) gives "8.5", and removing spaces and dots
                     // leaves "85".
-                    VersionLotus = c645fd1d7799fffdb72ce850eee072ce5.NotesVersion;
+                    VersionLotus = notesSession.NotesVersion;
 
                     VersionLotus = VersionLotus.Replace("Release ", "");
-                    c71b5f8004f3923848abe10c143e78320 = VersionLotus.Substring(0, 3);
-                    if (c71b5f8004f3923848abe10c143e78320.Length > 0)
+                    strTemplateName = VersionLotus.Substring(0, 3);
+                    if (strTemplateName.Length > 0)
                     {
-                        c71b5f8004f3923848abe10c143e78320 = c71b5f8004f3923848abe10c143e78320.Replace(" ", "");
-                        c71b5f8004f3923848abe10c143e78320 = c71b5f8004f3923848abe10c143e78320.Replace(".", "");
+                        strTemplateName = strTemplateName.Replace(" ", "");
+                        strTemplateName = strTemplateName.Replace(".", "");
                     }
 
                 }
@@ -273,7 +273,7 @@ namespace QuadeRio
                     // user is told to check the password and the worker stops.
                     String MessageTemp = "it did not create a session with Lotus-Notes" + "\n" + "Pay attention if the password is correct and correct errors after";
 
-                    TopMostMessageBox.Show(MessageTemp, cdb4201e4b5f8066b5152548c4841d363, MessageBoxButtons.OK);
+                    TopMostMessageBox.Show(MessageTemp, strProductName, MessageBoxButtons.OK);
                     CounterClose();
                     return;
 
@@ -285,24 +285,24 @@ namespace QuadeRio
                 {
                     // Both database fields are reset before a new target is created. When the
                     // checkbox is checked they stay null for the whole run.
-                    c4865dc9da82cde4cf769337b04ccedb9 = null;
-                    c4d29ee153cb150f51b0eb74f53027f6e = null;
+                    Note_DominoViewEntry = null;
+                    targetNotesDatabase = null;
 
-                    if (!c02b8d315426f243417147bc91326e8dd.Checked)
+                    if (!cb_RootFolder.Checked)
                     {
-                        String nTargetFilePath = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                        String nTargetFilePath = destinationTextBox.Text;
                         // The template name includes the version code. With code "85" the name is
                         // eRaserContainer_85.ntf, so each Notes release needs its own template
                         // file.
-                        String NTemplateUsed = @"eRaserContainer_" + c71b5f8004f3923848abe10c143e78320 + ".ntf";
+                        String NTemplateUsed = @"eRaserContainer_" + strTemplateName + ".ntf";
 
-                        nsourceDb = c645fd1d7799fffdb72ce850eee072ce5.GetDatabase("", NTemplateUsed, true);
+                        nsourceDb = notesSession.GetDatabase("", NTemplateUsed, true);
 
                         // A new database is created at the path in the text box and inherits the
                         // template design. It is then given an ACL entry that grants Anonymous
                         // reader access.
-                        c4d29ee153cb150f51b0eb74f53027f6e = nsourceDb.CreateFromTemplate("", nTargetFilePath, true, 0);
-                        c4d29ee153cb150f51b0eb74f53027f6e.GrantAccess("Anonymous", Domino.ACLLEVEL.ACLLEVEL_READER);
+                        targetNotesDatabase = nsourceDb.CreateFromTemplate("", nTargetFilePath, true, 0);
+                        targetNotesDatabase.GrantAccess("Anonymous", Domino.ACLLEVEL.ACLLEVEL_READER);
                     }
                 }
                 catch
@@ -310,48 +310,48 @@ namespace QuadeRio
                     // If the template cannot be opened or the database cannot be created, a
                     // looked-up message is shown and the worker returns before any folders are
                     // read.
-                    String MessageTemp = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(24221);
+                    String MessageTemp = StringTable.Get(24221);
 
-                    TopMostMessageBox.Show(MessageTemp, cdb4201e4b5f8066b5152548c4841d363, MessageBoxButtons.OK);
+                    TopMostMessageBox.Show(MessageTemp, strProductName, MessageBoxButtons.OK);
                     CounterClose();
                     return;
                 }
 
                 // The session and target database fields are set only while this call runs. They
                 // are released right after it.
-                ReadFolderStructure(10, null, null, c8bb38e82e4758936870a1f185aa23ac8.Text, string.Empty, string.Empty, null, null, null);
+                ReadFolderStructure(10, null, null, destinationTextBox.Text, string.Empty, string.Empty, null, null, null);
 
-                c4865dc9da82cde4cf769337b04ccedb9 = null;
-                c4d29ee153cb150f51b0eb74f53027f6e = null;
-                c645fd1d7799fffdb72ce850eee072ce5 = null;
+                Note_DominoViewEntry = null;
+                targetNotesDatabase = null;
+                notesSession = null;
 
                 #endregion
 
                 String MessageText;
-                if (c9324e08134b3a25eee66361d2e13d15f)
+                if (bConversionWording)
                 {
-                    MessageText = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20895);
+                    MessageText = StringTable.Get(20895);
                 }
                 else
                 {
-                    MessageText = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20934);
+                    MessageText = StringTable.Get(20934);
                 }
 
-                string FileStore = c8bb38e82e4758936870a1f185aa23ac8.Text.Trim();
+                string FileStore = destinationTextBox.Text.Trim();
                 // The message ends with the trimmed target path. The HTML worker uses the
                 // untrimmed text at this point.
-                MessageText += A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21003) + FileStore;
+                MessageText += StringTable.Get(21003) + FileStore;
 
                 try
                 {
-                    WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20716) + c8bb38e82e4758936870a1f185aa23ac8.Text.Trim());
-                    if (c9324e08134b3a25eee66361d2e13d15f)
+                    WriteToLogFile(StringTable.Get(20716) + destinationTextBox.Text.Trim());
+                    if (bConversionWording)
                     {
-                        WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20755));
+                        WriteToLogFile(StringTable.Get(20755));
                     }
                     else
                     {
-                        WriteToLogFile(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(20810));
+                        WriteToLogFile(StringTable.Get(20810));
                     }
                 }
                 catch { }
@@ -361,43 +361,43 @@ namespace QuadeRio
                 // keeping the trailing backslash. If the path has no backslash, no folder is
                 // derived and none is opened.
                 string outputFolder = string.Empty;
-                if (!c02b8d315426f243417147bc91326e8dd.Checked)
+                if (!cb_RootFolder.Checked)
                 {
-                    int index = c8bb38e82e4758936870a1f185aa23ac8.Text.LastIndexOf('\\');
+                    int index = destinationTextBox.Text.LastIndexOf('\\');
                     if (index != -1)
                     {
-                        outputFolder = c8bb38e82e4758936870a1f185aa23ac8.Text.Remove(index + 1);
+                        outputFolder = destinationTextBox.Text.Remove(index + 1);
                     }
                 }
                 else
                 {
                     // When the box is checked, the text box already holds a folder and is used as
                     // it is.
-                    outputFolder = c8bb38e82e4758936870a1f185aa23ac8.Text;
+                    outputFolder = destinationTextBox.Text;
                 }
 
                 // The closing steps match WorkerlvThreadHTML: close the counter, show the result,
                 // show the optional second message, then open the log and the folder.
                 CounterClose();
-                TopMostMessageBox.Show(MessageText, cdb4201e4b5f8066b5152548c4841d363);
+                TopMostMessageBox.Show(MessageText, strProductName);
 
-                if (cf00e66d0aab363399505bb1a0b4664f9)
+                if (bShowFollowUpMessage)
                 {
-                    if (ce72c6ebc6d26bfc97c9b34c36be03481)
+                    if (bClientMode)
                     {
-                        MessageText = ca839a69f7cf3da3559747d7a977faf89 + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21070);
+                        MessageText = strClientProductName + StringTable.Get(21070);
                     }
                     else
                     {
-                        MessageText = A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21280);
+                        MessageText = StringTable.Get(21280);
                     }
-                    TopMostMessageBox.Show(MessageText, cdb4201e4b5f8066b5152548c4841d363);
+                    TopMostMessageBox.Show(MessageText, strProductName);
                 }
 
-                string logFile = cdce41fa6748da4ea557b1d785873f156 + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21524);
+                string logFile = strLogDirectory + StringTable.Get(21524);
                 if (File.Exists(logFile))
                 {
-                    Process.Start(A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21553), logFile);
+                    Process.Start(StringTable.Get(21553), logFile);
                 }
                 if (Directory.Exists(outputFolder))
                 {
@@ -416,8 +416,8 @@ namespace QuadeRio
         /// <summary>
         /// Replaces the selected IMAP client with a fresh, logged-in one and prepares the target
         /// folder. The new client is returned to the caller through the matching ref parameter.
-        /// Chilkat is used when c6059f0004d57ee5c7ddca74c7d5895e7 is checked; otherwise Aspose is
-        /// used when cfb83e87dec28e03437260f2ff64fe251 is 0, and MailBee for any other value.
+        /// Chilkat is used when cb_UseChilkat is checked; otherwise Aspose is
+        /// used when intTargetClientType is 0, and MailBee for any other value.
         /// </summary>
         private bool ConnectionImapRevision(ref Chilkat.Imap imap, ref ImapClient imapClient, ref MailBee.ImapMail.Imap imapMailBee)
         {
@@ -429,7 +429,7 @@ namespace QuadeRio
                 // Tearing down the old client uses the same selection rules as creating the new
                 // one. All errors are swallowed, so a client that is null or already closed does
                 // not block the reconnect.
-                if (c6059f0004d57ee5c7ddca74c7d5895e7.Checked == true)
+                if (cb_UseChilkat.Checked == true)
                 {
                     try
                     {
@@ -441,7 +441,7 @@ namespace QuadeRio
                 }
                 else
                 {
-                    if (cfb83e87dec28e03437260f2ff64fe251 == 0)
+                    if (intTargetClientType == 0)
                     {
                         imapClient.Dispose();
                     }
@@ -459,7 +459,7 @@ namespace QuadeRio
 
                 #region Code to account Imap
 
-                if (c6059f0004d57ee5c7ddca74c7d5895e7.Checked == true)
+                if (cb_UseChilkat.Checked == true)
                 {
 
                     try
@@ -474,15 +474,15 @@ namespace QuadeRio
                     {
                         MessageBoxButtons buttons = MessageBoxButtons.OK;
 
-                        DialogResult result = MessageBox.Show("It did not create a CHILKAT IMAP SESSION with Server", cdb4201e4b5f8066b5152548c4841d363, buttons, MessageBoxIcon.Stop);
+                        DialogResult result = MessageBox.Show("It did not create a CHILKAT IMAP SESSION with Server", strProductName, buttons, MessageBoxIcon.Stop);
                         return false;
                     }
 
                     // SSL is always on for Chilkat, and the port and host come from
-                    // c65e7556ab1dc57714b79eea07cc05f65 and c3f3130de8bee91a0147df6e04e7cfa45.
+                    // intTargetPort and strTargetHost.
                     imap.Ssl = true;
-                    imap.Port = c65e7556ab1dc57714b79eea07cc05f65;
-                    bool success = imap.Connect(c3f3130de8bee91a0147df6e04e7cfa45);
+                    imap.Port = intTargetPort;
+                    bool success = imap.Connect(strTargetHost);
                     bool success1 = true;
                     if (success != true)
                     {
@@ -490,52 +490,52 @@ namespace QuadeRio
                     }
                     // Folder work runs only after a successful login. A failed login falls through
                     // to the return false below.
-                    success1 = imap.Login(cd390ff1dfc18d69b4cead2f2a96a2cce, c045b9010106071e3052506d73c4f15e0);
+                    success1 = imap.Login(strUserName_dest, strPassword_dest);
                     if (success1)
                     {
-                        String DestinationFolder = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
+                        String DestinationFolder = destinationTextBox.Text.ToString();
                         // If either of these boxes is checked, the method only connects and leaves
                         // the folders untouched.
-                        if (c02b8d315426f243417147bc91326e8dd.Checked || c6af07d23fee7d18aeeaa8ec2b33c3447.Checked)
+                        if (cb_RootFolder.Checked || DateChkBox.Checked)
                         {
                             return true;
                         }
 
                         try
                         {
-                            // Unless ccb64b70cfb6a1c7466653a7c4e3f2afc is checked, the root folder
+                            // Unless cb_SkipUserFolder is checked, the root folder
                             // name is appended to the target. For example, with
-                            // c0fe9c554ee70f4c113a72164e3fb96af set, target "Archive" and root
+                            // bDotSeparator set, target "Archive" and root
                             // "a.b" become "Archive a_b"; otherwise a looked-up separator joins
                             // the two.
-                            if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                            if (!cb_SkipUserFolder.Checked)
                             {
-                                String strRootFolder = c3e519e1cfb27c38369675cb93f796683;
-                                if (c0fe9c554ee70f4c113a72164e3fb96af)
+                                String strRootFolder = emailusername;
+                                if (bDotSeparator)
                                 {
                                     strRootFolder = strRootFolder.Replace('.', '_');
                                     DestinationFolder = DestinationFolder + " " + strRootFolder;
                                 }
                                 else
                                 {
-                                    DestinationFolder = DestinationFolder + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21650) + c3e519e1cfb27c38369675cb93f796683;
+                                    DestinationFolder = DestinationFolder + StringTable.Get(21650) + emailusername;
                                 }
                             }
 
-                            // For these three values of c32fb081b6cac7ab0629129dabbe511df, the
+                            // For these three values of SelectedSource, the
                             // appended name is dropped and the plain text-box name is used again.
                             // Only deletion happens in this case; nothing is created.
-                            if (c32fb081b6cac7ab0629129dabbe511df == 21 || c32fb081b6cac7ab0629129dabbe511df == 28 || c32fb081b6cac7ab0629129dabbe511df == 31)
+                            if (SelectedSource == 21 || SelectedSource == 28 || SelectedSource == 31)
                             {
-                                if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                                if (!cb_SkipUserFolder.Checked)
                                 {
-                                    DestinationFolder = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
+                                    DestinationFolder = destinationTextBox.Text.ToString();
                                 }
                                 else
                                 {
                                     try
                                     {
-                                        // When ccb64b70cfb6a1c7466653a7c4e3f2afc is checked the
+                                        // When cb_SkipUserFolder is checked the
                                         // root name was never appended, so the delete targets the
                                         // plain text-box folder. Errors are ignored.
                                         imap.DeleteMailbox(DestinationFolder);
@@ -545,7 +545,7 @@ namespace QuadeRio
                                     }
                                 }
                             }
-                            else if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                            else if (!cb_SkipUserFolder.Checked)
                             {
                                 // In the normal case the combined folder name is created on the
                                 // server.
@@ -572,45 +572,45 @@ namespace QuadeRio
                     return false;
                 }
 
-                String TargetFolder = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
+                String TargetFolder = destinationTextBox.Text.ToString();
 
-                if (cfb83e87dec28e03437260f2ff64fe251 == 0)
+                if (intTargetClientType == 0)
                 {
                     // Aspose connects with host, port, user and password, using a 400000 ms (400
                     // second) timeout and automatic security negotiation. An exception here
                     // reaches the outer catch and returns false.
-                    imapClient = new ImapClient(c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65, cd390ff1dfc18d69b4cead2f2a96a2cce, c045b9010106071e3052506d73c4f15e0);
+                    imapClient = new ImapClient(strTargetHost, intTargetPort, strUserName_dest, strPassword_dest);
                     imapClient.Timeout = 400000;
                     imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.Auto;
 
                     // As on the Chilkat path, checking either box stops the method after
                     // connecting.
-                    if (c02b8d315426f243417147bc91326e8dd.Checked || c6af07d23fee7d18aeeaa8ec2b33c3447.Checked)
+                    if (cb_RootFolder.Checked || DateChkBox.Checked)
                     {
                         return true;
                     }
 
                     try
                     {
-                        if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                        if (!cb_SkipUserFolder.Checked)
                         {
-                            String strRootFolder = c3e519e1cfb27c38369675cb93f796683;
-                            if (c0fe9c554ee70f4c113a72164e3fb96af)
+                            String strRootFolder = emailusername;
+                            if (bDotSeparator)
                             {
                                 strRootFolder = strRootFolder.Replace('.', '_');
                                 TargetFolder = TargetFolder + " " + strRootFolder;
                             }
                             else
                             {
-                                TargetFolder = TargetFolder + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21650) + c3e519e1cfb27c38369675cb93f796683;
+                                TargetFolder = TargetFolder + StringTable.Get(21650) + emailusername;
                             }
                         }
 
-                        if (c32fb081b6cac7ab0629129dabbe511df == 21 || c32fb081b6cac7ab0629129dabbe511df == 28 || c32fb081b6cac7ab0629129dabbe511df == 31)
+                        if (SelectedSource == 21 || SelectedSource == 28 || SelectedSource == 31)
                         {
-                            if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                            if (!cb_SkipUserFolder.Checked)
                             {
-                                TargetFolder = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
+                                TargetFolder = destinationTextBox.Text.ToString();
                             }
                             else
                             {
@@ -623,7 +623,7 @@ namespace QuadeRio
                                 }
                             }
                         }
-                        else if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                        else if (!cb_SkipUserFolder.Checked)
                         {
                             // ExistFolder is checked first, so an existing target folder is reused
                             // rather than created again.
@@ -655,30 +655,30 @@ namespace QuadeRio
                     // The && chain stops at the first false. A failed connect or login, or either
                     // box checked, skips all folder work, and the method still returns true at its
                     // end.
-                    if (imapMailBee.Connect(c3f3130de8bee91a0147df6e04e7cfa45, c65e7556ab1dc57714b79eea07cc05f65)
-                        && imapMailBee.Login(cd390ff1dfc18d69b4cead2f2a96a2cce, c045b9010106071e3052506d73c4f15e0)
-                        && !c02b8d315426f243417147bc91326e8dd.Checked
-                        && !c6af07d23fee7d18aeeaa8ec2b33c3447.Checked)
+                    if (imapMailBee.Connect(strTargetHost, intTargetPort)
+                        && imapMailBee.Login(strUserName_dest, strPassword_dest)
+                        && !cb_RootFolder.Checked
+                        && !DateChkBox.Checked)
                     {
-                        if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                        if (!cb_SkipUserFolder.Checked)
                         {
-                            String strRootFolder = c3e519e1cfb27c38369675cb93f796683;
-                            if (c0fe9c554ee70f4c113a72164e3fb96af)
+                            String strRootFolder = emailusername;
+                            if (bDotSeparator)
                             {
                                 strRootFolder = strRootFolder.Replace('.', '_');
                                 TargetFolder = TargetFolder + " " + strRootFolder;
                             }
                             else
                             {
-                                TargetFolder = TargetFolder + A.cef143d516eb5fb58f11bf6b3c2a27c29.c397d73c92a4fbfc66000efed40f1686d(21650) + c3e519e1cfb27c38369675cb93f796683;
+                                TargetFolder = TargetFolder + StringTable.Get(21650) + emailusername;
                             }
                         }
 
-                        if (c32fb081b6cac7ab0629129dabbe511df == 21 || c32fb081b6cac7ab0629129dabbe511df == 28 || c32fb081b6cac7ab0629129dabbe511df == 31)
+                        if (SelectedSource == 21 || SelectedSource == 28 || SelectedSource == 31)
                         {
-                            if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                            if (!cb_SkipUserFolder.Checked)
                             {
-                                TargetFolder = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
+                                TargetFolder = destinationTextBox.Text.ToString();
                             }
                             else
                             {
@@ -691,7 +691,7 @@ namespace QuadeRio
                                 }
                             }
                         }
-                        else if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                        else if (!cb_SkipUserFolder.Checked)
                         {
                             // A listing that returns no entries for the target name is taken to
                             // mean the folder does not exist, and only then is it created.
@@ -744,13 +744,13 @@ namespace QuadeRio
 
             try
             {
-                String DestinationFolder = c8bb38e82e4758936870a1f185aa23ac8.Text.ToString();
+                String DestinationFolder = destinationTextBox.Text.ToString();
 
-                if (c6059f0004d57ee5c7ddca74c7d5895e7.Checked)
+                if (cb_UseChilkat.Checked)
                 {
-                    // When ccb64b70cfb6a1c7466653a7c4e3f2afc is unchecked, the folder is created;
+                    // When cb_SkipUserFolder is unchecked, the folder is created;
                     // when it is checked, the folder is deleted and any delete error is ignored.
-                    if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                    if (!cb_SkipUserFolder.Checked)
                     {
                         imap.CreateMailbox(DestinationFolder);
                     }
@@ -765,9 +765,9 @@ namespace QuadeRio
                         }
                     }
                 }
-                else if (cfb83e87dec28e03437260f2ff64fe251 == 0)
+                else if (intTargetClientType == 0)
                 {
-                    if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                    if (!cb_SkipUserFolder.Checked)
                     {
                         // The existence check avoids creating a folder that Aspose already
                         // reports.
@@ -787,7 +787,7 @@ namespace QuadeRio
                         }
                     }
                 }
-                else if (!ccb64b70cfb6a1c7466653a7c4e3f2afc.Checked)
+                else if (!cb_SkipUserFolder.Checked)
                 {
                     // As on the connect path, an empty listing for the name leads to creation.
                     MailBee.ImapMail.FolderCollection folders = imapMailBee.DownloadFolders(false, null, DestinationFolder);

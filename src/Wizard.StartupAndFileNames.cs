@@ -2,9 +2,9 @@
  * Builds the wizard's starting state and the names used for saved messages. startProcedureC resets
  * selections and two index fields, hides several controls and points the output path box and save
  * dialog at the Desktop. It then appends a default name built from the current date; which branch
- * runs depends on c02b8d315426f243417147bc91326e8dd, ce4570f2bde578fce1b2e67a862dede1a and
- * ce72c6ebc6d26bfc97c9b34c36be03481. createFileName_cust_MapiMessage later reads
- * cfd5b4aab42666bbfd63e47834d3a64a3, which startProcedureC sets to 0, to pick one of ten name
+ * runs depends on cb_RootFolder, bPerSubfolderMode and
+ * bClientMode. createFileName_cust_MapiMessage later reads
+ * namingOptionIndex, which startProcedureC sets to 0, to pick one of ten name
  * layouts. The three link handlers start a process for the target of the first true flag in a
  * fixed order, so that order decides priority.
  */
@@ -44,7 +44,7 @@ namespace QuadeRio
 
         /// <summary>
         /// Sets all defaults in a fixed order and always returns true, so callers get no failure
-        /// signal from it. The rule list cff7dc640ce94afed873199e8bf29d750 is set to index 0 first.
+        /// signal from it. The rule list olvFunctions is set to index 0 first.
         /// Later branches may move that selection to 22 or 23 or delete entries, and they overwrite
         /// this default rather than depend on it.
         /// </summary>
@@ -52,47 +52,47 @@ namespace QuadeRio
         {
             // Index 0 selects the first entry of each list, so each list must already hold at
             // least one item when this runs.
-            c19a8011b71586e7be21278f99dee6ad0.SelectedIndex = 0;
-            // Setting cfd5b4aab42666bbfd63e47834d3a64a3 to 0 makes createFileName_cust_MapiMessage
+            cmbCheckGatedChoice.SelectedIndex = 0;
+            // Setting namingOptionIndex to 0 makes createFileName_cust_MapiMessage
             // use its first layout (subject, then day, month, year) until the value is changed.
-            cfd5b4aab42666bbfd63e47834d3a64a3 = 0;
-            // cac10386b2efa055ee10c9a9515ea12a5 is reset to index 0 here and then hidden and
+            namingOptionIndex = 0;
+            // namingComboBox is reset to index 0 here and then hidden and
             // disabled a few lines below, so it keeps this selection while hidden.
-            cac10386b2efa055ee10c9a9515ea12a5.SelectedIndex = 0;
-            c9a55469fabfe6db2efecd9507d86a533.SelectedIndex = 0;
-            // c32fb081b6cac7ab0629129dabbe511df starts at 0 and is later set to 22 or 23 in the
-            // same step as the SelectedIndex of cff7dc640ce94afed873199e8bf29d750, so the field
+            namingComboBox.SelectedIndex = 0;
+            cmbPresetHiddenChoice.SelectedIndex = 0;
+            // SelectedSource starts at 0 and is later set to 22 or 23 in the
+            // same step as the SelectedIndex of olvFunctions, so the field
             // always mirrors that list's selection.
-            c32fb081b6cac7ab0629129dabbe511df = 0;
+            SelectedSource = 0;
             
             // hide controls
-            cac10386b2efa055ee10c9a9515ea12a5.Visible = false;
-            cec89925a7f630147a23745081bb79377.Visible = false;
+            namingComboBox.Visible = false;
+            lblNamingLayout.Visible = false;
             // Both Visible and Enabled are cleared for these two controls, so they neither show
             // nor take input. c318611afc7a7fdf91e0c517983018119 below is only hidden and keeps its
             // Enabled state.
-            cac10386b2efa055ee10c9a9515ea12a5.Enabled = false;
-            cec89925a7f630147a23745081bb79377.Enabled = false;
+            namingComboBox.Enabled = false;
+            lblNamingLayout.Enabled = false;
             c318611afc7a7fdf91e0c517983018119.Visible = false;
             
             // Set Default View List Element Values
-            cff7dc640ce94afed873199e8bf29d750.SelectedIndex = 0;
+            olvFunctions.SelectedIndex = 0;
 
-            // c19a8011b71586e7be21278f99dee6ad0 is enabled exactly when
-            // c1ff12bf0f06f9f61aaad0d918869a7d0 is checked at the moment this line runs; this
+            // cmbCheckGatedChoice is enabled exactly when
+            // chkEnableGatedChoice is checked at the moment this line runs; this
             // method does not track later changes.
-            if (c1ff12bf0f06f9f61aaad0d918869a7d0.Checked) c19a8011b71586e7be21278f99dee6ad0.Enabled = true; else c19a8011b71586e7be21278f99dee6ad0.Enabled = false;
+            if (chkEnableGatedChoice.Checked) cmbCheckGatedChoice.Enabled = true; else cmbCheckGatedChoice.Enabled = false;
             
             // The output path box starts at the user's Desktop folder. Each branch below appends a
             // backslash and a name to this text, so it has to hold the bare folder path at this
             // point.
-            c8bb38e82e4758936870a1f185aa23ac8.Text = System.Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+            destinationTextBox.Text = System.Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
             // The dialog's InitialDirectory is copied from the path box before any name is
             // appended, so it stays a folder.
-            c52da58294d695818536a3270b28de4eb.InitialDirectory = c8bb38e82e4758936870a1f185aa23ac8.Text ;
+            destinationSaveFileDialog.InitialDirectory = destinationTextBox.Text ;
             
             // set the company reference
-            c2d400f02123b5338a479172da10dad92 = Fra.PD266("D" + "o" + "m" + "i" + "n" + "o" + " " + "L" + "o" + "t" + "u" + "s");
+            strCompanyReference = Fra.PD266("D" + "o" + "m" + "i" + "n" + "o" + " " + "L" + "o" + "t" + "u" + "s");
             
            // fname options
            string globvarFilenameDate_txt= string.Empty;
@@ -100,10 +100,10 @@ namespace QuadeRio
            // formats its own date variable instead of globvarFilenameDate_txt.
            string globvarBackupFile_txt = string.Empty;  
            
-           // Exactly one of three layouts runs. The check box c02b8d315426f243417147bc91326e8dd
-           // takes priority, then the flag ce4570f2bde578fce1b2e67a862dede1a, and otherwise the
+           // Exactly one of three layouts runs. The check box cb_RootFolder
+           // takes priority, then the flag bPerSubfolderMode, and otherwise the
            // default branch runs.
-           if(c02b8d315426f243417147bc91326e8dd.Checked)
+           if(cb_RootFolder.Checked)
            {
                // DateTime.Now is formatted with the pattern that Fra.PD266 returns. The same call
                // appears in all three branches, so every default name uses one date format.
@@ -112,22 +112,22 @@ namespace QuadeRio
 
 
                globvarBackupFile_txt = string.Empty;
-               // When ce72c6ebc6d26bfc97c9b34c36be03481 is set, the name starts with
-               // cf7d661b6ede5e6211eaf50e8d1fa1cdc followed by a fixed piece from Fra.PD266.
+               // When bClientMode is set, the name starts with
+               // strCustomFileNamePrefix followed by a fixed piece from Fra.PD266.
                // Otherwise a different fixed prefix is used. The date text always comes last.
-               if (ce72c6ebc6d26bfc97c9b34c36be03481)
-                   globvarBackupFile_txt = cf7d661b6ede5e6211eaf50e8d1fa1cdc + Fra.PD266("e" + "t" + "w" + "o"  + "F" + "w" + "y")   + globvarFilenameDate_txt;
+               if (bClientMode)
+                   globvarBackupFile_txt = strCustomFileNamePrefix + Fra.PD266("e" + "t" + "w" + "o"  + "F" + "w" + "y")   + globvarFilenameDate_txt;
                else
                    globvarBackupFile_txt = Fra.PD266("r" + "a" + "ń") + globvarFilenameDate_txt;
                 
                // The dialog receives only the name; its folder comes from the InitialDirectory set
                // above. The path box gets the folder, a backslash and the same name.
-               c52da58294d695818536a3270b28de4eb.FileName = globvarBackupFile_txt;
+               destinationSaveFileDialog.FileName = globvarBackupFile_txt;
             
                // Begin: Append to the Save As Folder Dir
-               c8bb38e82e4758936870a1f185aa23ac8.Text = c8bb38e82e4758936870a1f185aa23ac8.Text + @"\" +  globvarBackupFile_txt;
+               destinationTextBox.Text = destinationTextBox.Text + @"\" +  globvarBackupFile_txt;
             }
-            else if(ce4570f2bde578fce1b2e67a862dede1a)
+            else if(bPerSubfolderMode)
             {
                 
                // This branch builds no prefix, so the formatted date alone becomes the dialog's
@@ -137,10 +137,10 @@ namespace QuadeRio
                
                // The dialog name has no suffix here, while the path box line below also appends a
                // fixed suffix from Fra.PD266 after the date.
-               c52da58294d695818536a3270b28de4eb.FileName = globvarFilenameDate_txt;
+               destinationSaveFileDialog.FileName = globvarFilenameDate_txt;
             
                // Begin: Append to the Save As Folder Dir
-               c8bb38e82e4758936870a1f185aa23ac8.Text = c8bb38e82e4758936870a1f185aa23ac8.Text + @"\"  + globvarFilenameDate_txt + Fra.PD266(" " + "&" + " " + "B" + "a" + "l" + "k" + "l" + "i" + "s" + "t" + " " + ".xls");
+               destinationTextBox.Text = destinationTextBox.Text + @"\"  + globvarFilenameDate_txt + Fra.PD266(" " + "&" + " " + "B" + "a" + "l" + "k" + "l" + "i" + "s" + "t" + " " + ".xls");
             
             }
             else 
@@ -149,72 +149,72 @@ namespace QuadeRio
                 string globvarCurrentDate_txt= DateTime.Now.ToString(Fra.PD266("o" + "u" + "w"     + "d" + "d" + "o"     + "w"));
              
                // The prefix rule is the same as in the first branch:
-               // cf7d661b6ede5e6211eaf50e8d1fa1cdc plus the fixed piece when
-               // ce72c6ebc6d26bfc97c9b34c36be03481 is set, otherwise the other fixed prefix.
+               // strCustomFileNamePrefix plus the fixed piece when
+               // bClientMode is set, otherwise the other fixed prefix.
                globvarBackupFile_txt = string.Empty;
-               if (ce72c6ebc6d26bfc97c9b34c36be03481)
-                   globvarBackupFile_txt = cf7d661b6ede5e6211eaf50e8d1fa1cdc + Fra.PD266("e" + "t" + "w" + "o"  + "F" + "w" + "y")   + globvarCurrentDate_txt;
+               if (bClientMode)
+                   globvarBackupFile_txt = strCustomFileNamePrefix + Fra.PD266("e" + "t" + "w" + "o"  + "F" + "w" + "y")   + globvarCurrentDate_txt;
                else
                    globvarBackupFile_txt = Fra.PD266("r" + "a" + "ń") + globvarCurrentDate_txt;
                 
                 // The dialog gets the bare name, while the path box below gets that name plus a
                 // further Fra.PD266 suffix, so the two texts differ at the end.
-                c52da58294d695818536a3270b28de4eb.FileName = globvarBackupFile_txt;
+                destinationSaveFileDialog.FileName = globvarBackupFile_txt;
                 
                 // Append to the Save As Folder Dir
-                c8bb38e82e4758936870a1f185aa23ac8.Text = c8bb38e82e4758936870a1f185aa23ac8.Text + @"\" + globvarBackupFile_txt + Fra.PD266("(" + "1" + "0" + " " + "0" + "0" + "0" + " " + "c" + "o" + "n" + "t" + "a" + "c" + "t" + "s" + " " + "i" + "n" + " " + "1" + " " + "," + "t" + "x" + "t" + " " + "f" + "i" + "l" + "e" + ")");
+                destinationTextBox.Text = destinationTextBox.Text + @"\" + globvarBackupFile_txt + Fra.PD266("(" + "1" + "0" + " " + "0" + "0" + "0" + " " + "c" + "o" + "n" + "t" + "a" + "c" + "t" + "s" + " " + "i" + "n" + " " + "1" + " " + "," + "t" + "x" + "t" + " " + "f" + "i" + "l" + "e" + ")");
 
             }
             
-            // When ce72c6ebc6d26bfc97c9b34c36be03481 is set and ca7693c293d52b43abbb7ae983cd7d463
+            // When bClientMode is set and clientName
             // equals one of two fixed Fra.PD266 values, a fixed rule entry is preselected. The
             // removal branch runs only when neither value matches, so a matched case keeps every
             // entry in the list.
-            if (ce72c6ebc6d26bfc97c9b34c36be03481 && ca7693c293d52b43abbb7ae983cd7d463 == Fra.PD266("%" + "a" + "m" + "p" + ";" + "p" + "l" + ";")) {
+            if (bClientMode && clientName == Fra.PD266("%" + "a" + "m" + "p" + ";" + "p" + "l" + ";")) {
                                                                                                            // Index 22 must exist here. The removals sit in the
                                                                                                            // last else, so they cannot have shortened the list
                                                                                                            // before this assignment.
-                                                                                                           cff7dc640ce94afed873199e8bf29d750.SelectedIndex = 22;
-                                                                                                           c32fb081b6cac7ab0629129dabbe511df = 22;
+                                                                                                           olvFunctions.SelectedIndex = 22;
+                                                                                                           SelectedSource = 22;
                                                                                                            // These two controls are hidden only in the two
                                                                                                            // matched branches. In the other paths they keep the
                                                                                                            // visibility they had before this method ran.
-                                                                                                           c2fa75e66f679dc2eb5e1adfc0a03c31b.Visible = false;
-                                                                                                           c9a55469fabfe6db2efecd9507d86a533.Visible = false;
+                                                                                                           lblPresetHiddenChoice.Visible = false;
+                                                                                                           cmbPresetHiddenChoice.Visible = false;
                                                                                                            EventArgs eve_GuI_ue = new EventArgs();
                                                                                                            // The selection handler is called directly, with the
                                                                                                            // list as sender and empty event data, so its work
                                                                                                            // for entry 22 is done before this method goes on.
-                                                                                                           mailfilter_comBo_SelectedIndexChanged(cff7dc640ce94afed873199e8bf29d750, eve_GuI_ue);
+                                                                                                           mailfilter_comBo_SelectedIndexChanged(olvFunctions, eve_GuI_ue);
                                                                                                        }
-            else if (ce72c6ebc6d26bfc97c9b34c36be03481 && ca7693c293d52b43abbb7ae983cd7d463 == Fra.PD266("+" + "1" + ".")) {
+            else if (bClientMode && clientName == Fra.PD266("+" + "1" + ".")) {
                                                                                          // Same steps as the branch above but for entry 23.
                                                                                          // The field and the list selection are again set to
                                                                                          // the same value.
-                                                                                         cff7dc640ce94afed873199e8bf29d750.SelectedIndex = 23;
-                                                                                         c32fb081b6cac7ab0629129dabbe511df = 23;
-                                                                                         c2fa75e66f679dc2eb5e1adfc0a03c31b.Visible = false;
-                                                                                         c9a55469fabfe6db2efecd9507d86a533.Visible = false;
+                                                                                         olvFunctions.SelectedIndex = 23;
+                                                                                         SelectedSource = 23;
+                                                                                         lblPresetHiddenChoice.Visible = false;
+                                                                                         cmbPresetHiddenChoice.Visible = false;
                                                                                          EventArgs evt_GuI_ue = new EventArgs();
                                                                                          // The handler runs here for entry 23, after both
                                                                                          // controls are hidden.
-                                                                                         mailfilter_comBo_SelectedIndexChanged(cff7dc640ce94afed873199e8bf29d750, evt_GuI_ue);
+                                                                                         mailfilter_comBo_SelectedIndexChanged(olvFunctions, evt_GuI_ue);
                                                                                      }
             else
             if (!(cbccc2ffd967400f260589b8228529326))
             {
                 // DONT REGISTER AND WE REMOVE THE 8 ENHANCED GROUP RULES
-                cff7dc640ce94afed873199e8bf29d750.Items[24].Remove();
+                olvFunctions.Items[24].Remove();
                 // Each Remove shifts the later entries down by one, so removing position 24 eight
                 // times deletes the entries that were at positions 24 through 31. The list needs
                 // at least 32 entries when this runs.
-                cff7dc640ce94afed873199e8bf29d750.Items[24].Remove();
-                cff7dc640ce94afed873199e8bf29d750.Items[24].Remove();
-                cff7dc640ce94afed873199e8bf29d750.Items[24].Remove();
-                cff7dc640ce94afed873199e8bf29d750.Items[24].Remove();
-                cff7dc640ce94afed873199e8bf29d750.Items[24].Remove();
-                cff7dc640ce94afed873199e8bf29d750.Items[24].Remove();
-                cff7dc640ce94afed873199e8bf29d750.Items[24].Remove();
+                olvFunctions.Items[24].Remove();
+                olvFunctions.Items[24].Remove();
+                olvFunctions.Items[24].Remove();
+                olvFunctions.Items[24].Remove();
+                olvFunctions.Items[24].Remove();
+                olvFunctions.Items[24].Remove();
+                olvFunctions.Items[24].Remove();
                 // cc3ca75fe4cba463891470b0b73efe74c is hidden only together with the removals:
                 // cbccc2ffd967400f260589b8228529326 must be false and neither match above may have
                 // applied.
@@ -223,15 +223,15 @@ namespace QuadeRio
            
             
             // Choose a csv delimiter
-            c4020641059fe2d320dd2cdbf52b18ad6.Checked = true;
-            // Of the two delimiter choices, c4020641059fe2d320dd2cdbf52b18ad6 starts checked and
-            // ce9177e063e42f01554f921e2306c8720 unchecked. c31b45d91d3e1f6887459c9c2c8ea447f is
+            rbCsvDelimiterDefault.Checked = true;
+            // Of the two delimiter choices, rbCsvDelimiterDefault starts checked and
+            // rbCsvDelimiterCustom unchecked. txtCsvCustomDelimiter is
             // disabled in the same step.
-            ce9177e063e42f01554f921e2306c8720.Checked = false;
-            c31b45d91d3e1f6887459c9c2c8ea447f.Enabled = false;
+            rbCsvDelimiterCustom.Checked = false;
+            txtCsvCustomDelimiter.Enabled = false;
             
             // Default "Empty file & no email found" decision to automate
-            cfa1cd47a590acb30349bc52663e8c5dd.Checked = true;
+            chkAutomateNoEmailFound.Checked = true;
 
             // No path returns false. Any exception from the control calls above leaves the method
             // before this line and reaches the caller.
@@ -240,7 +240,7 @@ namespace QuadeRio
   
         /// <summary>
         /// Builds a name for one message from its subject, sender and date parts, using the layout
-        /// index cfd5b4aab42666bbfd63e47834d3a64a3, which has branches for 0 to 9. Each part is
+        /// index namingOptionIndex, which has branches for 0 to 9. Each part is
         /// read in its own try block and stays empty if reading throws. A missing subject or sender
         /// therefore still yields a name made of the remaining parts and separators.
         /// </summary>
@@ -373,53 +373,53 @@ namespace QuadeRio
             // Separators come from two fixed Fra.PD266 values: one between named parts and one
             // between date numbers. Layout 4 adds a third value between the date and the time. Any
             // index other than 0 to 9 leaves the name empty.
-            if (cfd5b4aab42666bbfd63e47834d3a64a3 == 0)
+            if (namingOptionIndex == 0)
             {
                 // Layout 0 is subject, separator, then day, month, year.
                 globvarBackupFName_txt =globvarEmailSubject_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarMessageDateTime_str_DD + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_MM + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_YYYY;
             }
-            else if (cfd5b4aab42666bbfd63e47834d3a64a3 == 1)
+            else if (namingOptionIndex == 1)
             {
                 // Layout 1 is sender, subject, then year, month, day.
                 globvarBackupFName_txt= globvarEmailSenderName_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") +globvarEmailSubject_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarMessageDateTime_str_YYYY + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_MM + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_DD;
-            } else if (cfd5b4aab42666bbfd63e47834d3a64a3 == 2)
+            } else if (namingOptionIndex == 2)
             {
                 // Layout 2 is sender and subject like layout 1, but with day, month, year.
                 globvarBackupFName_txt = globvarEmailSenderName_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarEmailSubject_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarMessageDateTime_str_DD + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_MM + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_YYYY;
             }
-            else if (cfd5b4aab42666bbfd63e47834d3a64a3 == 3)
+            else if (namingOptionIndex == 3)
             {
                 // Layout 3 puts day, month, year first, then sender and subject.
                 globvarBackupFName_txt = globvarMessageDateTime_str_DD + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_MM + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_YYYY + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarEmailSenderName_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarEmailSubject_txt;
             }
-            else if (cfd5b4aab42666bbfd63e47834d3a64a3 == 4)
+            else if (namingOptionIndex == 4)
             {
                 // Layout 4 is year, month, day, the distinct separator, then hour, minute and
                 // second each followed by the name separator, then sender and subject.
                 globvarBackupFName_txt = globvarMessageDateTime_str_YYYY + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_MM + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_DD + Fra.PD266("$" + "}" + "6" + "") + globvarMessageDateTimeHH_str_HH + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarMessageDateTimeHH_str_MM + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarMessageDateTimeHH_str_SS + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarEmailSenderName_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarEmailSubject_txt;
             }
-            else if (cfd5b4aab42666bbfd63e47834d3a64a3 == 5)
+            else if (namingOptionIndex == 5)
             {
                 // Layout 5 has only date and time. Hour and minute are joined with no separator,
                 // so hour 11 and minute 5 give "115".
                 globvarBackupFName_txt = globvarMessageDateTime_str_YYYY + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_MM + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_DD + Fra.PD266("/" + ">" + " ") + globvarMessageDateTimeHH_str_HH +  globvarMessageDateTimeHH_str_MM ;
             }
-            else if (cfd5b4aab42666bbfd63e47834d3a64a3 == 6)
+            else if (namingOptionIndex == 6)
             {
                 // Layout 6 is the sender, then the same date and time run as layout 5.
                 globvarBackupFName_txt = globvarEmailSenderName_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarMessageDateTime_str_YYYY + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_MM + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_DD + Fra.PD266("/" + ">" + " ") + globvarMessageDateTimeHH_str_HH +  globvarMessageDateTimeHH_str_MM;
             }
-            else if (cfd5b4aab42666bbfd63e47834d3a64a3 == 7)
+            else if (namingOptionIndex == 7)
             {
                 // Layout 7 is month, day, year, then subject and sender.
                 globvarBackupFName_txt = globvarMessageDateTime_str_MM + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_DD + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_YYYY + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarEmailSubject_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarEmailSenderName_txt;
             }
-            else if (cfd5b4aab42666bbfd63e47834d3a64a3 == 8)
+            else if (namingOptionIndex == 8)
             {
                 // Layout 8 is year, month, day, then sender and subject.
                 globvarBackupFName_txt = globvarMessageDateTime_str_YYYY + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_MM + Fra.PD266("/" + ">" + " ") + globvarMessageDateTime_str_DD + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarEmailSenderName_txt + Fra.PD266("%" + "x" + "a" + "m" + "p" + ";") + globvarEmailSubject_txt;
             }
-            else if (cfd5b4aab42666bbfd63e47834d3a64a3 == 9)
+            else if (namingOptionIndex == 9)
                 globvarBackupFName_txt = iMessageCount.ToString();
  
             // Layout 9 uses only iMessageCount, so 42 gives "42". No extension is added to any
@@ -433,8 +433,8 @@ namespace QuadeRio
          } 
            
          /// <summary>
-         /// Starts a process for the first matching target. If ce72c6ebc6d26bfc97c9b34c36be03481 is
-         /// set, the target is the stored c7e2ccd5c62b7f22d5a577c3d9094f800. Otherwise it is a
+         /// Starts a process for the first matching target. If bClientMode is
+         /// set, the target is the stored strCustomLinkTarget. Otherwise it is a
          /// fixed Fra.PD266 value picked by the first true flag among
          /// c4aafe5963428d08f856ebc3e976b75a1, c19267436a09219947db4e8a4941d94a6,
          /// cbc2c17b77fd740e34b03f62dacae3d83 and cb7aa593795f0690910229fbc59d6557c, with a
@@ -442,12 +442,12 @@ namespace QuadeRio
          /// </summary>
          private void linkLabel3_LinkClicked1_RESET(object sender, LinkLabelLinkClickedEventArgs e)
          {
-             if (ce72c6ebc6d26bfc97c9b34c36be03481)
+             if (bClientMode)
              {
                  // Process.Start with a string hands the value to the shell, which opens it with
                  // its associated program. An exception from Start is not caught here and reaches
                  // the caller of the click event.
-                 System.Diagnostics.Process.Start(c7e2ccd5c62b7f22d5a577c3d9094f800);
+                 System.Diagnostics.Process.Start(strCustomLinkTarget);
              } 
              else if (c4aafe5963428d08f856ebc3e976b75a1)
              {
@@ -481,11 +481,11 @@ namespace QuadeRio
          /// </summary>
          private void linkLabel3_LinkClicked_WEB(object sender, LinkLabelLinkClickedEventArgs e)
          {
-             if (ce72c6ebc6d26bfc97c9b34c36be03481)
+             if (bClientMode)
              {
-                 // The stored c7e2ccd5c62b7f22d5a577c3d9094f800 takes priority over every fixed
-                 // target whenever ce72c6ebc6d26bfc97c9b34c36be03481 is set.
-                 System.Diagnostics.Process.Start(c7e2ccd5c62b7f22d5a577c3d9094f800);
+                 // The stored strCustomLinkTarget takes priority over every fixed
+                 // target whenever bClientMode is set.
+                 System.Diagnostics.Process.Start(strCustomLinkTarget);
              }
              else if (c4aafe5963428d08f856ebc3e976b75a1)
              {
@@ -514,7 +514,7 @@ namespace QuadeRio
          }
         
         /// <summary>
-        /// This handler never uses c7e2ccd5c62b7f22d5a577c3d9094f800. After the same first four
+        /// This handler never uses strCustomLinkTarget. After the same first four
         /// flags, it checks c118f6a22ae4f91495b428b19c14ee7f4 and then
         /// c88cfa1be2340b101f20bbef25712f4ad. The c88cfa1be2340b101f20bbef25712f4ad branch and the
         /// final else pass the same value, so that flag does not change the target.

@@ -1,6 +1,6 @@
 namespace QuadeRio
 {
-    // IMAP target codes of the output list (c32fb081…), matched to Wizard.GmailOption's numeric codes by
+    // IMAP target codes of the output list (SelectedSource), matched to Wizard.GmailOption's numeric codes by
     // the message ids both use.
     public enum WizardOptionSelected
     {

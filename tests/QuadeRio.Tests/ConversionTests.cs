@@ -161,8 +161,8 @@ namespace QuadeRio.Tests
             {
                 Assert.All(new[] { "cb_Filter", "chkOption1" }, name => Assert.True(Members.Get<TabControl>(wizard, "wizardTabControl").TabPages.Contains((TabPage)Members.Get<CheckBox>(wizard, name).Parent.Parent)));
                 Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
-                Members.Get<CheckBox>(wizard, "c1211eaeb8b4dc133e426ea1ce0166256").Checked = true;
-                Members.Get<TextBox>(wizard, "c7cbf1a1e3ad55bb971760959a5b87a6f").Text = "ALP";
+                Members.Get<CheckBox>(wizard, "chkSubjectFilter").Checked = true;
+                Members.Get<TextBox>(wizard, "txtSubjectFilter").Text = "ALP";
             });
             Assert.Contains("Subject: alpha", Assert.Single(files).Length > 0 ? File.ReadAllText(files[0]) : "");
         }
@@ -177,8 +177,8 @@ namespace QuadeRio.Tests
             {
                 AccountTests.Tree(wizard);
                 Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
-                Members.Get<CheckBox>(wizard, "c1211eaeb8b4dc133e426ea1ce0166256").Checked = true;
-                Members.Get<TextBox>(wizard, "c7cbf1a1e3ad55bb971760959a5b87a6f").Text = "re: PLAN";
+                Members.Get<CheckBox>(wizard, "chkSubjectFilter").Checked = true;
+                Members.Get<TextBox>(wizard, "txtSubjectFilter").Text = "re: PLAN";
                 string[] files = Directory.GetFiles(Convert(wizard, 2), "*.eml", SearchOption.AllDirectories);
                 Assert.Contains("Subject: Re: plan", File.ReadAllText(Assert.Single(files)));
             }
@@ -207,7 +207,7 @@ namespace QuadeRio.Tests
             string[] files = Run(2, out _, null, wizard =>
             {
                 Members.Get<CheckBox>(wizard, "cb_Filter").Checked = true;
-                Members.Get<CheckBox>(wizard, "c1211eaeb8b4dc133e426ea1ce0166256").Checked = true;
+                Members.Get<CheckBox>(wizard, "chkSubjectFilter").Checked = true;
             });
             Assert.Empty(files);
             Assert.Equal(new[] { "$String:54764" }, Ui.Messages.Select(m => m.Trim()));

@@ -66,7 +66,7 @@ namespace QuadeRio.Tests
             using (Wizard wizard = Source(12, "127.0.0.1", source, "secret", 18))
             {
                 Target(wizard, target, "other", "Backup");
-                Members.Get<CheckBox>(wizard, "c6059f0004d57ee5c7ddca74c7d5895e7").Checked = chilkat;
+                Members.Get<CheckBox>(wizard, "cb_UseChilkat").Checked = chilkat;
                 Members.Get<Button>(wizard, "cmdSearch").PerformClick();
                 bool done = Ui.Until(() => Subjects(target, "Backup/" + source).Length == 3, 60);
                 Assert.True(done, string.Join("|", Ui.Messages));
@@ -207,12 +207,12 @@ namespace QuadeRio.Tests
             using (Wizard wizard = Ui.Start())
             {
                 Target(wizard, target, "wrong", "Backup");
-                Members.Get<CheckBox>(wizard, "c6059f0004d57ee5c7ddca74c7d5895e7").Checked = chilkat;
-                Members.Set(wizard, "cfb83e87dec28e03437260f2ff64fe251", 1);
-                Members.Set(wizard, "c3f3130de8bee91a0147df6e04e7cfa45", "127.0.0.1");
-                Members.Set(wizard, "c65e7556ab1dc57714b79eea07cc05f65", 993);
-                Members.Set(wizard, "cd390ff1dfc18d69b4cead2f2a96a2cce", target);
-                Members.Set(wizard, "c045b9010106071e3052506d73c4f15e0", "wrong");
+                Members.Get<CheckBox>(wizard, "cb_UseChilkat").Checked = chilkat;
+                Members.Set(wizard, "intTargetClientType", 1);
+                Members.Set(wizard, "strTargetHost", "127.0.0.1");
+                Members.Set(wizard, "intTargetPort", 993);
+                Members.Set(wizard, "strUserName_dest", target);
+                Members.Set(wizard, "strPassword_dest", "wrong");
                 Members.Call(wizard, "Generar");
                 Assert.NotEmpty(Ui.Messages);
                 Assert.DoesNotContain(Ui.Messages, text => text.Contains("$String:20934") || text.Contains("$String:20895"));
@@ -232,7 +232,7 @@ namespace QuadeRio.Tests
                 {
                     Code(wizard, pair.Item1);
                     Assert.False((bool)Members.Call(wizard, "ConnectRetryPOP"));
-                    Assert.Equal(pair.Item2, Members.Get<string>(wizard, "c3f3130de8bee91a0147df6e04e7cfa45"));
+                    Assert.Equal(pair.Item2, Members.Get<string>(wizard, "strTargetHost"));
                 }
             }
         }
@@ -250,7 +250,7 @@ namespace QuadeRio.Tests
                 Code(wizard, 20);
                 Assert.True((bool)Members.Call(wizard, "ConnectRetryPOP"));
                 Assert.True(Directory.Exists(Path.Combine(Environment.GetEnvironmentVariable("QUADERIO_MAIL_DIR"), "mail", target, ".Mail Archive")));
-                Assert.Equal(target, Members.Get<string>(wizard, "cd390ff1dfc18d69b4cead2f2a96a2cce"));
+                Assert.Equal(target, Members.Get<string>(wizard, "strUserName_dest"));
             }
         }
 
