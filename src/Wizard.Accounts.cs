@@ -255,7 +255,7 @@ namespace QuadeRio
         }
 
         /// <summary>
-        /// Keeps the settings of the sign-in check just made (button41_Click, after every attempt;
+        /// Keeps the settings of the sign-in check just made (CheckSignIn, after every attempt;
         /// the backup start too) for the folder tree and the copy. Host, port, login, domain and
         /// endpoints are the same values under the names FillTree and the engine read
         /// (Wizard.Values.cs); the source password, the account node's label and the mailbox to

@@ -569,7 +569,7 @@ namespace QuadeRio
             {
                 emailusername = userNameTextBox.Text;
                 emailpass = passwordTextBox.Text;
-                button41_Click();
+                CheckSignIn();
             };
             loadBackgroundWorker.DoWork += BG1_Doworkevent;
             loadBackgroundWorker.RunWorkerCompleted += BG1_RunWorkerCompleted;

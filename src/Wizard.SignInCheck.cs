@@ -40,7 +40,7 @@ namespace QuadeRio
         /// and the message boxes. Branches are tested top to bottom, so an index listed in an
         /// earlier branch never reaches a later one.
         /// </summary>
-        private void button41_Click()
+        private void CheckSignIn()
         {
             // Set to 1 for every call; each IMAP and POP3 branch below sets it back to 0, so it
             // stays 1 only for the EWS branches.
@@ -276,7 +276,7 @@ namespace QuadeRio
                             {
                                 SetControlPropertyValueSearchStatus(-2);
                                 pass_index = 5;
-                                button41_Click();
+                                CheckSignIn();
                                 if (pass_index == 7)
                                 {
                                     SetControlPropertyValueSearchStatus(-1);

@@ -158,7 +158,7 @@ namespace QuadeRio.Tests
         }
 
         /// <summary>The Chilkat fill (mailtype 19) begins behind the licence check that stops its sign-in:
-        /// the session is set here as button41_Click sets it after that check.</summary>
+        /// the session is set here as CheckSignIn sets it after that check.</summary>
         [Fact]
         public void ChilkatTreeShowsNestedMailboxesWithTheirCounts()
         {
